@@ -5,7 +5,6 @@ using MelreRo.FenneVex.Domain.Config;
 using System.Data;
 using MelreRo.FenneVex.Common;
 using System.Windows.Forms;
-using Domain;
 using System;
 using MelreRo.FenneVex.Common.PrintHelper;
 using System.Drawing;

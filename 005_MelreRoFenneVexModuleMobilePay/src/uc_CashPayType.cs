@@ -4,8 +4,6 @@ using MelreRo.FenneVex.Domain.Config;
 using MelreRo.FenneVex.Domain.Enum;
 using MelreRo.FenneVex.Domain.Model;
 using MelreRo.FenneVex.PluginApi;
-using MelreRo.FenneVex.Resources.Skin;
-using PayChannelControl;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

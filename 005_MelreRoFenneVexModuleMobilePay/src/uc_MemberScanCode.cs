@@ -3,7 +3,6 @@ using MelreRo.FenneVex.Common;
 using MelreRo.FenneVex.Domain;
 using MelreRo.FenneVex.Domain.Model;
 using MelreRo.FenneVex.Resources;
-using SmartPos.Wfp.Controls;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

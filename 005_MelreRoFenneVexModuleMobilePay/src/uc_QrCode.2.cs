@@ -5,8 +5,6 @@ using MelreRo.FenneVex.Domain.Model;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using MelreRo.FenneVex.Common.HuayunHelper;
-using MelreRo.FenneVex.Domain.Constant;
 
 namespace MelreRo.FenneVex.Module.MobilePay
 {

@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 
 using MelreRo.FenneVex.Application;
 using MelreRo.FenneVex.Common;
-using MelreRo.FenneVex.Domain.Context;
 using MelreRo.FenneVex.Domain.Model;
 using MelreRo.FenneVex.Domain.Enum;
 using MelreRo.FenneVex.Infrastructure;
@@ -533,7 +532,7 @@ namespace MelreRo.FenneVex.Module.MobilePay
 
                         if (tmp != null)
                         {
-                            ALiCouponInfo ali = tmp.GetSelectedAliCouponInfo();
+                            AliCouponInfo ali = tmp.GetSelectedAliCouponInfo();
 
                             if(ali != null)
                             {
@@ -642,7 +641,7 @@ namespace MelreRo.FenneVex.Module.MobilePay
 
                         if (tmp != null)
                         {
-                            ALiCouponInfo ali = tmp.GetSelectedAliCouponInfo();
+                            AliCouponInfo ali = tmp.GetSelectedAliCouponInfo();
 
                             if (ali != null)
                             {
@@ -1017,7 +1016,7 @@ namespace MelreRo.FenneVex.Module.MobilePay
                     IsLockEnter = true;
                     IsLockEsc = true;
 
-                    SubmitQrCodePayNew(_money, pay);
+                    SubmitQrCodePay(_money, pay);
                     break;
                 #endregion
 

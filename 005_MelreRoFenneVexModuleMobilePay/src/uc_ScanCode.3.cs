@@ -273,7 +273,7 @@ namespace MelreRo.FenneVex.Module.MobilePay
         /// </summary>
         /// <param name="money"></param>
         /// <param name="dynamicId"></param>
-        void SubmitBarCodePay(String money, String dynamicId, String strJsonGoodDetail, PayTypeEnum payType)
+        void SubmitBarCodePayNew(String money, String dynamicId, String strJsonGoodDetail, PayTypeEnum payType)
         {
             // This runs on a worker thread, so every control update goes through Invoke. Any
             // exception is logged and swallowed, and the panel is then not closed by _resultEnter.

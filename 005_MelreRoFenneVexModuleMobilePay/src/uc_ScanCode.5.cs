@@ -1,9 +1,7 @@
 using MelreRo.FenneVex.Common;
-using MelreRo.FenneVex.Common.Views;
 using MelreRo.FenneVex.Resources;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using PluginApi;
 using System.Windows.Forms;
 using System.Windows.Forms.VisualStyles;
 

@@ -1,7 +1,6 @@
 using MelreRo.FenneVex.Resources;
 using MelreRo.FenneVex.Application;
 using MelreRo.FenneVex.Domain.Model;
-using PayChannelControl;
 using System;
 using System.Collections.Generic;
 using System.Reflection;

@@ -1,5 +1,4 @@
 using MelreRo.FenneVex.Application;
-using MelreRo.FenneVex.Common.Context;
 using MelreRo.FenneVex.Domain.Model;
 using MelreRo.FenneVex.Resources;
 using System;

@@ -1,0 +1,20 @@
+using System;
+
+namespace MelreRo.FenneVex.Common
+{
+    /// <summary>
+    /// Unix 时间帮助类
+    /// </summary>
+    public static class UnixTimeUtil
+    {
+        private static readonly DateTime _epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+
+        /// <summary>
+        /// 取时间对应的 Unix 秒数
+        /// </summary>
+        public static int GetUnixTime(DateTime time)
+        {
+            return (int)(time.ToUniversalTime() - _epoch).TotalSeconds;
+        }
+    }
+}
