@@ -116,7 +116,7 @@ namespace MelreRo.FenneVex.Stubs
                     ["refundmoney"] = refund["refundmoney"],
                     ["status"] = refund["status"],
                     ["reason"] = agree ? refund["refundreason"] : Param(p, "failurereason"),
-                    ["addtime"] = Now().ToString()
+                    ["refundtime"] = Now().ToString()
                 });
                 return Ok(refund);
             });

@@ -1,7 +1,7 @@
 // 替身：商户平台服务器（ServerUrlConfig 里的 api / api2 / plugin.cashpoint.example）。
 // 程序通过代理设置（http_proxy=http://127.0.0.1:PORT）把原样的 URL 发到这里；本类是核心：
 // 监听、按 host + path 分发、解析表单与查询串、校验签名、拼装新旧两种接口的应答。
-// 各业务区的路由写在各自的文件里（OnlineOrderApi.cs、PayApi.cs、MemberApi.cs）。
+// 各业务区的路由写在各自的文件里（OnlineOrderApi.cs、PayApi.cs、MemberApi.cs、CouponApi.cs）。
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -44,6 +44,7 @@ namespace MelreRo.FenneVex.Stubs
             server.RegisterOnlineOrder();
             server.RegisterPay();
             server.RegisterMember();
+            server.RegisterCoupon();
             server._listener.Prefixes.Add(string.Format("http://*:{0}/", port));
             server._listener.Start();
             new Thread(server.Loop) { IsBackground = true, Name = "StubServer" }.Start();
@@ -58,6 +59,7 @@ namespace MelreRo.FenneVex.Stubs
         partial void RegisterOnlineOrder();
         partial void RegisterPay();
         partial void RegisterMember();
+        partial void RegisterCoupon();
 
         /// <summary>
         /// 注册路由，hostAndPath 如 "api.cashpoint.example/UserApi/Order/getShopType"（不分大小写）

@@ -54,6 +54,25 @@ namespace MelreRo.FenneVex.Application
         /// </summary>
         string Get_MerSummery(string key, string secretKey, string method, string mid, string startTime, string endTime, string guid);
 
+        /// <summary>
+        /// 时间段汇总（时间为 Unix 秒或 "yyyy-MM-dd HH:mm:ss"）
+        /// </summary>
+        ResultModel<SettlementItem> Get_MerSummaryList(string startTime, string endTime);
+
+        /// <summary>
+        /// 服务器上时间段（Unix 秒）内的订单，新的在前
+        /// </summary>
+        ResultModel<List<OrderItem>> GetOrderList(int startTime, int endTime);
+
+        #endregion
+
+        #region 单品优惠券
+
+        /// <summary>
+        /// 门店的支付宝单品优惠券(付款窗口的优惠券列表)
+        /// </summary>
+        ResultModel<List<AliCouponInfo>> GetSinCouponList();
+
         #endregion
 
         #region 通知

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using MelreRo.FenneVex.Domain;
 using MelreRo.FenneVex.Domain.Model;
 
@@ -27,6 +28,11 @@ namespace MelreRo.FenneVex.Application
         /// 按订单号从服务器取订单
         /// </summary>
         OrderItem GetOrderItemByOrderIdFromServer(string orderId);
+
+        /// <summary>
+        /// 下单时间在 [startTime, endTime]（Unix 秒）内的本地流水，新的在前
+        /// </summary>
+        List<OrderItem> GetOrderWaterList(int startTime, int endTime);
 
         /// <summary>
         /// 打印汇总

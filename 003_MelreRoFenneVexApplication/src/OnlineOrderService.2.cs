@@ -1,12 +1,17 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Text;
+using MelreRo.FenneVex.Common;
 using MelreRo.FenneVex.Common.PrintHelper;
 using MelreRo.FenneVex.Domain;
 using MelreRo.FenneVex.Domain.Config;
 using MelreRo.FenneVex.Domain.Enum;
 using MelreRo.FenneVex.Domain.Model;
 using MelreRo.FenneVex.Infrastructure.Repository;
+using Newtonsoft.Json.Linq;
 
 namespace MelreRo.FenneVex.Application
 {
@@ -21,14 +26,231 @@ namespace MelreRo.FenneVex.Application
             _onlineOrderClientRepository = onlineOrderClientRepository;
         }
 
+        private string Key
+        {
+            get { return GlobalCacheService.Instance.ProgramConfig.Key; }
+        }
+
+        private string SecretKey
+        {
+            get { return GlobalCacheService.Instance.ProgramConfig.SecretKey; }
+        }
+
+        #region 服务器订单
+
+        /// <summary>
+        /// 门店开通的订单类型（服务器的 storepro2 即 storepro）
+        /// </summary>
+        public ResultModel<List<OnlineOrderTypeEnum>> GetShopType()
+        {
+            ResponseModel response = _onlineOrderRepository.GetShopType(Key, SecretKey);
+            ResultModel<List<OnlineOrderTypeEnum>> result = new ResultModel<List<OnlineOrderTypeEnum>>()
+            {
+                Result = response.Status == 1 ? ResultCode.成功 : ResultCode.失败,
+                Message = response.Message
+            };
+            if (result.Result == ResultCode.成功)
+            {
+                result.Data = ((JObject)response.Data).Properties().Where(x => (int)x.Value == 1)
+                    .Select(x => x.Name == "storepro2" ? OnlineOrderTypeEnum.storepro : (OnlineOrderTypeEnum)Enum.Parse(typeof(OnlineOrderTypeEnum), x.Name)).ToList();
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// 同步一页某类型的订单（addTime 之后有变动的），page.DataCount 为总数
+        /// </summary>
+        public ResultModel<List<OnlineOrderItem>> SyncOrder(OnlineOrderTypeEnum orderType, string addTime, string startTime, string endTime, Page page)
+        {
+            return ToListResultModel<OnlineOrderItem>(_onlineOrderRepository.SyncOrder(Key, SecretKey, orderType, addTime, startTime, endTime, page), page);
+        }
+
+        /// <summary>
+        /// 服务器上的订单详情（含商品明细）
+        /// </summary>
+        public ResultModel<OnlineOrderItem> GetOrderDetail(OnlineOrderTypeEnum orderType, string orderId)
+        {
+            return ToResultModel<OnlineOrderItem>(_onlineOrderRepository.GetOrderDetail(Key, SecretKey, orderType, orderId));
+        }
+
+        /// <summary>
+        /// 修改服务器上的订单状态
+        /// </summary>
+        public ResultModel<OnlineOrderItem> UpdateOrderStatus(OnlineOrderTypeEnum orderType, string orderId, int tableId, int dinStatus, int paid, int sent, string logistics, string logisticsId)
+        {
+            return ToResultModel<OnlineOrderItem>(_onlineOrderRepository.UpdateOrderStatus(Key, SecretKey, orderType, orderId, tableId, dinStatus, paid, sent, logistics, logisticsId));
+        }
+
+        #endregion
+
         #region 退款
 
         /// <summary>
-        /// 待处理的买家退款申请
+        /// 待处理的买家退款申请；取不到时为空列表
         /// </summary>
         public ResultModel<List<OnlineOrderInfo>> GetOrderRefund()
         {
-            throw new NotImplementedException();
+            ResultModel<List<OnlineOrderInfo>> result = ToListResultModel<OnlineOrderInfo>(_onlineOrderRepository.GetOrderRefund(Key, SecretKey), null);
+            if (result.Result != ResultCode.成功)
+            {
+                result.Data = new List<OnlineOrderInfo>();
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// 订单的退款记录
+        /// </summary>
+        public ResultModel<OrderRefundLog> GetRefundlog(string orderId)
+        {
+            return ToResultModel<OrderRefundLog>(_onlineOrderRepository.GetRefundlog(Key, SecretKey, orderId));
+        }
+
+        /// <summary>
+        /// 处理退款申请：agree 1 同意退款
+        /// </summary>
+        public ResultModel<string> RefundMoney(string orderId, int agree, string reason)
+        {
+            return ToResultModel(_onlineOrderRepository.RefundMoney(Key, SecretKey, orderId, agree, reason));
+        }
+
+        /// <summary>
+        /// 关闭退款申请（拒绝退款）
+        /// </summary>
+        public ResultModel<string> ClosOrderRefund(string orderId)
+        {
+            return ToResultModel(_onlineOrderRepository.ClosOrderRefund(Key, SecretKey, orderId));
+        }
+
+        #endregion
+
+        #region 本地订单
+
+        public int AddOrUpdateOnlineOrderItemBatch(OnlineOrderTypeEnum onlineOrderType, List<OnlineOrderItem> listItem)
+        {
+            return _onlineOrderClientRepository.AddOrUpdateOnlineOrderItemBatch(onlineOrderType, listItem);
+        }
+
+        public int UpdateOnlineOrderItem(OnlineOrderItem orderItem)
+        {
+            return _onlineOrderClientRepository.UpdateOnlineOrderItem(orderItem);
+        }
+
+        public List<OnlineOrderItem> GetOnlineOrderItemList(OnlineOrderTypeEnum onlineOrderType, Page page)
+        {
+            return _onlineOrderClientRepository.GetOnlineOrderItemList(onlineOrderType, page);
+        }
+
+        public List<OnlineOrderItem> SearchOrderList(OnlineOrderTypeEnum orderType, string content, int payStatus, int orderStatus, Page page)
+        {
+            return _onlineOrderClientRepository.SearchOrderList(orderType, content, payStatus, orderStatus, page);
+        }
+
+        public int GetLastOrderTime(OnlineOrderTypeEnum onlineOrderType, string starttime, string endtime)
+        {
+            return _onlineOrderClientRepository.GetLastOrderTime(onlineOrderType, starttime, endtime);
+        }
+
+        public List<OnlineOrderItem> GetOrderList(List<string> listOrderIds)
+        {
+            return _onlineOrderClientRepository.GetOrderList(listOrderIds);
+        }
+
+        #endregion
+
+        #region 打印与设置
+
+        /// <summary>
+        /// 打印零售（代购）订单的小票（顾客联）；打印机为"关闭打印功能"时不打印
+        /// </summary>
+        public ResultModel<string> PrintRetailOrder(OnlineOrderItem orderItem)
+        {
+            string printName = GlobalCacheService.Instance.PrintConfig.PrintName;
+            if (printName == "关闭打印功能")
+            {
+                return new ResultModel<string>() { Result = ResultCode.失败, Message = "打印功能已关闭" };
+            }
+            return PrintUtil.Print(printName, CreatePrintRetailSource(orderItem, PrintTypeEnum.顾客联, GlobalCacheService.Instance.OnlineOrderPrintConfig, true));
+        }
+
+        /// <summary>
+        /// 保存在线订单打印配置到程序目录下 Config\config.json 的 OnlineOrderPrintConfig 节
+        /// </summary>
+        public ResultModel<string> SaveOnlineOrderPrintConfig(OnlineOrderPrintConfig printConfig)
+        {
+            ResultModel<string> result = new ResultModel<string>();
+            try
+            {
+                string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config", "config.json");
+                JObject config = JObject.Parse(File.ReadAllText(path, Encoding.UTF8));
+                config["OnlineOrderPrintConfig"] = JObject.FromObject(printConfig);
+                File.WriteAllText(path, config.ToString(), Encoding.UTF8);
+                GlobalCacheService.Instance.OnlineOrderPrintConfig = printConfig;
+                result.Result = ResultCode.成功;
+            }
+            catch (Exception ex)
+            {
+                LogUtil.ErrorLog("保存在线订单打印配置异常", ex);
+                result.Result = ResultCode.失败;
+                result.Message = ex.Message;
+            }
+            return result;
+        }
+
+        #endregion
+
+        #region 应答转换
+
+        /// <summary>
+        /// 应答转结果：成功时 data 转为 T
+        /// </summary>
+        private ResultModel<T> ToResultModel<T>(ResponseModel response)
+        {
+            ResultModel<T> result = new ResultModel<T>()
+            {
+                Result = response.Status == 1 ? ResultCode.成功 : ResultCode.失败,
+                Message = response.Message
+            };
+            if (result.Result == ResultCode.成功)
+            {
+                result.Data = ((JToken)response.Data).ToObject<T>();
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// 只看成败的应答转结果，Data 为提示信息
+        /// </summary>
+        private ResultModel<string> ToResultModel(ResponseModel response)
+        {
+            return new ResultModel<string>()
+            {
+                Result = response.Status == 1 ? ResultCode.成功 : ResultCode.失败,
+                Message = response.Message,
+                Data = response.Message
+            };
+        }
+
+        /// <summary>
+        /// 列表应答 {"list":[...],"count":n} 转结果；给了 page 时记下总数
+        /// </summary>
+        private ResultModel<List<T>> ToListResultModel<T>(ResponseModel response, Page page)
+        {
+            ResultModel<List<T>> result = new ResultModel<List<T>>()
+            {
+                Result = response.Status == 1 ? ResultCode.成功 : ResultCode.失败,
+                Message = response.Message
+            };
+            if (result.Result == ResultCode.成功)
+            {
+                JObject data = (JObject)response.Data;
+                result.Data = data["list"].ToObject<List<T>>();
+                if (page != null)
+                {
+                    page.DataCount = (int)data["count"];
+                }
+            }
+            return result;
         }
 
         #endregion
@@ -40,7 +262,8 @@ namespace MelreRo.FenneVex.Application
         /// </summary>
         private string GetHeaderContent(PrintTypeEnum printType, OnlineOrderTypeEnum orderType)
         {
-            throw new NotImplementedException();
+            return string.Format("{0}（{1}）", orderType == OnlineOrderTypeEnum.Agent ? "代购订单" : "在线订单",
+                printType == PrintTypeEnum.商户联 ? "商户联" : "顾客联");
         }
 
         /// <summary>
@@ -48,15 +271,15 @@ namespace MelreRo.FenneVex.Application
         /// </summary>
         private Image GetBarCode(string orderId, OnlineOrderPrintConfig printConfig)
         {
-            throw new NotImplementedException();
+            return Common.BarCode.BarcodeUtils.GenderCode(false, new Font("宋体", 7), orderId, printConfig.Width, printConfig.Height);
         }
 
         /// <summary>
-        /// unix 时间（秒）转显示时间
+        /// unix 时间（秒）转显示时间（本地时间 yyyy-MM-dd HH:mm:ss）
         /// </summary>
         private string ConvertTimeToString(string unixTime)
         {
-            throw new NotImplementedException();
+            return DateTimeOffset.FromUnixTimeSeconds(long.Parse(unixTime)).LocalDateTime.ToString("yyyy-MM-dd HH:mm:ss");
         }
 
         /// <summary>
@@ -64,7 +287,17 @@ namespace MelreRo.FenneVex.Application
         /// </summary>
         private string GetOrderStatus(int dinStatus)
         {
-            throw new NotImplementedException();
+            switch (dinStatus)
+            {
+                case 0:
+                    return "待确认";
+                case 1:
+                    return "已确认";
+                case 2:
+                    return "已完成";
+                default:
+                    return dinStatus.ToString();
+            }
         }
 
         /// <summary>
@@ -72,23 +305,30 @@ namespace MelreRo.FenneVex.Application
         /// </summary>
         private string GetPayStatus(int paid)
         {
-            throw new NotImplementedException();
+            return paid == 1 ? "已付款" : "未付款";
         }
 
         /// <summary>
-        /// 补空格使 text 占 width 列
+        /// 补空格使 text 占 width 列（汉字占两列）
         /// </summary>
         private string AddDataEmptySplit(int width, string text)
         {
-            throw new NotImplementedException();
+            int length = text.Sum(c => c > 127 ? 2 : 1);
+            return new string(' ', Math.Max(width - length, 0));
         }
 
         /// <summary>
-        /// 按打印配置加尾部空行
+        /// 加一行空行（小票之间留白）
         /// </summary>
         private void PrintNullLine(OnlineOrderPrintConfig printConfig, List<ContentProperty> data)
         {
-            throw new NotImplementedException();
+            data.Add(new ContentProperty()
+            {
+                ContentType = ContentTypeEnum.Text,
+                Content = string.Empty,
+                Font = new Font("Arial", 8, FontStyle.Regular),
+                Brush = new SolidBrush(Color.Black)
+            });
         }
 
         #endregion

@@ -1,6 +1,8 @@
-using System;
 using MelreRo.FenneVex.Domain;
+using MelreRo.FenneVex.Domain.Config;
+using MelreRo.FenneVex.Domain.Enum;
 using MelreRo.FenneVex.Infrastructure.Repository;
+using Newtonsoft.Json.Linq;
 
 namespace MelreRo.FenneVex.Application
 {
@@ -16,14 +18,32 @@ namespace MelreRo.FenneVex.Application
             _userRepository = userRepository;
         }
 
+        /// <summary>
+        /// 店员登录，返回服务器应答的 JSON 文本；请求失败时为 {"status":-1,"message":错误}
+        /// </summary>
         public string NewStaffLogin(string account, string password, string arg3)
         {
-            throw new NotImplementedException();
+            ProgramConfig programConfig = GlobalCacheService.Instance.ProgramConfig;
+            ResponseModel response = _userRepository.NewStaffLogin(programConfig.Key, programConfig.SecretKey, account, password);
+            if (response.Data == null)
+            {
+                return new JObject { ["status"] = response.Status, ["message"] = response.Message }.ToString();
+            }
+            return response.Data.ToString();
         }
 
+        /// <summary>
+        /// 是否在顾客联上打印开票二维码；请求失败时为 false
+        /// </summary>
         public ResultModel<bool> GetUserBills(string uid)
         {
-            throw new NotImplementedException();
+            ProgramConfig programConfig = GlobalCacheService.Instance.ProgramConfig;
+            ResponseModel response = _userRepository.GetUserBills(programConfig.Key, programConfig.SecretKey, uid);
+            if (response.Status != 1)
+            {
+                return new ResultModel<bool>() { Result = ResultCode.失败, Message = response.Message };
+            }
+            return new ResultModel<bool>() { Result = ResultCode.成功, Message = response.Message, Data = ((JToken)response.Data).ToObject<bool>() };
         }
     }
 }

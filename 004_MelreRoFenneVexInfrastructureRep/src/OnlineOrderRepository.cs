@@ -378,11 +378,6 @@ namespace MelreRo.FenneVex.Infrastructure.Repository
                 using (var conn = Conn())
                 {
                     int skip = (page.CurrentPage - 1) * page.PageSize;
-                    string sql = string.Format("select * from OnlineOrderItem where order_type='{0}' order by Time desc ", GetOnlineOrderType(orderType, false));
-                    List<OnlineOrderItem> listAll = conn.Query<OnlineOrderItem>(sql).ToList();
-                    // DataCount counts every order of the type. It ignores the search text and
-                    // status filters applied below, so it can exceed the filtered result.
-                    page.DataCount = listAll.Count();
 
                     string sqlData = string.Format("select * from OnlineOrderItem where  order_type='{0}' ", GetOnlineOrderType(orderType, false));
                     // With blank or whitespace text there is no text filter. The Content parameter
@@ -412,8 +407,9 @@ namespace MelreRo.FenneVex.Infrastructure.Repository
                             sqlData = string.Format("{0} and din_status='{1}' ", sqlData, orderStatus);
                         }
                     }
+                    page.DataCount = conn.Query<OnlineOrderItem>(sqlData, new { Content = "%" + content + "%" }).Count();
                     sqlData = string.Format("{0} order by Time desc limit '{1}','{2}'", sqlData, skip, page.PageSize);
-                    // A null content becomes "%%". It is only bound when no text filter was added.
+                    // A null content becomes "%%". It is always bound, and used only when a text filter was added.
                     List<OnlineOrderItem> listData = conn.Query<OnlineOrderItem>(sqlData, new { Content = "%" + content + "%" }).ToList();
                     return listData;
                 }

@@ -2,10 +2,7 @@ using System;
 using System.Windows.Forms;
 using MelreRo.FenneVex.PluginApi;
 using MelreRo.FenneVex.Application;
-using MelreRo.FenneVex.Application.Concrete;
-using MelreRo.FenneVex.Application.Helpers;
 using MelreRo.FenneVex.Common;
-using MelreRo.FenneVex.Domain.Repository;
 using MelreRo.FenneVex.Domain.Model;
 using System.Data.Common;
 using MelreRo.FenneVex.Infrastructure;
@@ -109,7 +106,7 @@ namespace MelreRo.FenneVex.Plugin.Cash
                 if (success == "SUCCESS")
                 {
                     dynamic orderStatus1 = jsonStatus;
-                    var orderItem1 = _cashWaterService.GetOrderItemByOrderId(item.SubItems[1].Text);
+                    var orderItem1 = _cashWaterService.GetOrderItemByOrderId(item.SubItems[1].Text) ?? (MelreRo.FenneVex.Domain.Model.OrderItem)item.Tag;
                     isRefunding = false;
 
                     orderItem1.OrderId = orderStatus1.orderid;

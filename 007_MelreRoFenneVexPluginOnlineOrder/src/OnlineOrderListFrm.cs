@@ -4,10 +4,7 @@ using MelreRo.FenneVex.Domain;
 using MelreRo.FenneVex.Domain.Config;
 using MelreRo.FenneVex.Domain.Enum;
 using MelreRo.FenneVex.Domain.Model;
-using MelreRo.FenneVex.Plugin.OnlineOrder.Constants;
 using MelreRo.FenneVex.Plugin.OnlineOrder.Controls;
-using MelreRo.FenneVex.Plugin.OnlineOrder.Interface;
-using MelreRo.FenneVex.Plugin.OnlineOrder.Properties;
 using MelreRo.FenneVex.PluginApi;
 using Microsoft.Win32;
 using System;
@@ -20,7 +17,6 @@ using System.Threading;
 using System.Windows.Forms;
 using MelreRo.FenneVex.Infrastructure.Repository;
 using System.Drawing.Printing;
-using MelreRo.FenneVex.Plugin.OnlineOrder.Utils;
 using System.Threading.Tasks;
 using System.Reflection;
 

@@ -1,0 +1,403 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using MelreRo.FenneVex.App;
+using MelreRo.FenneVex.Application;
+using MelreRo.FenneVex.Domain.Config;
+using MelreRo.FenneVex.Domain.Model;
+using MelreRo.FenneVex.Infrastructure.Repository;
+using MelreRo.FenneVex.Module.MobilePay;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace MelreRo.FenneVex.Tests
+{
+    /// <summary>
+    /// 付款窗口(PayFrm)在 Xvfb 下对着替身服务器跑 J0、J1、J2、J3、J5：
+    /// 窗口在自己的 UI 线程上运行，测试线程用 Invoke 操作它，按键走 PreProcessMessage + WndProc(和真实按键同一路径)
+    /// </summary>
+    [Collection("stub")]
+    public class PaymentWindowTests
+    {
+        private const string AlipayCode = "281234567890123456";
+        private const string WechatCode = "131234567890123456";
+
+        private readonly StubFixture _fixture;
+
+        public PaymentWindowTests(StubFixture fixture)
+        {
+            _fixture = fixture;
+            StubFixture.FreshDb();
+            var cache = GlobalCacheService.Instance;
+            cache.ProgramConfig = new ProgramConfig() { Key = fixture.Key, SecretKey = fixture.Secret, TimeOut = "30", UseSingleVoucher = true, UseCashSoundEffect = false, PayCompleteSecond = 1 };
+            cache.PrintConfig = new PrintConfig() { PrintName = "关闭打印功能", IsShoper = true, IsCustomer = true };
+            cache.ShopConfig = new ShopConfig() { Ali_C = 1, WX_C = 1, MS_ALI_C = 0 };
+            cache.CommercialPayList = "{\"pay_alipay\":\"1\",\"pay_wxpay\":\"1\"}";
+            cache.SimulateConfigInfo = new List<SimulationConfig>();
+            cache.GuidValue = Guid.NewGuid().ToString("N");
+            cache.QrCodeSavePath = Path.Combine(Path.GetTempPath(), "fennevex-qrcode");
+            Directory.CreateDirectory(cache.QrCodeSavePath);
+        }
+
+        #region J0 启动
+
+        [Fact]
+        public void J0_StartReadsSettingsSignsInAndFillsTheCache()
+        {
+            Assert.True(Program.Start(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config", "config.json")));
+            var cache = GlobalCacheService.Instance;
+            Assert.False(string.IsNullOrEmpty(cache.Session.LoginName));
+            Assert.NotNull(cache.Session.Rule_list);
+            Assert.NotNull(cache.ShopConfig);
+            Assert.Contains("alipay", cache.CommercialPayList.ToString());
+            Assert.Equal("PDF", cache.PrintConfig.PrintName);
+            Assert.Contains(cache.NavigateConfig.Navigates, n => n.Name == "OnlineOrder");
+            Assert.NotNull(cache.OnlineOrderPrintConfig);
+            Assert.NotNull(cache.SimulateConfigInfo);
+            Assert.False(string.IsNullOrEmpty(cache.GuidValue));
+            Assert.True(Directory.Exists(cache.QrCodeSavePath));
+        }
+
+        #endregion
+
+        #region J1 条码付款
+
+        [Fact]
+        public void J1_AlipayCodePaysAndShortCodeIsRefused()
+        {
+            using (var window = new PayWindow("12.50"))
+            {
+                window.Scan("123456789012345");
+                Assert.Equal("条码不符合,请重新扫描/输入", window.Ui(() => window.Find<Label>("lblPayTypeResultDescription", "ucScanCode").Text));
+                Assert.False(window.Closed);
+
+                window.Scan(AlipayCode);
+                window.WaitClosed();
+                Assert.Equal(1, window.Frm.EndCode);
+                Assert.Equal(1, window.Frm.Result.PayStatus);
+                AssertWater(window.Frm.Result.OrderId, 1);
+            }
+        }
+
+        #endregion
+
+        #region J2 二维码付款
+
+        [Fact]
+        public void J2_QrOrderPaidByTheCustomerEndsWithTwo()
+        {
+            using (var window = new PayWindow("8.80"))
+            {
+                string orderId = window.StartQrCode();
+                CustomerPays(orderId);
+                window.WaitClosed();
+                Assert.Equal(2, window.Frm.EndCode);
+                Assert.Equal(1, window.Frm.Result.PayStatus);
+                AssertWater(orderId, 1);
+            }
+        }
+
+        [Fact]
+        public void J2_EscWhileWaitingCancelsTheOrderOnTheServer()
+        {
+            using (var window = new PayWindow("6.00"))
+            {
+                string orderId = window.StartQrCode();
+                // Esc 在开始等待付款(Esc 解锁)之前按下不起作用，所以按到出现"正在取消"为止
+                PayWindow.WaitUntil(() =>
+                {
+                    window.Press(Keys.Escape);
+                    return !window.Ui(() => window.Find<Label>("lblPayTypeResultDescription", "ucQrCode").Text).StartsWith("请扫描二维码付款");
+                });
+                window.WaitClosed();
+                Assert.Equal(2, window.Frm.EndCode);
+                var payment = ServerPayment(orderId);
+                Assert.Equal(2, (int)payment["paystatus"]);
+            }
+        }
+
+        #endregion
+
+        #region J3 现金
+
+        [Fact]
+        public void J3_CashWithRemarkEndsPaid()
+        {
+            using (var window = new PayWindow("20.00"))
+            {
+                window.Ui(() => window.Frm.BeginInvoke(new Action(() => window.Find<Button>("btnCash", "PayChannelControl").PerformClick())));
+                var cashForm = window.WaitForm<LFCashForm>();
+                var tip = window.Ui(() => window.Find<Label>("lblTip", cashForm));
+                foreach (var amount in new[] { "", "abc" })
+                {
+                    window.Ui(() => { window.Find<TextBox>("txtAmount", cashForm).Text = amount; window.Find<Button>("btnOk", cashForm).PerformClick(); });
+                    Assert.Equal("请输入正确的实收金额", window.Ui(() => tip.Text));
+                    Assert.True(window.Ui(() => cashForm.Visible));
+                }
+                window.Ui(() =>
+                {
+                    window.Find<TextBox>("txtAmount", cashForm).Text = "20.00";
+                    window.Find<TextBox>("txtRemark", cashForm).Text = "找零0元";
+                    window.Find<Button>("btnOk", cashForm).PerformClick();
+                });
+                window.WaitClosed();
+                Assert.Equal(1, window.Frm.EndCode);
+                Assert.Equal(1, window.Frm.Result.PayStatus);
+                Assert.Equal("找零0元", window.Frm.Result.Remarks);
+                AssertWater(window.Frm.Result.OrderId, 1);
+            }
+        }
+
+        #endregion
+
+        #region J5 单品优惠券
+
+        [Fact]
+        public void J5_SelectedCouponGoesWithAlipayAndIsRefusedWithWechat()
+        {
+            using (var window = new PayWindow("12.50"))
+            {
+                var coupon = window.SelectFirstCoupon();
+
+                window.Ui(() => window.Frm.BeginInvoke(new Action(() => window.ScanOnUi(WechatCode))));
+                var messageForm = window.WaitForm<Form>(f => f.Text == "提示");
+                Assert.Contains(window.Ui(() => messageForm.Controls.OfType<Label>().ToList()), l => l.Text == "优惠单品只能用于支付宝支付");
+                window.Ui(() => messageForm.DialogResult = DialogResult.OK);
+                Assert.Equal(string.Empty, window.Ui(() => window.Find<ScanCodeTextBoxEx>("txtBarCode", "ucScanCode").Text));
+                Assert.False(window.Closed);
+
+                window.Scan(AlipayCode);
+                window.WaitClosed();
+                Assert.Equal(1, window.Frm.Result.PayStatus);
+                var payment = ServerPayment(window.Frm.Result.OrderId);
+                Assert.Equal(coupon.ToParameterString(), (string)payment["goods_detail"]);
+            }
+        }
+
+        #endregion
+
+        #region J6 付款后指令模拟
+
+        [Fact]
+        public void J6_SimulateClicksTheControlAtTheConfiguredPoint()
+        {
+            int clicks = 0;
+            var done = new ManualResetEvent(false);
+            var thread = new Thread(() =>
+            {
+                var mainForm = new Form() { StartPosition = FormStartPosition.Manual, Location = new System.Drawing.Point(50, 50), ClientSize = new System.Drawing.Size(300, 200) };
+                var button = new Button() { Location = new System.Drawing.Point(40, 60), Size = new System.Drawing.Size(100, 30) };
+                button.Click += (sender, e) => clicks++;
+                mainForm.Controls.Add(button);
+                mainForm.Shown += (sender, e) =>
+                {
+                    var point = button.PointToScreen(new System.Drawing.Point(10, 10));
+                    GlobalCacheService.Instance.SimulateConfigInfo = new List<SimulationConfig>
+                    {
+                        new SimulationConfig() { Type = ActionType.点击, Location = point.X + "," + point.Y, Frequency = 2 }
+                    };
+                    var simulate = new MelreRo.FenneVex.App.Simulation.PayCompleteKeySimulate(mainForm.Handle);
+                    simulate.backaction();
+                    simulate.Simulate();
+                    mainForm.Close();
+                };
+                System.Windows.Forms.Application.Run(mainForm);
+                done.Set();
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            Assert.True(done.WaitOne(20000));
+            Assert.Equal(2, clicks);
+        }
+
+        #endregion
+
+        #region 帮助
+
+        /// <summary>
+        /// 替身服务器上的付款记录
+        /// </summary>
+        private JObject ServerPayment(string orderId)
+        {
+            lock (_fixture.Server.Data)
+            {
+                return (JObject)_fixture.Server.Data["payments"].First(p => (string)p["orderid"] == orderId).DeepClone();
+            }
+        }
+
+        /// <summary>
+        /// 替身的"顾客手机付款"
+        /// </summary>
+        private static void CustomerPays(string orderId)
+        {
+            using (var client = new WebClient())
+            {
+                client.UploadString("http://api2.cashpoint.example/stub/customer-pay?orderid=" + orderId, "");
+            }
+        }
+
+        private static void AssertWater(string orderId, int payStatus)
+        {
+            var water = new CashService().GetOrderItemByOrderId(orderId);
+            Assert.NotNull(water);
+            Assert.Equal(payStatus, water.PayStatus);
+        }
+
+        /// <summary>
+        /// 付款窗口在自己的 STA 线程上运行(Application.Run)，主窗体句柄用一个隐藏窗体代替
+        /// </summary>
+        private class PayWindow : IDisposable
+        {
+            private readonly Thread _thread;
+            private Form _mainForm;
+
+            public PayFrm Frm { get; private set; }
+
+            public bool Closed
+            {
+                get { return !_thread.IsAlive; }
+            }
+
+            public PayWindow(string money)
+            {
+                var shown = new ManualResetEvent(false);
+                _thread = new Thread(() =>
+                {
+                    _mainForm = new Form();
+                    Frm = new PayFrm(new CashService(), new MemberService(new MemberRepository(new CommonResultRepository())), _mainForm.Handle, money);
+                    Frm.Shown += (sender, e) => shown.Set();
+                    System.Windows.Forms.Application.Run(Frm);
+                    _mainForm.Dispose();
+                });
+                _thread.SetApartmentState(ApartmentState.STA);
+                _thread.IsBackground = true;
+                _thread.Start();
+                Assert.True(shown.WaitOne(20000), "payment window not shown");
+            }
+
+            public T Ui<T>(Func<T> func)
+            {
+                return (T)Frm.Invoke(func);
+            }
+
+            public void Ui(Action action)
+            {
+                Frm.Invoke(action);
+            }
+
+            /// <summary>
+            /// 按名称找控件(在名为 inside 的控件或给定窗体里)
+            /// </summary>
+            public T Find<T>(string name, string inside) where T : Control
+            {
+                Control root = inside == "PayChannelControl" ? Frm.Controls.OfType<PayChannelControl>().First() : Frm.Controls.Find(inside, true).First();
+                return Find<T>(name, root);
+            }
+
+            public T Find<T>(string name, Control root) where T : Control
+            {
+                return (T)root.Controls.Find(name, true).First();
+            }
+
+            /// <summary>
+            /// 按键发给窗体(走窗体的按键转发)
+            /// </summary>
+            public void Press(Keys key)
+            {
+                Ui(() => PressKey(Frm, key));
+            }
+
+            /// <summary>
+            /// 扫码：付款码写入条码框并在框里按回车
+            /// </summary>
+            public void Scan(string code)
+            {
+                Ui(() => ScanOnUi(code));
+            }
+
+            public void ScanOnUi(string code)
+            {
+                var textBox = Find<ScanCodeTextBoxEx>("txtBarCode", "ucScanCode");
+                textBox.Text = code;
+                PressKey(textBox, Keys.Return);
+            }
+
+            /// <summary>
+            /// 切到二维码面板，回车生成订单，等二维码显示出来，返回订单号
+            /// </summary>
+            public string StartQrCode()
+            {
+                Ui(() => Find<Button>("btnQrCode", "PayChannelControl").PerformClick());
+                Press(Keys.Enter);
+                WaitUntil(() => Ui(() => Find<Label>("lblPayTypeResultDescription", "ucQrCode").Text).StartsWith("请扫描二维码付款"));
+                return Ui(() => Frm.Controls.OfType<PayChannelControl>().First().GetResult().OrderId);
+            }
+
+            /// <summary>
+            /// 等优惠券列表加载后点第一张，返回选中的优惠券
+            /// </summary>
+            public AliCouponInfo SelectFirstCoupon()
+            {
+                WaitUntil(() => Ui(() => Find<FlowLayoutPanel>("flpCoupon", "PayChannelControl").Controls.Count) > 0);
+                return Ui(() =>
+                {
+                    var item = (uc_SkuItem)Find<FlowLayoutPanel>("flpCoupon", "PayChannelControl").Controls[0];
+                    typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(item, new object[] { EventArgs.Empty });
+                    var selected = Frm.Controls.OfType<PayChannelControl>().First().GetSelectedAliCouponInfo();
+                    Assert.Same(item.Info, selected);
+                    return selected;
+                });
+            }
+
+            public T WaitForm<T>(Func<T, bool> match = null) where T : Form
+            {
+                T form = null;
+                WaitUntil(() => (form = Ui(() => System.Windows.Forms.Application.OpenForms.OfType<T>().FirstOrDefault(f => f != Frm && (match == null || match(f))))) != null);
+                return form;
+            }
+
+            public void WaitClosed()
+            {
+                Assert.True(_thread.Join(60000), "payment window did not close");
+            }
+
+            public static void WaitUntil(Func<bool> condition)
+            {
+                var end = DateTime.Now.AddSeconds(30);
+                while (!condition())
+                {
+                    Assert.True(DateTime.Now < end, "timed out");
+                    Thread.Sleep(100);
+                }
+            }
+
+            /// <summary>
+            /// 与消息循环相同的按键路径：先 PreProcessMessage(ProcessCmdKey 等)，未处理再交给控件的 WndProc
+            /// </summary>
+            private static void PressKey(Control control, Keys key)
+            {
+                var message = Message.Create(control.Handle, 0x0100, (IntPtr)key, IntPtr.Zero);
+                if (!control.PreProcessMessage(ref message))
+                {
+                    control.WindowTarget.OnMessage(ref message);
+                }
+            }
+
+            public void Dispose()
+            {
+                if (!Closed)
+                {
+                    Frm.BeginInvoke(new Action(() => Frm.Close()));
+                    _thread.Join(10000);
+                }
+            }
+        }
+
+        #endregion
+    }
+}
