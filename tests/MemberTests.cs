@@ -51,21 +51,21 @@ namespace MelreRo.FenneVex.Tests
                 UCMemberDetail detail;
                 using (ShowDetail("800001", out detail))
                 {
-                    Assert.Equal("陈静", Find<Label>(detail, "lblTrueName").Text);
-                    Assert.Equal("100.00", Find<Label>(detail, "lblMoney").Text);
-                    Assert.Equal("20.00", Find<Label>(detail, "lblFreemoney").Text);
-                    Assert.Equal("200", Find<Label>(detail, "lblAvailScore").Text);
-                    Assert.Equal("普通卡", Find<Label>(detail, "lblCardType").Text);
-                    Assert.Equal("无期限", Find<Label>(detail, "lblExpiredate").Text);
+                    Shows(detail, "lblTrueName", "陈静");
+                    Shows(detail, "lblMoney", "100.00");
+                    Shows(detail, "lblFreemoney", "20.00");
+                    Shows(detail, "lblAvailScore", "200");
+                    Shows(detail, "lblCardType", "普通卡");
+                    Shows(detail, "lblExpiredate", "无期限");
                     foreach (var name in new[] { "lblAvailTimes", "lblAvailTimesTitle", "lblAvailPeriods", "lblExpiredays", "lblCardExpiredate" })
                     {
-                        Assert.False(Find<Label>(detail, name).Visible, name);
+                        Shows(detail, name, false);
                     }
 
                     // 刷新重新读服务器；返回调 ResultAction
                     Member(1)["money"] = 88.5m;
                     Click(Find<Label>(detail, "lblSyncData"));
-                    WaitUntil(() => Find<Label>(detail, "lblMoney").Text == "88.50");
+                    Shows(detail, "lblMoney", "88.50");
                     Member(1)["money"] = 100m;
                     bool back = false;
                     detail.ResultAction = () => back = true;
@@ -75,17 +75,17 @@ namespace MelreRo.FenneVex.Tests
 
                 using (ShowDetail("800002", out detail))
                 {
-                    Assert.Equal("计次卡", Find<Label>(detail, "lblCardType").Text);
-                    Assert.True(Find<Label>(detail, "lblAvailTimes").Visible);
-                    Assert.Equal("8", Find<Label>(detail, "lblAvailTimes").Text);
-                    Assert.False(Find<Label>(detail, "lblAvailPeriods").Visible);
+                    Shows(detail, "lblCardType", "计次卡");
+                    Shows(detail, "lblAvailTimes", true);
+                    Shows(detail, "lblAvailTimes", "8");
+                    Shows(detail, "lblAvailPeriods", false);
                 }
 
                 using (ShowDetail("800003", out detail))
                 {
-                    Assert.Equal("09-12,14-18", Find<Label>(detail, "lblAvailPeriods").Text);
-                    Assert.True(Find<Label>(detail, "lblAvailPeriods").Visible);
-                    Assert.False(Find<Label>(detail, "lblAvailTimes").Visible);
+                    Shows(detail, "lblAvailPeriods", "09-12,14-18");
+                    Shows(detail, "lblAvailPeriods", true);
+                    Shows(detail, "lblAvailTimes", false);
                 }
 
                 using (var driver = new ModalDriver())
@@ -326,6 +326,23 @@ namespace MelreRo.FenneVex.Tests
             return host;
         }
 
+        /// <summary>
+        /// 等到标签显示 text（标签在工作线程取数后经 Invoke 写入）
+        /// </summary>
+        private static void Shows(Control parent, string name, string text)
+        {
+            var label = Find<Label>(parent, name);
+            Pump(() => label.Text == text, 10);
+            Assert.Equal(text, label.Text);
+        }
+
+        private static void Shows(Control parent, string name, bool visible)
+        {
+            var label = Find<Label>(parent, name);
+            Pump(() => label.Visible == visible, 10);
+            Assert.True(label.Visible == visible, name);
+        }
+
         private static T Find<T>(Control parent, string name) where T : Control
         {
             return (T)parent.Controls.Find(name, true).Single();
@@ -363,13 +380,25 @@ namespace MelreRo.FenneVex.Tests
 
         private static void WaitUntil(Func<bool> condition, int seconds = 30)
         {
+            Assert.True(Pump(condition, seconds), "等待超时");
+        }
+
+        /// <summary>
+        /// 处理消息直到 condition 成立或超时，返回是否成立
+        /// </summary>
+        private static bool Pump(Func<bool> condition, int seconds)
+        {
             var deadline = DateTime.Now.AddSeconds(seconds);
             while (!condition())
             {
-                Assert.True(DateTime.Now < deadline, "等待超时");
+                if (DateTime.Now > deadline)
+                {
+                    return false;
+                }
                 System.Windows.Forms.Application.DoEvents();
                 Thread.Sleep(20);
             }
+            return true;
         }
 
         /// <summary>

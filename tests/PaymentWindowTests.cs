@@ -385,6 +385,12 @@ namespace MelreRo.FenneVex.Tests
                 if (!control.PreProcessMessage(ref message))
                 {
                     control.WindowTarget.OnMessage(ref message);
+                    if (key == Keys.Return)
+                    {
+                        // TranslateMessage 随后发出的 WM_CHAR
+                        var charMessage = Message.Create(control.Handle, 0x0102, (IntPtr)13, IntPtr.Zero);
+                        control.WindowTarget.OnMessage(ref charMessage);
+                    }
                 }
             }
 

@@ -39,7 +39,8 @@ namespace MelreRo.FenneVex.Plugin.Cash
                 var _CommonResultService = new CommonResultRepository();
                 var unixTime = UnixTimeUtil.GetUnixTime(DateTime.Now);
                 // Both calls run one after the other, and the settlement request is sent whether
-                // or not the summary succeeds; both results decide which branch follows.
+                // or not the summary succeeds; only the summary result decides which branch
+                // follows.
                 var MerSummeryResult = _cashService.Get_MerSummery(GlobalCacheService.Instance.ProgramConfig.Key, GlobalCacheService.Instance.ProgramConfig.SecretKey, "mer.summary", GlobalCacheService.Instance.ProgramConfig.Key, "", "", GlobalCacheService.Instance.GuidValue);
                 var unixTimeEnd = UnixTimeUtil.GetUnixTime(DateTime.Now);
                 var dict = _CommonResultService.GetParameters(GlobalCacheService.Instance.ProgramConfig.Key, GlobalCacheService.Instance.ProgramConfig.SecretKey);
@@ -50,10 +51,10 @@ namespace MelreRo.FenneVex.Plugin.Cash
                 var response = _CommonResultService.Request(ServerUrlConfig.GetSettlementUrl, dict, true);
 
                 dynamic jsonObj = JsonHelper.Deserialize(MerSummeryResult.ToString());
-                // Success needs a parsed object, message "SUCCESS", status 10000 and a settlement
-                // answer with status 1. int.Parse throws if status is missing or not numeric, which
-                // faults the task.
-                if (jsonObj != null && jsonObj.message == "SUCCESS" && int.Parse(jsonObj.status.ToString()) == 10000 && !string.IsNullOrEmpty(MerSummeryResult.ToString()) && response.Status == 1)
+                // Success needs all three checks: a parsed object, message "SUCCESS" and status
+                // 10000. int.Parse throws if status is missing or not numeric, which faults the
+                // task.
+                if (jsonObj != null && jsonObj.message == "SUCCESS" && int.Parse(jsonObj.status.ToString()) == 10000 && !string.IsNullOrEmpty(MerSummeryResult.ToString()))
                 {
                     #region 结算
                     SettlementItem jsonResult = null;

@@ -22,7 +22,7 @@ namespace MelreRo.FenneVex.Plugin.Cash
             //关闭打印功能
             if (printConfig.PrintName == "关闭打印功能")
             {
-                MelreRo.FenneVex.Common.LFMessageBox.Show("打印功能被关闭,请启动打印功能！", "提示");
+                MelreRo.FenneVex.Common.LFMessageBox.Show("打印功能被关闭,请开启动打印功能", "提示");
                 return;
             }
 
