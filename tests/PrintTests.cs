@@ -25,8 +25,7 @@ namespace MelreRo.FenneVex.Tests
         {
             _stub = stub;
             var cache = GlobalCacheService.Instance;
-            cache.PrintConfig = new PrintConfig { PrintName = "PDF", IsLogo = true, IsShopName = true, IsBarCode = true };
-            cache.OnlineOrderPrintConfig = new OnlineOrderPrintConfig { PrintHeaderContent = "欢迎光临示例便利店" };
+            cache.PrintConfig = new PrintConfig { PrintName = "PDF", IsLogo = true, IsShopName = true, IsBarCode = true, PrintHeaderContent = "欢迎光临示例便利店" };
             cache.ShopConfig = new ShopConfig { ShopName = "示例便利店", DeviceName = "收银台1" };
             cache.Session = new SessionInfo { LoginName = "cashier01", UId = 1 };
             cache.ProgramConfig = new ProgramConfig { Key = _stub.Key, SecretKey = _stub.Secret };

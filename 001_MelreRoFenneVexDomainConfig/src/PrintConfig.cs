@@ -56,6 +56,11 @@ namespace MelreRo.FenneVex.Domain.Config
         public bool IsPrintHeader { get; set; }
 
         /// <summary>
+        /// 抬头单内容
+        /// </summary>
+        public string PrintHeaderContent { get; set; }
+
+        /// <summary>
         /// 打印商户联
         /// </summary>
         public bool IsShoper { get; set; }

@@ -41,7 +41,7 @@ namespace MelreRo.FenneVex.Application
             printSource.Add(new ContentProperty()
             {
                 ContentType = ContentTypeEnum.文本,
-                Content = GlobalCacheService.Instance.OnlineOrderPrintConfig.PrintHeaderContent,
+                Content = printConfig.PrintHeaderContent,
                 Font = new Font("Arial", 12, FontStyle.Regular),
                 Brush = new SolidBrush(Color.Black)
             });

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Media;
 using System.Threading.Tasks;
 using MelreRo.FenneVex.Common;
@@ -22,6 +23,12 @@ namespace MelreRo.FenneVex.Application
         /// </summary>
         public void PlaySound(string path)
         {
+            // 没有声卡的 Linux 机器上 Mono 的 SoundPlayer 会一直空转，这时不播放只记日志
+            if (Environment.OSVersion.Platform == PlatformID.Unix && !Directory.Exists("/dev/snd"))
+            {
+                LogUtil.BehaviorLog("没有声音设备，不播放：" + path);
+                return;
+            }
             Task.Factory.StartNew(() =>
             {
                 try
