@@ -58,7 +58,7 @@ namespace MelreRo.FenneVex.Application
             {
                 response = _cashRepository.BarCodePay(programConfig.Key, programConfig.SecretKey, GetPayTypeApiStr(payType) + ".barcode", money, dynamicId, strJsonGoodDetail, GlobalCacheService.Instance.GuidValue);
             }
-            ResultModel<SimplyOrderInfo> result = ToResultModel<SimplyOrderInfo>(response);
+            ResultModel<SimplyOrderInfo> result = response.ToResultModel<SimplyOrderInfo>();
             if (result.Result == ResultCode.成功)
             {
                 result.Data.Is_Fefund = ((JToken)response.Data).Value<int>("is_refund");
@@ -72,7 +72,7 @@ namespace MelreRo.FenneVex.Application
         public ResultModel<OrderItem> GetOrderDetail(string orderId, PayTypeEnum payType)
         {
             ProgramConfig programConfig = GlobalCacheService.Instance.ProgramConfig;
-            return ToResultModel<OrderItem>(_cashRepository.GetOrderDetail(programConfig.Key, programConfig.SecretKey, orderId));
+            return _cashRepository.GetOrderDetail(programConfig.Key, programConfig.SecretKey, orderId).ToResultModel<OrderItem>();
         }
 
         /// <summary>
@@ -81,7 +81,7 @@ namespace MelreRo.FenneVex.Application
         public ResultModel<OrderStatus> GetOrderStatus(string orderId, PayTypeEnum payType)
         {
             ProgramConfig programConfig = GlobalCacheService.Instance.ProgramConfig;
-            ResultModel<OrderStatus> result = ToResultModel<OrderStatus>(_cashRepository.GetOrderStatus(programConfig.Key, programConfig.SecretKey, orderId));
+            ResultModel<OrderStatus> result = _cashRepository.GetOrderStatus(programConfig.Key, programConfig.SecretKey, orderId).ToResultModel<OrderStatus>();
             if (result.Result == ResultCode.成功 && result.Data.PayStatus != 1)
             {
                 result.Result = ResultCode.失败;
@@ -139,7 +139,7 @@ namespace MelreRo.FenneVex.Application
         /// </summary>
         public ResultModel<CashPayOrderInfo> NewCashPay(string method, string key, string money, string remark, string guid, string secretKey, int payType, string arg8, string arg9, string arg10)
         {
-            return ToResultModel<CashPayOrderInfo>(_cashRepository.CashPay(key, secretKey, method, money, remark, guid, payType));
+            return _cashRepository.CashPay(key, secretKey, method, money, remark, guid, payType).ToResultModel<CashPayOrderInfo>();
         }
 
         /// <summary>
@@ -167,7 +167,7 @@ namespace MelreRo.FenneVex.Application
         public ResultModel<SettlementItem> Get_MerSummaryList(string startTime, string endTime)
         {
             ProgramConfig programConfig = GlobalCacheService.Instance.ProgramConfig;
-            return ToResultModel<SettlementItem>(_cashRepository.SummaryList(programConfig.Key, programConfig.SecretKey, ToUnixTime(startTime), ToUnixTime(endTime), GlobalCacheService.Instance.GuidValue));
+            return _cashRepository.SummaryList(programConfig.Key, programConfig.SecretKey, ToUnixTime(startTime), ToUnixTime(endTime), GlobalCacheService.Instance.GuidValue).ToResultModel<SettlementItem>();
         }
 
         /// <summary>
@@ -275,7 +275,7 @@ namespace MelreRo.FenneVex.Application
         private ResultModel<OrderRefundLog> GetOrderRefundLog(string orderId)
         {
             ProgramConfig programConfig = GlobalCacheService.Instance.ProgramConfig;
-            return ToResultModel<OrderRefundLog>(_cashRepository.GetRefundLog(programConfig.Key, programConfig.SecretKey, orderId));
+            return _cashRepository.GetRefundLog(programConfig.Key, programConfig.SecretKey, orderId).ToResultModel<OrderRefundLog>();
         }
 
         /// <summary>
@@ -284,7 +284,7 @@ namespace MelreRo.FenneVex.Application
         private ResultModel<OrderItem> GetOrderDetailByOrderId(string orderId)
         {
             ProgramConfig programConfig = GlobalCacheService.Instance.ProgramConfig;
-            return ToResultModel<OrderItem>(_cashRepository.GetOrderByOrderId(programConfig.Key, programConfig.SecretKey, orderId));
+            return _cashRepository.GetOrderByOrderId(programConfig.Key, programConfig.SecretKey, orderId).ToResultModel<OrderItem>();
         }
 
         #endregion
@@ -314,18 +314,6 @@ namespace MelreRo.FenneVex.Application
                     return "fuiou.wxpay";
             }
             return "pay.alipay";
-        }
-
-        /// <summary>
-        /// 服务器应答转 ResultModel：旧接口 status 1、新接口 status 10000 为成功，成功时 Data 由应答的数据转换
-        /// </summary>
-        private ResultModel<T> ToResultModel<T>(ResponseModel response)
-        {
-            if (response.Status != 1 && response.Status != 10000)
-            {
-                return new ResultModel<T>() { Result = ResultCode.失败, Message = response.Message };
-            }
-            return new ResultModel<T>() { Result = ResultCode.成功, Message = response.Message, Data = ((JToken)response.Data).ToObject<T>() };
         }
 
         /// <summary>

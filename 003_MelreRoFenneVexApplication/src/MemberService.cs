@@ -35,17 +35,17 @@ namespace MelreRo.FenneVex.Application
 
         public ResultModel<MemberInfo> GetMemberDetail(string cardNum)
         {
-            return ToResultModel<MemberInfo>(_memberRepository.GetMemberDetail(Key, SecretKey, cardNum));
+            return _memberRepository.GetMemberDetail(Key, SecretKey, cardNum).ToResultModel<MemberInfo>();
         }
 
         public ResultModel<MemberInfoList> GetMemberList(Page page, string cardId, string keyword)
         {
-            return ToResultModel<MemberInfoList>(_memberRepository.GetMemberList(Key, SecretKey, page, cardId, keyword));
+            return _memberRepository.GetMemberList(Key, SecretKey, page, cardId, keyword).ToResultModel<MemberInfoList>();
         }
 
         public ResultModel<string> CheckPayPassword(int memberId, string password)
         {
-            return ToResultModel(_memberRepository.CheckPayPassword(Key, SecretKey, memberId, password));
+            return _memberRepository.CheckPayPassword(Key, SecretKey, memberId, password).ToResultModel();
         }
 
         #endregion
@@ -54,7 +54,7 @@ namespace MelreRo.FenneVex.Application
 
         public ResultModel<MemberDiscountInfo> MemcComputeDiscount(int memberId, decimal money)
         {
-            return ToResultModel<MemberDiscountInfo>(_memberRepository.MemcOrder(Key, SecretKey, memberId, money));
+            return _memberRepository.MemcOrder(Key, SecretKey, memberId, money).ToResultModel<MemberDiscountInfo>();
         }
 
         public bool PayOrder(int memberId, decimal money, decimal scoreMoney, decimal actualPrice, decimal payPrice, decimal couponMoney, string orderNo, int cardId, string couponId, int score, PayTypeEnum payType, string remark)
@@ -70,12 +70,12 @@ namespace MelreRo.FenneVex.Application
 
         public ResultModel<List<MemberRechargeRule>> GetRuleList()
         {
-            return ToResultModel<List<MemberRechargeRule>>(_memberRepository.GetRuleList(Key, SecretKey));
+            return _memberRepository.GetRuleList(Key, SecretKey).ToResultModel<List<MemberRechargeRule>>();
         }
 
         public ResultModel<string> Recharge(int memberId, decimal money, int ruleId)
         {
-            return ToResultModel(_memberRepository.Recharge(Key, SecretKey, memberId, money, ruleId));
+            return _memberRepository.Recharge(Key, SecretKey, memberId, money, ruleId).ToResultModel();
         }
 
         #endregion
@@ -84,17 +84,17 @@ namespace MelreRo.FenneVex.Application
 
         public ResultModel<List<string>> GetReasons()
         {
-            return ToResultModel<List<string>>(_memberRepository.GetReasons(Key, SecretKey));
+            return _memberRepository.GetReasons(Key, SecretKey).ToResultModel<List<string>>();
         }
 
         public ResultModel<string> ReScore(int memberId, int score, string reason)
         {
-            return ToResultModel(_memberRepository.ReScore(Key, SecretKey, memberId, score, reason));
+            return _memberRepository.ReScore(Key, SecretKey, memberId, score, reason).ToResultModel();
         }
 
         public ResultModel<string> DelScore(int memberId, int score)
         {
-            return ToResultModel(_memberRepository.DelScore(Key, SecretKey, memberId, score));
+            return _memberRepository.DelScore(Key, SecretKey, memberId, score).ToResultModel();
         }
 
         #endregion
@@ -103,12 +103,12 @@ namespace MelreRo.FenneVex.Application
 
         public ResultModel<List<MemberCouponInfo>> GetCouponList()
         {
-            return ToResultModel<List<MemberCouponInfo>>(_memberRepository.GetPlatPassList(Key, SecretKey));
+            return _memberRepository.GetPlatPassList(Key, SecretKey).ToResultModel<List<MemberCouponInfo>>();
         }
 
         public ResultModel<string> SendCoupon(int memberId, int couponId)
         {
-            return ToResultModel(_memberRepository.SendPlatPass(Key, SecretKey, memberId, couponId));
+            return _memberRepository.SendPlatPass(Key, SecretKey, memberId, couponId).ToResultModel();
         }
 
         #endregion
@@ -192,36 +192,6 @@ namespace MelreRo.FenneVex.Application
         #endregion
 
         #region 结果转换
-
-        /// <summary>
-        /// 旧接口应答转结果：status 1 为成功，成功时 data 转为 T
-        /// </summary>
-        private ResultModel<T> ToResultModel<T>(ResponseModel response)
-        {
-            ResultModel<T> result = new ResultModel<T>()
-            {
-                Result = response.Status == 1 ? ResultCode.成功 : ResultCode.失败,
-                Message = response.Message
-            };
-            if (result.Result == ResultCode.成功)
-            {
-                result.Data = ((JToken)response.Data).ToObject<T>();
-            }
-            return result;
-        }
-
-        /// <summary>
-        /// 只看成败的应答转结果，Data 为提示信息
-        /// </summary>
-        private ResultModel<string> ToResultModel(ResponseModel response)
-        {
-            return new ResultModel<string>()
-            {
-                Result = response.Status == 1 ? ResultCode.成功 : ResultCode.失败,
-                Message = response.Message,
-                Data = response.Message
-            };
-        }
 
         #endregion
     }

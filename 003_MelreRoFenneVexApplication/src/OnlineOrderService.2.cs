@@ -70,7 +70,7 @@ namespace MelreRo.FenneVex.Application
         /// </summary>
         public ResultModel<OnlineOrderItem> GetOrderDetail(OnlineOrderTypeEnum orderType, string orderId)
         {
-            return ToResultModel<OnlineOrderItem>(_onlineOrderRepository.GetOrderDetail(Key, SecretKey, orderType, orderId));
+            return _onlineOrderRepository.GetOrderDetail(Key, SecretKey, orderType, orderId).ToResultModel<OnlineOrderItem>();
         }
 
         /// <summary>
@@ -78,7 +78,7 @@ namespace MelreRo.FenneVex.Application
         /// </summary>
         public ResultModel<OnlineOrderItem> UpdateOrderStatus(OnlineOrderTypeEnum orderType, string orderId, int tableId, int dinStatus, int paid, int sent, string logistics, string logisticsId)
         {
-            return ToResultModel<OnlineOrderItem>(_onlineOrderRepository.UpdateOrderStatus(Key, SecretKey, orderType, orderId, tableId, dinStatus, paid, sent, logistics, logisticsId));
+            return _onlineOrderRepository.UpdateOrderStatus(Key, SecretKey, orderType, orderId, tableId, dinStatus, paid, sent, logistics, logisticsId).ToResultModel<OnlineOrderItem>();
         }
 
         #endregion
@@ -103,7 +103,7 @@ namespace MelreRo.FenneVex.Application
         /// </summary>
         public ResultModel<OrderRefundLog> GetRefundlog(string orderId)
         {
-            return ToResultModel<OrderRefundLog>(_onlineOrderRepository.GetRefundlog(Key, SecretKey, orderId));
+            return _onlineOrderRepository.GetRefundlog(Key, SecretKey, orderId).ToResultModel<OrderRefundLog>();
         }
 
         /// <summary>
@@ -111,7 +111,7 @@ namespace MelreRo.FenneVex.Application
         /// </summary>
         public ResultModel<string> RefundMoney(string orderId, int agree, string reason)
         {
-            return ToResultModel(_onlineOrderRepository.RefundMoney(Key, SecretKey, orderId, agree, reason));
+            return _onlineOrderRepository.RefundMoney(Key, SecretKey, orderId, agree, reason).ToResultModel();
         }
 
         /// <summary>
@@ -119,7 +119,7 @@ namespace MelreRo.FenneVex.Application
         /// </summary>
         public ResultModel<string> ClosOrderRefund(string orderId)
         {
-            return ToResultModel(_onlineOrderRepository.ClosOrderRefund(Key, SecretKey, orderId));
+            return _onlineOrderRepository.ClosOrderRefund(Key, SecretKey, orderId).ToResultModel();
         }
 
         #endregion
@@ -202,52 +202,18 @@ namespace MelreRo.FenneVex.Application
         #region 应答转换
 
         /// <summary>
-        /// 应答转结果：成功时 data 转为 T
-        /// </summary>
-        private ResultModel<T> ToResultModel<T>(ResponseModel response)
-        {
-            ResultModel<T> result = new ResultModel<T>()
-            {
-                Result = response.Status == 1 ? ResultCode.成功 : ResultCode.失败,
-                Message = response.Message
-            };
-            if (result.Result == ResultCode.成功)
-            {
-                result.Data = ((JToken)response.Data).ToObject<T>();
-            }
-            return result;
-        }
-
-        /// <summary>
-        /// 只看成败的应答转结果，Data 为提示信息
-        /// </summary>
-        private ResultModel<string> ToResultModel(ResponseModel response)
-        {
-            return new ResultModel<string>()
-            {
-                Result = response.Status == 1 ? ResultCode.成功 : ResultCode.失败,
-                Message = response.Message,
-                Data = response.Message
-            };
-        }
-
-        /// <summary>
         /// 列表应答 {"list":[...],"count":n} 转结果；给了 page 时记下总数
         /// </summary>
         private ResultModel<List<T>> ToListResultModel<T>(ResponseModel response, Page page)
         {
-            ResultModel<List<T>> result = new ResultModel<List<T>>()
-            {
-                Result = response.Status == 1 ? ResultCode.成功 : ResultCode.失败,
-                Message = response.Message
-            };
+            ResultModel<JObject> data = response.ToResultModel<JObject>();
+            ResultModel<List<T>> result = new ResultModel<List<T>>() { Result = data.Result, Message = data.Message };
             if (result.Result == ResultCode.成功)
             {
-                JObject data = (JObject)response.Data;
-                result.Data = data["list"].ToObject<List<T>>();
+                result.Data = data.Data["list"].ToObject<List<T>>();
                 if (page != null)
                 {
-                    page.DataCount = (int)data["count"];
+                    page.DataCount = (int)data.Data["count"];
                 }
             }
             return result;

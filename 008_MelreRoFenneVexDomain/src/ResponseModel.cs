@@ -1,3 +1,6 @@
+using MelreRo.FenneVex.Domain.Enum;
+using Newtonsoft.Json.Linq;
+
 namespace MelreRo.FenneVex.Domain
 {
     /// <summary>
@@ -19,5 +22,30 @@ namespace MelreRo.FenneVex.Domain
         /// 返回数据(有data时为data,否则为整个返回对象)
         /// </summary>
         public object Data { get; set; }
+
+        /// <summary>
+        /// 转为服务结果：旧接口 status 1、新接口 status 10000 为成功，成功时 Data 由返回数据转换
+        /// </summary>
+        public ResultModel<T> ToResultModel<T>()
+        {
+            if (Status != 1 && Status != 10000)
+            {
+                return new ResultModel<T>() { Result = ResultCode.失败, Message = Message };
+            }
+            return new ResultModel<T>() { Result = ResultCode.成功, Message = Message, Data = ((JToken)Data).ToObject<T>() };
+        }
+
+        /// <summary>
+        /// 只看成败的结果，Data 为提示信息
+        /// </summary>
+        public ResultModel<string> ToResultModel()
+        {
+            return new ResultModel<string>()
+            {
+                Result = Status == 1 || Status == 10000 ? ResultCode.成功 : ResultCode.失败,
+                Message = Message,
+                Data = Message
+            };
+        }
     }
 }
