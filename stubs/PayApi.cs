@@ -8,7 +8,7 @@
 // 数据在 data.json 的 payments（订单）、staff（店员：login_name、password、uid、job、rule_id、rule_list、bills）、
 // shop（设备名与门店开关）、payChannels（通道开关，值为 "0"/"1"）、settlements（结算记录）节。
 // 规则：付款码是 18 位数字，前两位 25–30 支付宝、10–15 微信、31 百度钱包、51 翼支付，且须与 method 的钱包一致；
-// 条码订单金额不超过 1000 时当即付款，超过时要顾客输密码（状态查询两次后才付款）；二维码订单只由 customer-pay 付款；
+// 条码订单金额不超过 1000 时当即付款，超过时要顾客在手机上输密码；二维码订单和这样的条码订单只由 customer-pay 付款；
 // 未付款的订单可撤销（paystatus 2）；退款不能超过剩余实收（pri_paymoney），要带授权店员登录得到的 mid
 // （商户号，即商户 key）；paytype 1 条码、0 二维码、2 现金；汇总只算已付款订单（撤销金额算已撤销订单），本班 = 还没结算过的订单。
 // 金额两位小数，时间是 Unix 秒。
@@ -37,7 +37,7 @@ namespace MelreRo.FenneVex.Stubs
             Route(PayHost + "/stub/customer-pay", p =>
             {
                 var order = FindPayment(Param(p, "orderid"));
-                if (order == null || (int)order["paytype"] != 0) return NewFail("二维码订单不存在");
+                if (order == null || (int)order["paytype"] == 2) return NewFail("订单不存在");
                 if ((int)order["paystatus"] != 0) return NewFail((int)order["paystatus"] == 1 ? "订单已付款" : "订单已撤销");
                 order["paystatus"] = 1;
                 order["paytime"] = Now();
@@ -76,16 +76,6 @@ namespace MelreRo.FenneVex.Stubs
                 if (!Signed(p)) return Fail("签名错误");
                 var order = FindPayment(Param(p, "orderid"));
                 if (order == null) return Fail("订单不存在");
-                // 顾客在手机上输密码：每查一次少一次，查满后付款
-                if ((int)order["paystatus"] == 0 && (int)order["pending"] > 0)
-                {
-                    order["pending"] = (int)order["pending"] - 1;
-                    if ((int)order["pending"] == 0)
-                    {
-                        order["paystatus"] = 1;
-                        order["paytime"] = Now();
-                    }
-                }
                 var status = new JObject();
                 foreach (string name in new[] { "orderid", "buyer_account", "paystatus", "paytime", "pri_paymoney", "is_refund", "coupondiscount", "storediscount", "dis_name", "totalmoney" })
                 {
@@ -105,7 +95,6 @@ namespace MelreRo.FenneVex.Stubs
                 if (order == null) return Fail("订单不存在");
                 if ((int)order["paystatus"] != 0) return Fail((int)order["paystatus"] == 1 ? "订单已付款，不能撤销" : "订单已撤销");
                 order["paystatus"] = 2;
-                order["pending"] = 0;
                 order["canceltime"] = Now();
                 return Ok(PublicPayment(order));
             });
@@ -268,7 +257,6 @@ namespace MelreRo.FenneVex.Stubs
         {
             var result = (JObject)order.DeepClone();
             result.Remove("refunds");
-            result.Remove("pending");
             result.Remove("settled");
             return result;
         }
@@ -322,7 +310,6 @@ namespace MelreRo.FenneVex.Stubs
                 ["nickname"] = Data["merchant"]["nickname"],
                 ["shopname"] = Data["merchant"]["shopname"],
                 ["settled"] = 0,
-                ["pending"] = 0,
                 ["refunds"] = new JArray()
             };
             payments.Add(order);
@@ -356,11 +343,7 @@ namespace MelreRo.FenneVex.Stubs
             if (kind == "barcode")
             {
                 order["buyer_account"] = code.Substring(0, 4) + "****" + code.Substring(14);
-                if (money > 1000)
-                {
-                    order["pending"] = 2;
-                }
-                else
+                if (money <= 1000)
                 {
                     order["paystatus"] = 1;
                     order["paytime"] = order["addtime"];

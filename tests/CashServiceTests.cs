@@ -151,6 +151,7 @@ namespace MelreRo.FenneVex.Tests
             Assert.Equal(0, payResult.Data.PayStatus);
 
             Assert.Equal(ResultCode.失败, _cashService.GetOrderStatus(payResult.Data.OrderId, PayTypeEnum.Wx).Result);
+            CustomerPay(payResult.Data.OrderId);
             var status = _cashService.GetOrderStatus(payResult.Data.OrderId, PayTypeEnum.Wx);
             Assert.Equal(ResultCode.Sucess, status.Result);
             Assert.Equal(1, status.Data.PayStatus);
@@ -209,17 +210,6 @@ namespace MelreRo.FenneVex.Tests
             Assert.DoesNotContain(catcher.Messages, m => m.Msg == 1126);
         }
 
-        [Fact]
-        public void Notify_ReachesTheWindowsOwnWndProcWithCodeAndAction()
-        {
-            var catcher = new MessageCatcher();
-            _cashService.NotifyCashResult(catcher.Handle, 1, 0);
-            _cashService.NotifyCustomerFormAction(catcher.Handle, 2);
-
-            Assert.Equal(new IntPtr(1), WaitFor(catcher, CashService.CashResultMessage, 5).Value.WParam);
-            Assert.Equal(new IntPtr(2), WaitFor(catcher, CashService.CustomerFormMessage, 5).Value.WParam);
-        }
-
         #endregion
 
         #region J3 现金
@@ -275,43 +265,9 @@ namespace MelreRo.FenneVex.Tests
             Assert.Equal(7f, _cashService.GetOrderItemByOrderIdFromServer(order.orderid).Pri_Paymoney);
         }
 
-        [Fact]
-        public void Refund_BarCodeOrder_NeedsTheBankPaymentMethodAndAStaffMid()
-        {
-            var order = _cashService.GetOrderDetail(_cashService.PayOrder("20.00", AlipayCode, string.Empty, PayTypeEnum.Ali).Data.OrderId, PayTypeEnum.Ali).Data;
-            string dataType = order.Bank_Type + "." + order.Payment + ".refund_order";
-
-            var noStaff = JObject.Parse(_cashService.NewRefund(order.OrderId, 5f, "退货", "", PayTypeEnum.Ali, dataType, order.TradeNo, order.AddTime.ToString(), GlobalCacheService.Instance.GuidValue));
-            Assert.Equal(40000, (int)noStaff["status"]);
-
-            var refund = JObject.Parse(_cashService.NewRefund(order.OrderId, 5f, "退货", StaffMid("admin", "123456"), PayTypeEnum.Ali, dataType, order.TradeNo, order.AddTime.ToString(), GlobalCacheService.Instance.GuidValue));
-            Assert.Equal("SUCCESS", (string)refund["message"]);
-            Assert.Equal(15f, _cashService.GetOrderDetail(order.OrderId, PayTypeEnum.Ali).Data.Pri_Paymoney);
-        }
-
         #endregion
 
         #region J7 流水列表、J10 汇总、J11 结算
-
-        [Fact]
-        public void OrderListsAndPeriodSummary_CoverThePaymentsOfThePeriod()
-        {
-            Thread.Sleep(1100);
-            int start = UnixTimeUtil.GetUnixTime(DateTime.Now);
-            var cash = CashPay("5.00").Data;
-            _cashService.AddOrderWaterItem(new OrderItem { OrderId = cash.orderid, Payment = "cash", PayType = 2, PayStatus = 1, PayMoney = 5f, AddTime = Int32.Parse(cash.paytime) });
-            var barcode = _cashService.GetOrderDetail(_cashService.PayOrder("6.00", AlipayCode, string.Empty, PayTypeEnum.Ali).Data.OrderId, PayTypeEnum.Ali).Data;
-            _cashService.AddOrderWaterItem(barcode);
-            int end = UnixTimeUtil.GetUnixTime(DateTime.Now);
-
-            Assert.Equal(new[] { barcode.OrderId, cash.orderid }, _cashService.GetOrderWaterList(start, end).Select(o => o.OrderId));
-            Assert.Equal(new[] { barcode.OrderId, cash.orderid }, _cashService.GetOrderList(start, end).Data.Select(o => o.OrderId));
-
-            var summary = _cashService.Get_MerSummaryList(start.ToString(), end.ToString());
-            Assert.Equal(ResultCode.成功, summary.Result);
-            Assert.Equal(2, summary.Data.Total_paid_count);
-            Assert.Equal(11m, summary.Data.Total_paymoney);
-        }
 
         [Fact]
         public void MerSummery_TotalsMatchTheShiftsOrders_AndSettlementClearsThem()

@@ -162,12 +162,12 @@ namespace MelreRo.FenneVex.Application
         }
 
         /// <summary>
-        /// 时间段汇总（收银插件的汇总查询），时间为 Unix 秒或 "yyyy-MM-dd HH:mm:ss"
+        /// 时间段汇总（收银插件的汇总查询），时间为 Unix 秒
         /// </summary>
         public ResultModel<SettlementItem> Get_MerSummaryList(string startTime, string endTime)
         {
             ProgramConfig programConfig = GlobalCacheService.Instance.ProgramConfig;
-            return _cashRepository.SummaryList(programConfig.Key, programConfig.SecretKey, ToUnixTime(startTime), ToUnixTime(endTime), GlobalCacheService.Instance.GuidValue).ToResultModel<SettlementItem>();
+            return _cashRepository.SummaryList(programConfig.Key, programConfig.SecretKey, int.Parse(startTime), int.Parse(endTime), GlobalCacheService.Instance.GuidValue).ToResultModel<SettlementItem>();
         }
 
         /// <summary>
@@ -176,12 +176,8 @@ namespace MelreRo.FenneVex.Application
         public ResultModel<List<OrderItem>> GetOrderList(int startTime, int endTime)
         {
             ProgramConfig programConfig = GlobalCacheService.Instance.ProgramConfig;
-            ResponseModel response = _cashRepository.GetAllOrderList(programConfig.Key, programConfig.SecretKey, startTime, endTime);
-            if (response.Status != 1)
-            {
-                return new ResultModel<List<OrderItem>>() { Result = ResultCode.失败, Message = response.Message };
-            }
-            return new ResultModel<List<OrderItem>>() { Result = ResultCode.成功, Message = response.Message, Data = ((JToken)response.Data)["list"].ToObject<List<OrderItem>>() };
+            ResultModel<JObject> result = _cashRepository.GetAllOrderList(programConfig.Key, programConfig.SecretKey, startTime, endTime).ToResultModel<JObject>();
+            return new ResultModel<List<OrderItem>>() { Result = result.Result, Message = result.Message, Data = result.Data?["list"].ToObject<List<OrderItem>>() };
         }
 
         #endregion
@@ -304,14 +300,6 @@ namespace MelreRo.FenneVex.Application
                     return "pay.bdpay";
                 case PayTypeEnum.BestPay:
                     return "pay.best";
-                case PayTypeEnum.MyBankAlipay:
-                    return "mybank.alipay";
-                case PayTypeEnum.MyBankWeChat:
-                    return "mybank.wxpay";
-                case PayTypeEnum.FYAlipay:
-                    return "fuiou.alipay";
-                case PayTypeEnum.FUIOUWXPAY:
-                    return "fuiou.wxpay";
             }
             return "pay.alipay";
         }
@@ -326,15 +314,6 @@ namespace MelreRo.FenneVex.Application
                 return new JObject { ["status"] = response.Status, ["message"] = response.Message }.ToString();
             }
             return response.Data.ToString();
-        }
-
-        /// <summary>
-        /// Unix 秒或 "yyyy-MM-dd HH:mm:ss" 文本转 Unix 秒
-        /// </summary>
-        private int ToUnixTime(string time)
-        {
-            int unixTime;
-            return int.TryParse(time, out unixTime) ? unixTime : UnixTimeUtil.GetUnixTime(DateTime.Parse(time));
         }
 
         #endregion

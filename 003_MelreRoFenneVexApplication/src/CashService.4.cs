@@ -19,12 +19,8 @@ namespace MelreRo.FenneVex.Application
         {
             var programConfig = GlobalCacheService.Instance.ProgramConfig;
             var repository = new CommonResultRepository();
-            var response = repository.Request(ServerUrlConfig.GetSinCouponUrl, repository.GetParameters(programConfig.Key, programConfig.SecretKey), true);
-            if (response.Status != 10000)
-            {
-                return new ResultModel<List<AliCouponInfo>>() { Result = ResultCode.失败, Message = response.Message };
-            }
-            return new ResultModel<List<AliCouponInfo>>() { Result = ResultCode.成功, Data = ((JObject)response.Data)["list"].ToObject<List<AliCouponInfo>>() };
+            var result = repository.Request(ServerUrlConfig.GetSinCouponUrl, repository.GetParameters(programConfig.Key, programConfig.SecretKey), true).ToResultModel<JObject>();
+            return new ResultModel<List<AliCouponInfo>>() { Result = result.Result, Message = result.Message, Data = result.Data?["list"].ToObject<List<AliCouponInfo>>() };
         }
 
         #endregion

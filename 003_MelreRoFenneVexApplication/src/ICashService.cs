@@ -55,7 +55,7 @@ namespace MelreRo.FenneVex.Application
         string Get_MerSummery(string key, string secretKey, string method, string mid, string startTime, string endTime, string guid);
 
         /// <summary>
-        /// 时间段汇总（时间为 Unix 秒或 "yyyy-MM-dd HH:mm:ss"）
+        /// 时间段汇总（时间为 Unix 秒）
         /// </summary>
         ResultModel<SettlementItem> Get_MerSummaryList(string startTime, string endTime);
 

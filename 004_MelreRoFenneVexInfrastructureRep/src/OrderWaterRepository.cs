@@ -7,13 +7,10 @@ using MelreRo.FenneVex.Domain.Model;
 namespace MelreRo.FenneVex.Infrastructure.Repository
 {
     /// <summary>
-    /// 本地收银流水：SQLite 表 OrderItem（列即 OrderItem 的属性），第一次使用时建表
+    /// 本地收银流水：SQLite 表 OrderItem（列即 OrderItem 的属性）
     /// </summary>
     public class OrderWaterRepository : SqliteCommon, IRepository
     {
-        private const string CreateTable =
-            "create table if not exists OrderItem (OrderId text primary key, ShopName text, NickName text, Company text, PayMoney real, CouponDiscount real, StoreDiscount real, Pri_Paymoney real, RefundMoney real, TotalMoney real, SuMoney real, SuNum integer, Buyer_Account text, AddTime integer, PayTime integer, RefundTime integer, PayStatus integer, Payment text, PayType integer, Is_Refund integer, RefundNum integer, Reason text, Dis_Name text, Remarks text, Bank_Type text, TradeNo text, IsPrint integer)";
-
         private static readonly string[] _columns =
         {
             "ShopName", "NickName", "Company", "PayMoney", "CouponDiscount", "StoreDiscount", "Pri_Paymoney", "RefundMoney", "TotalMoney",
@@ -22,23 +19,13 @@ namespace MelreRo.FenneVex.Infrastructure.Repository
         };
 
         /// <summary>
-        /// 打开连接并确保 OrderItem 表存在
-        /// </summary>
-        private IDbConnection OpenConn()
-        {
-            IDbConnection conn = Conn();
-            conn.Execute(CreateTable);
-            return conn;
-        }
-
-        /// <summary>
         /// 新增流水
         /// </summary>
         public void AddOrderItem(OrderItem orderItem)
         {
             string sql = string.Format("insert into OrderItem (OrderId, {0}) values (@OrderId, {1})",
                 string.Join(", ", _columns), string.Join(", ", _columns.Select(c => "@" + c)));
-            using (IDbConnection conn = OpenConn())
+            using (IDbConnection conn = Conn())
             {
                 conn.Execute(sql, orderItem);
             }
@@ -51,7 +38,7 @@ namespace MelreRo.FenneVex.Infrastructure.Repository
         {
             string sql = string.Format("update OrderItem set {0} where OrderId = @OrderId",
                 string.Join(", ", _columns.Select(c => c + " = @" + c)));
-            using (IDbConnection conn = OpenConn())
+            using (IDbConnection conn = Conn())
             {
                 conn.Execute(sql, orderItem);
             }
@@ -62,7 +49,7 @@ namespace MelreRo.FenneVex.Infrastructure.Repository
         /// </summary>
         public OrderItem GetOrderItemByOrderId(string orderId)
         {
-            using (IDbConnection conn = OpenConn())
+            using (IDbConnection conn = Conn())
             {
                 return conn.Query<OrderItem>("select * from OrderItem where OrderId = @OrderId", new { OrderId = orderId }).FirstOrDefault();
             }
@@ -73,7 +60,7 @@ namespace MelreRo.FenneVex.Infrastructure.Repository
         /// </summary>
         public List<OrderItem> GetOrderItemList(int startTime, int endTime)
         {
-            using (IDbConnection conn = OpenConn())
+            using (IDbConnection conn = Conn())
             {
                 return conn.Query<OrderItem>("select * from OrderItem where AddTime >= @StartTime and AddTime <= @EndTime order by AddTime desc, rowid desc",
                     new { StartTime = startTime, EndTime = endTime }).ToList();
