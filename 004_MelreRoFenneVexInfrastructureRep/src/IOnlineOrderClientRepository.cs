@@ -12,8 +12,6 @@ namespace MelreRo.FenneVex.Infrastructure.Repository
     {
         int AddOrUpdateOnlineOrderItemBatch(OnlineOrderTypeEnum onlineOrderType, List<OnlineOrderItem> listItem);
 
-        OnlineOrderItem GetOnlineOrderDetailByOrderId(OnlineOrderTypeEnum onlineOrderType, string orderId);
-
         int UpdateOnlineOrderItem(OnlineOrderItem orderItem);
 
         List<OnlineOrderItem> GetOnlineOrderItemList(OnlineOrderTypeEnum onlineOrderType, Page page);
@@ -21,8 +19,6 @@ namespace MelreRo.FenneVex.Infrastructure.Repository
         List<OnlineOrderItem> SearchOrderList(OnlineOrderTypeEnum orderType, string content, int payStatus, int orderStatus, Page page);
 
         int GetLastOrderTime(OnlineOrderTypeEnum onlineOrderType, string starttime, string endtime);
-
-        OnlineOrderItem GetLastOrder();
 
         List<OnlineOrderItem> GetOrderList(List<string> listOrderIds);
     }
