@@ -91,9 +91,14 @@ namespace MelreRo.FenneVex.Stubs
                 return Ok(FindOrder((string)code["orderid"], null));
             });
 
-            // 待处理的买家退款申请（status 0）
-            Route(OldHost + "/UserApi/Order/getOrderRefund", p => !Signed(p) ? Fail("签名错误")
-                : Ok(PageOf(Data["orderRefunds"].Where(x => (int)x["status"] == 0), p)));
+            // 新的待处理买家退款申请（status 0）：每条只交出一次（记下 handed），之后加的在下次轮询交出
+            Route(OldHost + "/UserApi/Order/getOrderRefund", p =>
+            {
+                if (!Signed(p)) return Fail("签名错误");
+                var refunds = Data["orderRefunds"].Where(x => (int)x["status"] == 0 && x["handed"] == null).ToList();
+                refunds.ForEach(x => x["handed"] = 1);
+                return Ok(PageOf(refunds, p));
+            });
 
             Route(OldHost + "/UserApi/Index/ajaxGetRefundlog", p =>
             {

@@ -95,7 +95,7 @@ namespace MelreRo.FenneVex.Stubs
                 if (order == null) return Fail("订单不存在");
                 if ((int)order["paystatus"] != 0) return Fail((int)order["paystatus"] == 1 ? "订单已付款，不能撤销" : "订单已撤销");
                 order["paystatus"] = 2;
-                order["canceltime"] = Now();
+                order["refundtime"] = Now(); // 撤销单的撤销时间读 refundtime
                 return Ok(PublicPayment(order));
             });
 

@@ -102,6 +102,10 @@ namespace MelreRo.FenneVex.Tests
                 Assert.Equal(19, retail.Count);
                 Assert.Equal(retail.Take(13), window.GridOrderIds());
                 Assert.Equal("19", window.Ui(() => window.Field<Label>("lblPageTotalCount").Text));
+                // 新订单红字，只到下一次更新：再更新一次没有新订单，就没有红字行
+                Assert.Contains(System.Drawing.Color.Red, window.RowColors());
+                window.UpdateOrders();
+                Assert.DoesNotContain(System.Drawing.Color.Red, window.RowColors());
                 window.Ui(() => window.Click(window.Field<Label>("lblNext")));
                 Assert.Equal(retail.Skip(13), window.GridOrderIds());
 
@@ -258,6 +262,19 @@ namespace MelreRo.FenneVex.Tests
             public List<string> GridOrderIds()
             {
                 return Ui(() => Field<DataGridViewEx>("dgvDataList").Rows.Cast<DataGridViewRow>().Select(x => ((OnlineOrderItem)x.Tag).OrderId).ToList());
+            }
+
+            /// <summary>
+            /// 画一遍表格后各行的字色
+            /// </summary>
+            public List<System.Drawing.Color> RowColors()
+            {
+                return Ui(() =>
+                {
+                    var grid = Field<DataGridViewEx>("dgvDataList");
+                    grid.Refresh();
+                    return grid.Rows.Cast<DataGridViewRow>().Select(x => x.DefaultCellStyle.ForeColor).ToList();
+                });
             }
 
             public string Cell(int row, string column)

@@ -128,6 +128,8 @@ namespace MelreRo.FenneVex.Tests
         [Fact]
         public void J3_CashWithRemarkEndsPaid()
         {
+            GlobalCacheService.Instance.PrintConfig.PrintName = "PDF";
+            GlobalCacheService.Instance.Session = new SessionInfo { LoginName = "cashier01" };
             using (var window = new PayWindow("20.00"))
             {
                 window.Ui(() => window.Frm.BeginInvoke(new Action(() => window.Find<Button>("btnCash", "PayChannelControl").PerformClick())));
@@ -139,12 +141,14 @@ namespace MelreRo.FenneVex.Tests
                     Assert.Equal("请输入正确的实收金额", window.Ui(() => tip.Text));
                     Assert.True(window.Ui(() => cashForm.Visible));
                 }
-                window.Ui(() =>
+                // 商户联和顾客联都印出这笔付款的支付时间
+                var receipts = PdfOutput.TextOf(() => window.Ui(() =>
                 {
                     window.Find<TextBox>("txtAmount", cashForm).Text = "20.00";
                     window.Find<TextBox>("txtRemark", cashForm).Text = "找零0元";
                     window.Find<Button>("btnOk", cashForm).PerformClick();
-                });
+                }), 2);
+                Assert.Equal(2, receipts.Split(new[] { "支付时间：" + DateTime.Now.ToString("yyyy-MM-dd") }, StringSplitOptions.None).Length - 1);
                 window.WaitClosed();
                 Assert.Equal(1, window.Frm.EndCode);
                 Assert.Equal(1, window.Frm.Result.PayStatus);

@@ -71,6 +71,7 @@ namespace MelreRo.FenneVex.Module.MobilePay
                 orderItem.PayType = 2;
                 orderItem.Remarks = form.Remark;
                 orderItem.AddTime = Int32.Parse(ret.Data.paytime);
+                orderItem.PayTime = orderItem.AddTime;
                 if (ret.Result == ResultCode.Success)
                 {
                     // PayStatus is 1 on success and 2 on any other result; the success sound plays

@@ -526,7 +526,7 @@ namespace MelreRo.FenneVex.Plugin.OnlineOrder
                 }
                 this.Invoke(new Action(() =>
                 {
-                    dicNewOrderItem.AddRange(newOrders);
+                    dicNewOrderItem = newOrders;
                     // 当前类型的新订单就显示在列表里（红字），标签不再标红
                     int count;
                     _dicNewOrderItem.TryRemove(_orderType, out count);
