@@ -149,7 +149,7 @@ namespace MelreRo.FenneVex.Application
         public string NewRefund(string orderId, float refundMoney, string reason, string staffId, PayTypeEnum payType, string dataType, string tradeNo, string addTime, string guid)
         {
             ProgramConfig programConfig = GlobalCacheService.Instance.ProgramConfig;
-            return ToJsonText(_cashRepository.Refund(programConfig.Key, programConfig.SecretKey, dataType, orderId, refundMoney.ToString("F2"), reason, staffId, (int)payType, tradeNo, addTime, guid));
+            return _cashRepository.Refund(programConfig.Key, programConfig.SecretKey, dataType, orderId, refundMoney.ToString("F2"), reason, staffId, (int)payType, tradeNo, addTime, guid).ToJsonText();
         }
 
         /// <summary>
@@ -158,7 +158,7 @@ namespace MelreRo.FenneVex.Application
         /// </summary>
         public string Get_MerSummery(string key, string secretKey, string method, string mid, string startTime, string endTime, string guid)
         {
-            return ToJsonText(_cashRepository.MerSummary(key, secretKey, method, mid, startTime, endTime, guid));
+            return _cashRepository.MerSummary(key, secretKey, method, mid, startTime, endTime, guid).ToJsonText();
         }
 
         /// <summary>
@@ -302,18 +302,6 @@ namespace MelreRo.FenneVex.Application
                     return "pay.best";
             }
             return "pay.alipay";
-        }
-
-        /// <summary>
-        /// 服务器应答的 JSON 文本；请求失败（没有应答）时为 {"status":-1,"message":错误}
-        /// </summary>
-        private string ToJsonText(ResponseModel response)
-        {
-            if (response.Data == null)
-            {
-                return new JObject { ["status"] = response.Status, ["message"] = response.Message }.ToString();
-            }
-            return response.Data.ToString();
         }
 
         #endregion

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
+using MelreRo.FenneVex.Common;
 using MelreRo.FenneVex.Common.PrintHelper;
 using MelreRo.FenneVex.Domain;
 using MelreRo.FenneVex.Domain.Config;
@@ -33,10 +35,6 @@ namespace MelreRo.FenneVex.Application
         public ResultModel<string> PrintTitle(OrderItem orderItem, PrintTypeEnum printType, Dictionary<string, Image> imageDic)
         {
             var printConfig = GlobalCacheService.Instance.PrintConfig;
-            if (printConfig.PrintName == "关闭打印功能")
-            {
-                return new ResultModel<string>() { Result = ResultCode.失败, Message = "打印功能已关闭" };
-            }
             var printSource = new List<ContentProperty>();
             printSource.Add(new ContentProperty()
             {
@@ -54,75 +52,45 @@ namespace MelreRo.FenneVex.Application
         /// </summary>
         public ResultModel<string> SummaryPrint(object summaryModel, string startTime, string endTime)
         {
-            var printConfig = GlobalCacheService.Instance.PrintConfig;
-            if (printConfig.PrintName == "关闭打印功能")
+            return PrintTotals("汇总单", new List<string>()
             {
-                return new ResultModel<string>() { Result = ResultCode.失败, Message = "打印功能已关闭" };
-            }
-            var settlementItem = (SettlementItem)summaryModel;
+                string.Format("开始时间：{0}", startTime),
+                string.Format("结束时间：{0}", endTime),
+                string.Format("打印时间：{0}", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"))
+            }, (SettlementItem)summaryModel);
+        }
+
+        /// <summary>
+        /// 打印合计单（汇总单、结算单）：标题，门店、终端和 timeLines，各项合计，操作店员
+        /// </summary>
+        public static ResultModel<string> PrintTotals(string title, List<string> timeLines, SettlementItem settlementItem)
+        {
+            var printConfig = GlobalCacheService.Instance.PrintConfig;
             var printSource = new List<ContentProperty>();
             printSource.Add(new ContentProperty()
             {
                 ContentType = ContentTypeEnum.文本,
-                Content = "汇总单",
+                Content = title,
                 Font = new Font("Arial", 12, FontStyle.Regular),
                 Brush = new SolidBrush(Color.Black)
             });
-            var lines = new List<string>()
+            timeLines.InsertRange(0, new[]
             {
                 string.Format("门店：{0}", GlobalCacheService.Instance.ShopConfig.ShopName),
-                string.Format("收款终端：{0}", GlobalCacheService.Instance.ShopConfig.DeviceName),
-                string.Format("开始时间：{0}", startTime),
-                string.Format("结束时间：{0}", endTime)
-            };
-            lines.ForEach(line => printSource.Add(new ContentProperty()
-            {
-                ContentType = ContentTypeEnum.文本,
-                Content = line,
-                Font = new Font("Arial", 8, FontStyle.Regular),
-                Brush = new SolidBrush(Color.Black)
-            }));
-            printSource.Add(new ContentProperty()
-            {
-                ContentType = ContentTypeEnum.分割线,
-                Content = "-",
-                Font = new Font("Arial", 8, FontStyle.Regular),
-                Brush = new SolidBrush(Color.Black)
+                string.Format("收款终端：{0}", GlobalCacheService.Instance.ShopConfig.DeviceName)
             });
-            lines = new List<string>()
+            AddTextLines(printSource, timeLines);
+            AddSplitLine(printSource);
+            AddTextLines(printSource, new List<string>()
             {
                 string.Format("收款笔数：{0}", settlementItem.Total_paid_count),
                 string.Format("订单金额：{0}", settlementItem.Total_paymoney.ToString("f2")),
                 string.Format("实收金额：{0}", settlementItem.Total_pri_paymoney.ToString("f2")),
                 string.Format("退款金额：{0}", settlementItem.Total_refund_money.ToString("f2")),
                 string.Format("撤销金额：{0}", settlementItem.Total_cancel_money.ToString("f2"))
-            };
-            lines.ForEach(line => printSource.Add(new ContentProperty()
-            {
-                ContentType = ContentTypeEnum.文本,
-                Content = line,
-                Font = new Font("Arial", 8, FontStyle.Regular),
-                Brush = new SolidBrush(Color.Black)
-            }));
-            printSource.Add(new ContentProperty()
-            {
-                ContentType = ContentTypeEnum.分割线,
-                Content = "-",
-                Font = new Font("Arial", 8, FontStyle.Regular),
-                Brush = new SolidBrush(Color.Black)
             });
-            lines = new List<string>()
-            {
-                string.Format("打印时间：{0}", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")),
-                string.Format("操作店员：{0}", GlobalCacheService.Instance.Session.LoginName)
-            };
-            lines.ForEach(line => printSource.Add(new ContentProperty()
-            {
-                ContentType = ContentTypeEnum.文本,
-                Content = line,
-                Font = new Font("Arial", 8, FontStyle.Regular),
-                Brush = new SolidBrush(Color.Black)
-            }));
+            AddSplitLine(printSource);
+            AddTextLines(printSource, new List<string>() { string.Format("操作店员：{0}", GlobalCacheService.Instance.Session.LoginName) });
             PrintNullLine(printConfig, printSource);
             return PrintUtil.Print(printConfig.PrintName, printSource);
         }
@@ -132,9 +100,17 @@ namespace MelreRo.FenneVex.Application
         #region 打印辅助
 
         /// <summary>
+        /// 支付方式代码与显示名
+        /// </summary>
+        private static readonly Dictionary<string, string> _payTypeNames = new Dictionary<string, string>()
+        {
+            { "alipay", "支付宝" }, { "wxpay", "微信" }, { "bdpay", "百度钱包" }, { "best", "翼支付" }, { "cash", "现金" }
+        };
+
+        /// <summary>
         /// 支付方式代码（alipay、wxpay …）转枚举，未知代码为 None
         /// </summary>
-        private PayTypeEnum GetPayTypeEnum(string payment)
+        public static PayTypeEnum GetPayTypeEnum(string payment)
         {
             switch (payment)
             {
@@ -155,38 +131,28 @@ namespace MelreRo.FenneVex.Application
         /// <summary>
         /// 支付方式显示名，未知代码原样显示
         /// </summary>
-        private string GetPayTypeName(string payment)
+        public static string GetPayTypeName(string payment)
         {
-            switch (GetPayTypeEnum(payment))
-            {
-                case PayTypeEnum.Alipay:
-                    return "支付宝";
-                case PayTypeEnum.Wxpay:
-                    return "微信";
-                case PayTypeEnum.BdPay:
-                    return "百度钱包";
-                case PayTypeEnum.BestPay:
-                    return "翼支付";
-                case PayTypeEnum.Cash:
-                    return "现金";
-            }
-            return payment;
+            string name;
+            return payment != null && _payTypeNames.TryGetValue(payment, out name) ? name : payment;
         }
 
         /// <summary>
-        /// unix 时间（秒）转显示时间
+        /// 支付方式显示名转代码（GetPayTypeName 的反向），未知名称原样返回
         /// </summary>
+        public static string GetPayTypeValue(string payTypeName)
+        {
+            return _payTypeNames.FirstOrDefault(x => x.Value == payTypeName).Key ?? payTypeName;
+        }
+
         private string ConvertTimeToString(string unixTime)
         {
-            return ConvertTimeToString(int.Parse(unixTime));
+            return UnixTimeUtil.ToTimeString(int.Parse(unixTime));
         }
 
-        /// <summary>
-        /// unix 时间（秒）转显示时间（本地时间 yyyy-MM-dd HH:mm:ss）
-        /// </summary>
         private string ConvertTimeToString(int unixTime)
         {
-            return DateTimeOffset.FromUnixTimeSeconds(unixTime).LocalDateTime.ToString("yyyy-MM-dd HH:mm:ss");
+            return UnixTimeUtil.ToTimeString(unixTime);
         }
 
         /// <summary>
@@ -221,6 +187,14 @@ namespace MelreRo.FenneVex.Application
             {
                 lines.Add(string.Format("门店优惠：{0}", orderItem.StoreDiscount));
             }
+            AddTextLines(printSource, lines);
+        }
+
+        /// <summary>
+        /// 加文本行（8 号字）
+        /// </summary>
+        private static void AddTextLines(List<ContentProperty> printSource, List<string> lines)
+        {
             lines.ForEach(line => printSource.Add(new ContentProperty()
             {
                 ContentType = ContentTypeEnum.文本,
@@ -231,9 +205,23 @@ namespace MelreRo.FenneVex.Application
         }
 
         /// <summary>
+        /// 加分割线
+        /// </summary>
+        private static void AddSplitLine(List<ContentProperty> printSource)
+        {
+            printSource.Add(new ContentProperty()
+            {
+                ContentType = ContentTypeEnum.分割线,
+                Content = "-",
+                Font = new Font("Arial", 8, FontStyle.Regular),
+                Brush = new SolidBrush(Color.Black)
+            });
+        }
+
+        /// <summary>
         /// 加一行空行（小票之间留白）
         /// </summary>
-        private void PrintNullLine(PrintConfig printConfig, List<ContentProperty> printSource)
+        private static void PrintNullLine(PrintConfig printConfig, List<ContentProperty> printSource)
         {
             printSource.Add(new ContentProperty()
             {

@@ -10,9 +10,6 @@ namespace MelreRo.FenneVex.Application
     {
         private static readonly ColorService _instance = new ColorService();
 
-        private Color _normalColor = Color.FromArgb(0, 122, 204);
-        private ColorType _colorType = ColorType.blue;
-
         public static ColorService Instance
         {
             get { return _instance; }
@@ -28,46 +25,15 @@ namespace MelreRo.FenneVex.Application
         /// </summary>
         public Color NormalColor
         {
-            get { return _normalColor; }
-            set
-            {
-                _normalColor = value;
-                RaiseAppColorChanged();
-            }
+            get { return Color.FromArgb(0, 122, 204); }
         }
 
         /// <summary>
-        /// 皮肤；设置时主题色随之改变
+        /// 皮肤
         /// </summary>
         public ColorType ColorType
         {
-            get { return _colorType; }
-            set
-            {
-                _colorType = value;
-                switch (value)
-                {
-                    case ColorType.orange:
-                        _normalColor = Color.FromArgb(255, 128, 0);
-                        break;
-                    case ColorType.green:
-                        _normalColor = Color.FromArgb(0, 153, 68);
-                        break;
-                    default:
-                        _normalColor = Color.FromArgb(0, 122, 204);
-                        break;
-                }
-                RaiseAppColorChanged();
-            }
-        }
-
-        protected void RaiseAppColorChanged()
-        {
-            var handler = OnAppColorChanged;
-            if (handler != null)
-            {
-                handler(this, EventArgs.Empty);
-            }
+            get { return ColorType.blue; }
         }
     }
 }

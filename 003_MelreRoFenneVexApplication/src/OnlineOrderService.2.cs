@@ -240,38 +240,37 @@ namespace MelreRo.FenneVex.Application
             return Common.BarCode.BarcodeUtils.GenderCode(false, new Font("宋体", 7), orderId, printConfig.Width, printConfig.Height);
         }
 
-        /// <summary>
-        /// unix 时间（秒）转显示时间（本地时间 yyyy-MM-dd HH:mm:ss）
-        /// </summary>
         private string ConvertTimeToString(string unixTime)
         {
-            return DateTimeOffset.FromUnixTimeSeconds(long.Parse(unixTime)).LocalDateTime.ToString("yyyy-MM-dd HH:mm:ss");
+            return UnixTimeUtil.ToTimeString(long.Parse(unixTime));
         }
 
         /// <summary>
-        /// 订单状态文字
+        /// 订单状态 din_status 0/1/2
         /// </summary>
+        public static readonly string[] OrderStatusNames = { "待确认", "已确认", "已完成" };
+
+        /// <summary>
+        /// 付款状态 paid 0/1
+        /// </summary>
+        public static readonly string[] PayStatusNames = { "未付款", "已付款" };
+
+        /// <summary>
+        /// 状态文字（下标为状态值），没有的状态显示数字
+        /// </summary>
+        public static string GetStatusName(string[] names, int status)
+        {
+            return status >= 0 && status < names.Length ? names[status] : status.ToString();
+        }
+
         private string GetOrderStatus(int dinStatus)
         {
-            switch (dinStatus)
-            {
-                case 0:
-                    return "待确认";
-                case 1:
-                    return "已确认";
-                case 2:
-                    return "已完成";
-                default:
-                    return dinStatus.ToString();
-            }
+            return GetStatusName(OrderStatusNames, dinStatus);
         }
 
-        /// <summary>
-        /// 付款状态文字
-        /// </summary>
         private string GetPayStatus(int paid)
         {
-            return paid == 1 ? "已付款" : "未付款";
+            return GetStatusName(PayStatusNames, paid);
         }
 
         /// <summary>

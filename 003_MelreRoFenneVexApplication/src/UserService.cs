@@ -1,8 +1,6 @@
 using MelreRo.FenneVex.Domain;
 using MelreRo.FenneVex.Domain.Config;
-using MelreRo.FenneVex.Domain.Enum;
 using MelreRo.FenneVex.Infrastructure.Repository;
-using Newtonsoft.Json.Linq;
 
 namespace MelreRo.FenneVex.Application
 {
@@ -24,12 +22,7 @@ namespace MelreRo.FenneVex.Application
         public string NewStaffLogin(string account, string password, string arg3)
         {
             ProgramConfig programConfig = GlobalCacheService.Instance.ProgramConfig;
-            ResponseModel response = _userRepository.NewStaffLogin(programConfig.Key, programConfig.SecretKey, account, password);
-            if (response.Data == null)
-            {
-                return new JObject { ["status"] = response.Status, ["message"] = response.Message }.ToString();
-            }
-            return response.Data.ToString();
+            return _userRepository.NewStaffLogin(programConfig.Key, programConfig.SecretKey, account, password).ToJsonText();
         }
 
         /// <summary>
@@ -38,12 +31,7 @@ namespace MelreRo.FenneVex.Application
         public ResultModel<bool> GetUserBills(string uid)
         {
             ProgramConfig programConfig = GlobalCacheService.Instance.ProgramConfig;
-            ResponseModel response = _userRepository.GetUserBills(programConfig.Key, programConfig.SecretKey, uid);
-            if (response.Status != 1)
-            {
-                return new ResultModel<bool>() { Result = ResultCode.失败, Message = response.Message };
-            }
-            return new ResultModel<bool>() { Result = ResultCode.成功, Message = response.Message, Data = ((JToken)response.Data).ToObject<bool>() };
+            return _userRepository.GetUserBills(programConfig.Key, programConfig.SecretKey, uid).ToResultModel<bool>();
         }
     }
 }

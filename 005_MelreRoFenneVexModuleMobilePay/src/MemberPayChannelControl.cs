@@ -8,7 +8,7 @@ namespace MelreRo.FenneVex.Module.MobilePay
     /// <summary>
     /// 会员支付通道容器(会员付款面板的父控件)
     /// 宿主：Init → Active(金额) → 收到 ResultEnter 时调 Enter()，返回 1 即结束(IsPaySuccess 为是否已扣款)；
-    /// Esc 键调 Esc()，返回 1 即关闭；确认按钮调 PayCode()。回车/Tab 由面板里的输入框自己处理，宿主不要截走。
+    /// Esc 键调 Esc()，返回 1 即关闭。回车/Tab 由面板里的输入框自己处理，宿主不要截走。
     /// </summary>
     public partial class MemberPayChannelControl : UserControl
     {
@@ -82,14 +82,6 @@ namespace MelreRo.FenneVex.Module.MobilePay
         public int Esc()
         {
             return _memberScanCode.Esc();
-        }
-
-        /// <summary>
-        /// 按输入框里的会员卡号/手机号/姓名付款
-        /// </summary>
-        public void PayCode()
-        {
-            _memberScanCode.paycode();
         }
 
         #endregion

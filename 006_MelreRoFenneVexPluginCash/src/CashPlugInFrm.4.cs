@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Threading;
+using MelreRo.FenneVex.Application;
 using MelreRo.FenneVex.Common;
 using MelreRo.FenneVex.Domain.Config;
 using MelreRo.FenneVex.Domain.Enum;
@@ -84,46 +85,9 @@ namespace MelreRo.FenneVex.Plugin.Cash
             return (T)Convert.ChangeType(value, typeof(T));
         }
 
-        /// <summary>
-        /// 支付方式代码转显示名，未知代码原样显示
-        /// </summary>
-        private string GetPayTypeName(string payment)
-        {
-            switch (payment)
-            {
-                case "alipay":
-                    return "支付宝";
-                case "wxpay":
-                    return "微信";
-                case "bdpay":
-                    return "百度钱包";
-                case "best":
-                    return "翼支付";
-                case "cash":
-                    return "现金";
-            }
-            return payment;
-        }
-
-        /// <summary>
-        /// 支付方式显示名转代码（GetPayTypeName 的反向），未知名称原样返回
-        /// </summary>
         private string GetPayTypeValue(string payTypeName)
         {
-            switch (payTypeName)
-            {
-                case "支付宝":
-                    return "alipay";
-                case "微信":
-                    return "wxpay";
-                case "百度钱包":
-                    return "bdpay";
-                case "翼支付":
-                    return "best";
-                case "现金":
-                    return "cash";
-            }
-            return payTypeName;
+            return CashService.GetPayTypeValue(payTypeName);
         }
 
         /// <summary>
@@ -131,20 +95,7 @@ namespace MelreRo.FenneVex.Plugin.Cash
         /// </summary>
         private PayTypeEnum GetPayTypeEnum(string payTypeName)
         {
-            switch (payTypeName)
-            {
-                case "支付宝":
-                    return PayTypeEnum.Alipay;
-                case "微信":
-                    return PayTypeEnum.Wxpay;
-                case "百度钱包":
-                    return PayTypeEnum.BdPay;
-                case "翼支付":
-                    return PayTypeEnum.BestPay;
-                case "现金":
-                    return PayTypeEnum.Cash;
-            }
-            return PayTypeEnum.None;
+            return CashService.GetPayTypeEnum(GetPayTypeValue(payTypeName));
         }
 
         /// <summary>
@@ -189,14 +140,6 @@ namespace MelreRo.FenneVex.Plugin.Cash
         private string ToMoneyText(float? money)
         {
             return money.HasValue ? money.Value.ToString("f2") : string.Empty;
-        }
-
-        /// <summary>
-        /// unix 时间（秒）转显示时间
-        /// </summary>
-        private string ConvertTimeToString(int unixTime)
-        {
-            return DateTimeOffset.FromUnixTimeSeconds(unixTime).LocalDateTime.ToString("yyyy-MM-dd HH:mm:ss");
         }
 
         #endregion

@@ -20,19 +20,9 @@ namespace MelreRo.FenneVex.Plugin.OnlineOrder
         #region 状态与列
 
         /// <summary>
-        /// 订单状态 din_status 0/1/2
-        /// </summary>
-        private static readonly string[] _orderStatusNames = { "待确认", "已确认", "已完成" };
-
-        /// <summary>
         /// 商城、门店商品订单的进度在 sent：0/1/2
         /// </summary>
         private static readonly string[] _sentStatusNames = { "未发货", "已发货", "已收货" };
-
-        /// <summary>
-        /// 付款状态 paid 0/1
-        /// </summary>
-        private static readonly string[] _payStatusNames = { "未付款", "已付款" };
 
         /// <summary>
         /// 操作列：把状态推进到下一步的按钮文字，下标为当前状态
@@ -120,11 +110,6 @@ namespace MelreRo.FenneVex.Plugin.OnlineOrder
             return keys;
         }
 
-        private static string GetStatusName(string[] names, int status)
-        {
-            return status >= 0 && status < names.Length ? names[status] : status.ToString();
-        }
-
         /// <summary>
         /// 订单当前的进度（商城、门店商品为发货状态）
         /// </summary>
@@ -138,7 +123,7 @@ namespace MelreRo.FenneVex.Plugin.OnlineOrder
             switch (key)
             {
                 case "lblStatus":
-                    return GetStatusName(_orderStatusNames, item.Din_Status);
+                    return OnlineOrderService.GetStatusName(OnlineOrderService.OrderStatusNames, item.Din_Status);
                 case "lblOrderTime":
                     return DateTimeOffset.FromUnixTimeSeconds(item.Time).LocalDateTime.ToString("yyyy-MM-dd HH:mm");
                 case "lblLinkPay":
@@ -166,9 +151,9 @@ namespace MelreRo.FenneVex.Plugin.OnlineOrder
                 case "lblOperation2":
                     return "打印";
                 case "lblPayStatus":
-                    return GetStatusName(_payStatusNames, item.PaId);
+                    return OnlineOrderService.GetStatusName(OnlineOrderService.PayStatusNames, item.PaId);
                 case "lblSendStatus":
-                    return GetStatusName(_sentStatusNames, item.Sent);
+                    return OnlineOrderService.GetStatusName(_sentStatusNames, item.Sent);
                 default:
                     return string.Empty;
             }
@@ -227,7 +212,7 @@ namespace MelreRo.FenneVex.Plugin.OnlineOrder
             this.FormBorderStyle = FormBorderStyle.None;
             this.BackColor = Color.White;
             cmbPayStatus.Items.Add("全部");
-            cmbPayStatus.Items.AddRange(_payStatusNames);
+            cmbPayStatus.Items.AddRange(OnlineOrderService.PayStatusNames);
             cmbPayStatus.SelectedIndex = 0;
             cmbOrderStatus.Items.Add("全部");
             cmbOrderStatus.SelectedIndex = 0;
@@ -346,7 +331,7 @@ namespace MelreRo.FenneVex.Plugin.OnlineOrder
             cmbPayStatus.SelectedIndex = 0;
             cmbOrderStatus.Items.Clear();
             cmbOrderStatus.Items.Add("全部");
-            cmbOrderStatus.Items.AddRange(IsSentType ? _sentStatusNames : _orderStatusNames);
+            cmbOrderStatus.Items.AddRange(IsSentType ? _sentStatusNames : OnlineOrderService.OrderStatusNames);
             cmbOrderStatus.SelectedIndex = 0;
             lblOrderStatus.Text = IsSentType ? "发货状态" : "订单状态";
             lblGrouponOrderTip.Visible = _orderType == OnlineOrderTypeEnum.groupon;
@@ -621,7 +606,7 @@ namespace MelreRo.FenneVex.Plugin.OnlineOrder
             var item = (OnlineOrderItem)dgvDataList.Rows[hit.RowIndex].Tag;
             cmsRightCatalog.Tag = item;
             tsmiUpdateStatus.DropDownItems.Clear();
-            string[] names = IsSentType ? _sentStatusNames : _orderStatusNames;
+            string[] names = IsSentType ? _sentStatusNames : OnlineOrderService.OrderStatusNames;
             for (int i = 0; i < names.Length; i++)
             {
                 int status = i;
@@ -647,8 +632,8 @@ namespace MelreRo.FenneVex.Plugin.OnlineOrder
             content.AppendLine(string.Format("订单号：{0}", detail.OrderId));
             content.AppendLine(string.Format("下单人：{0} {1}", detail.TrueName, detail.Tel));
             content.AppendLine(string.Format("下单时间：{0}", GetCellValue("lblOrderTime", detail)));
-            content.AppendLine(string.Format("{0}：{1}", IsSentType ? "发货状态" : "订单状态", IsSentType ? GetStatusName(_sentStatusNames, detail.Sent) : GetStatusName(_orderStatusNames, detail.Din_Status)));
-            content.AppendLine(string.Format("付款状态：{0}", GetStatusName(_payStatusNames, detail.PaId)));
+            content.AppendLine(string.Format("{0}：{1}", IsSentType ? "发货状态" : "订单状态", IsSentType ? OnlineOrderService.GetStatusName(_sentStatusNames, detail.Sent) : OnlineOrderService.GetStatusName(OnlineOrderService.OrderStatusNames, detail.Din_Status)));
+            content.AppendLine(string.Format("付款状态：{0}", OnlineOrderService.GetStatusName(OnlineOrderService.PayStatusNames, detail.PaId)));
             content.AppendLine(string.Format("地址：{0}", detail.Address));
             content.AppendLine(string.Format("备注：{0}", detail.Des));
             content.AppendLine("商品：");

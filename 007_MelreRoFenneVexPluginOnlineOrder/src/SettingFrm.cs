@@ -15,7 +15,6 @@ namespace MelreRo.FenneVex.Plugin.OnlineOrder
     /// </summary>
     public class SettingFrm : Form
     {
-        private readonly IAppContext _appContext;
         private readonly FrmDataObject _frmDataObject;
         private readonly IOnlineOrderService _onlineOrderService;
 
@@ -38,7 +37,6 @@ namespace MelreRo.FenneVex.Plugin.OnlineOrder
         public SettingFrm(IAppContext appContext, FrmDataObject frmDataObject, IOnlineOrderService onlineOrderService)
         {
             InitializeComponent();
-            _appContext = appContext;
             _frmDataObject = frmDataObject;
             _onlineOrderService = onlineOrderService;
             LoadConfig();

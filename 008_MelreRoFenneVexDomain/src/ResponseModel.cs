@@ -36,6 +36,18 @@ namespace MelreRo.FenneVex.Domain
         }
 
         /// <summary>
+        /// 服务器应答的 JSON 文本；请求失败（没有应答）时为 {"status":-1,"message":错误}
+        /// </summary>
+        public string ToJsonText()
+        {
+            if (Data == null)
+            {
+                return new JObject { ["status"] = Status, ["message"] = Message }.ToString();
+            }
+            return Data.ToString();
+        }
+
+        /// <summary>
         /// 只看成败的结果，Data 为提示信息
         /// </summary>
         public ResultModel<string> ToResultModel()

@@ -16,5 +16,13 @@ namespace MelreRo.FenneVex.Common
         {
             return (int)(time.ToUniversalTime() - _epoch).TotalSeconds;
         }
+
+        /// <summary>
+        /// Unix 秒转显示时间（本地时间 yyyy-MM-dd HH:mm:ss）
+        /// </summary>
+        public static string ToTimeString(long unixTime)
+        {
+            return DateTimeOffset.FromUnixTimeSeconds(unixTime).LocalDateTime.ToString("yyyy-MM-dd HH:mm:ss");
+        }
     }
 }

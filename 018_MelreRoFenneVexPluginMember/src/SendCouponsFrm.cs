@@ -17,7 +17,6 @@ namespace MelreRo.FenneVex.Plugin.Member
     public partial class SendCouponsFrm : Form
     {
         #region Fields...
-        private IAppContext _appContext;
         private IMemberService _memberService;
         private MemberInfo _memberInfo;
         #endregion
@@ -29,7 +28,6 @@ namespace MelreRo.FenneVex.Plugin.Member
         public SendCouponsFrm(IAppContext appContext, IMemberService memberService, MemberInfo memberInfo)
         {
             InitializeComponent();
-            _appContext = appContext;
             _memberService = memberService;
             _memberInfo = memberInfo;
             lblMemberInfo.Text = string.Format("会员：{0}  卡号：{1}", memberInfo.Truename, memberInfo.CardNum);

@@ -123,11 +123,7 @@ namespace MelreRo.FenneVex.Plugin.Member.Common
         /// </summary>
         public static string ConvertTimeToString(int unixTime, string emptyText)
         {
-            if (unixTime <= 0)
-            {
-                return emptyText;
-            }
-            return new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(unixTime).ToLocalTime().ToString("yyyy-MM-dd HH:mm:ss");
+            return unixTime <= 0 ? emptyText : UnixTimeUtil.ToTimeString(unixTime);
         }
 
         #endregion
