@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using MelreRo.FenneVex.Application;
 using MelreRo.FenneVex.Common;
@@ -30,6 +29,7 @@ namespace MelreRo.FenneVex.Tests
 
         public CashPluginTests(StubFixture stub)
         {
+            stub.FreshData();
             StubFixture.FreshDb();
             var cache = GlobalCacheService.Instance;
             cache.ProgramConfig = new ProgramConfig { Key = stub.Key, SecretKey = stub.Secret, TimeOut = "10" };
@@ -80,25 +80,7 @@ namespace MelreRo.FenneVex.Tests
         }
 
         /// <summary>
-        /// 处理本线程的消息，直到条件成立或超时
-        /// </summary>
-        private static bool WaitUntil(Func<bool> condition, int seconds = 15)
-        {
-            DateTime end = DateTime.Now.AddSeconds(seconds);
-            while (DateTime.Now < end)
-            {
-                System.Windows.Forms.Application.DoEvents();
-                if (condition())
-                {
-                    return true;
-                }
-                Thread.Sleep(50);
-            }
-            return false;
-        }
-
-        /// <summary>
-        /// 执行 action，其间弹出的模态提示框由计时器读出文字后关掉；返回提示文字，没有弹框为 null
+        /// 执行 action，其间弹出的模态提示框由计时器读出文字后关掉；返回提示文字
         /// </summary>
         private static string CloseDialogDuring(Action action)
         {
@@ -120,7 +102,7 @@ namespace MelreRo.FenneVex.Tests
                 };
                 timer.Start();
                 action();
-                WaitUntil(() => text != null, 5);
+                Wait.Until(() => text != null, 5);
             }
             return text;
         }
@@ -138,7 +120,7 @@ namespace MelreRo.FenneVex.Tests
 
             // 付款面板通知插件窗体后列表刷新：本地流水和服务器上的订单都在
             _cashService.NotifyCashResult(form.Handle, 0, 0);
-            Assert.True(WaitUntil(() => Row(form, "lvWaterList", orderItem.OrderId) != null));
+            Wait.Until(() => Row(form, "lvWaterList", orderItem.OrderId) != null);
             var row = Row(form, "lvWaterList", orderItem.OrderId);
             Assert.Equal("10.00", row.SubItems[2].Text);
             Assert.Equal("支付宝", row.SubItems[4].Text);
@@ -191,7 +173,7 @@ namespace MelreRo.FenneVex.Tests
             string text = PdfOutput.TextOf(() =>
             {
                 StartRefund(form, orderItem.OrderId, "3.00", "cashier01", "111111");
-                Assert.True(WaitUntil(() => Row(form, "lvWaterList", orderItem.OrderId)?.SubItems[6].Text == "已退款"));
+                Wait.Until(() => Row(form, "lvWaterList", orderItem.OrderId)?.SubItems[6].Text == "已退款");
             });
             Assert.Contains("商户联[退款单]", text);
             Assert.Contains("退款金额：3", text);
@@ -253,7 +235,7 @@ namespace MelreRo.FenneVex.Tests
             string text = PdfOutput.TextOf(() =>
             {
                 Get<Button>(accountFrm, "btnSure").PerformClick();
-                Assert.True(WaitUntil(() => Get<Label>(accountFrm, "lblLoading").Text == "结算完成，结算单已打印"));
+                Wait.Until(() => Get<Label>(accountFrm, "lblLoading").Text == "结算完成，结算单已打印");
             });
             Assert.Contains("结算单", text);
             Assert.Contains("收款笔数：" + (int)shift["total_paid_count"], text);
@@ -261,7 +243,7 @@ namespace MelreRo.FenneVex.Tests
 
             accountFrm = Show(new AccountFrm(_cashService));
             Get<Button>(accountFrm, "btnSure").PerformClick();
-            Assert.True(WaitUntil(() => Get<Label>(accountFrm, "lblShowMessage").Text != string.Empty));
+            Wait.Until(() => Get<Label>(accountFrm, "lblShowMessage").Text != string.Empty);
             Assert.Equal("提示：该时间内暂无结算数据！", Get<Label>(accountFrm, "lblShowMessage").Text);
             Assert.Equal(string.Empty, Get<Label>(accountFrm, "lblLoading").Text);
         }

@@ -34,6 +34,7 @@ namespace MelreRo.FenneVex.Tests
         public MemberTests(StubFixture stub)
         {
             _stub = stub;
+            stub.FreshData();
             var cache = GlobalCacheService.Instance;
             cache.ProgramConfig = new ProgramConfig { Key = _stub.Key, SecretKey = _stub.Secret };
             cache.PrintConfig = new PrintConfig { PrintName = "PDF" };
@@ -66,7 +67,6 @@ namespace MelreRo.FenneVex.Tests
                     Member(1)["money"] = 88.5m;
                     Click(Find<Label>(detail, "lblSyncData"));
                     Shows(detail, "lblMoney", "88.50");
-                    Member(1)["money"] = 100m;
                     bool back = false;
                     detail.ResultAction = () => back = true;
                     Click(Find<Label>(detail, "lblBackBtn"));
@@ -91,7 +91,7 @@ namespace MelreRo.FenneVex.Tests
                 using (var driver = new ModalDriver())
                 using (var host = ShowDetail("899999", out detail, false))
                 {
-                    WaitUntil(() => driver.Messages.Count > 0);
+                    Wait.Until(() => driver.Messages.Count > 0);
                     Assert.Equal("会员不存在", driver.Messages.Single());
                 }
             });
@@ -119,7 +119,7 @@ namespace MelreRo.FenneVex.Tests
                         using (var driver = new ModalDriver())
                         {
                             Click(Find<Label>(detail, button.Key));
-                            WaitUntil(() => driver.Messages.Count > 0);
+                            Wait.Until(() => driver.Messages.Count > 0);
                             Assert.Equal(NoPermission, driver.Messages.Single());
                         }
 
@@ -164,7 +164,7 @@ namespace MelreRo.FenneVex.Tests
                 {
                     Click(Find<Label>(detail, "lblMemRechargeBtn"));
                     Assert.Equal(new[] { "提示：请输入正确的充值金额！", "提示：充值成功！" }, driver.Messages);
-                    WaitUntil(() => Find<Label>(detail, "lblMoney").Text == "150.00");
+                    Wait.Until(() => Find<Label>(detail, "lblMoney").Text == "150.00");
                     Assert.Equal("5.00", Find<Label>(detail, "lblFreemoney").Text);
                     Assert.Equal(150m, (decimal)Member(4)["money"]);
                 }
@@ -176,7 +176,7 @@ namespace MelreRo.FenneVex.Tests
                     {
                         Click(Find<Label>(detail, "lblReScoreBtn"));
                         Assert.Equal(new[] { "提示：授予积分成功！" }, driver.Messages);
-                        WaitUntil(() => Find<Label>(detail, "lblAvailScore").Text == "60");
+                        Wait.Until(() => Find<Label>(detail, "lblAvailScore").Text == "60");
                     }
 
                     using (var driver = new ModalDriver(
@@ -186,7 +186,7 @@ namespace MelreRo.FenneVex.Tests
                     {
                         Click(Find<Label>(detail, "lblDelScore"));
                         Assert.Equal(new[] { "提示：请输入正确的核销积分！", "积分不足", "提示：积分核销成功！" }, driver.Messages);
-                        WaitUntil(() => Find<Label>(detail, "lblAvailScore").Text == "55");
+                        Wait.Until(() => Find<Label>(detail, "lblAvailScore").Text == "55");
                         Assert.Equal(55, (int)Member(5)["avail_score"]);
                     }
 
@@ -223,7 +223,7 @@ namespace MelreRo.FenneVex.Tests
                     var voucher = PdfOutput.TextOf(() => Click(Find<Label>(detail, "lblMemPayBtn")));
                     Assert.Equal(new[] { "提示：请输入正确的消费金额！", "支付密码错误", "提示：消费成功！" }, driver.Messages);
                     Assert.Equal(73m, (decimal)Member(6)["money"]);
-                    WaitUntil(() => Find<Label>(detail, "lblMoney").Text == "73.00");
+                    Wait.Until(() => Find<Label>(detail, "lblMoney").Text == "73.00");
                     Assert.Contains("会员消费凭证", voucher);
                     Assert.Contains("会员卡号：800006", voucher);
                     Assert.Contains("实付金额：27.00", voucher);
@@ -263,7 +263,7 @@ namespace MelreRo.FenneVex.Tests
                         var voucher = PdfOutput.TextOf(() =>
                         {
                             enter("13900000007");
-                            WaitUntil(() => ended == 1 && driver.Messages.Count == 1);
+                            Wait.Until(() => ended == 1 && driver.Messages.Count == 1);
                         });
                         Assert.True(pay.IsPaySuccess);
                         Assert.Equal("提示：消费成功！", driver.Messages.Single());
@@ -281,7 +281,7 @@ namespace MelreRo.FenneVex.Tests
                     foreach (var refusal in refusals)
                     {
                         enter(refusal.Key);
-                        WaitUntil(() => prompt.Text == refusal.Value);
+                        Wait.Until(() => prompt.Text == refusal.Value);
                         Assert.False(pay.IsPaySuccess);
                     }
                     Assert.Equal(1, ended);
@@ -320,7 +320,7 @@ namespace MelreRo.FenneVex.Tests
             host.Show();
             if (wait)
             {
-                WaitUntil(() => Find<Label>(control, "lblCardNum").Text == cardNum);
+                Wait.Until(() => Find<Label>(control, "lblCardNum").Text == cardNum);
             }
             detail = control;
             return host;
@@ -332,15 +332,13 @@ namespace MelreRo.FenneVex.Tests
         private static void Shows(Control parent, string name, string text)
         {
             var label = Find<Label>(parent, name);
-            Pump(() => label.Text == text, 10);
-            Assert.Equal(text, label.Text);
+            Wait.Until(() => label.Text == text, 10);
         }
 
         private static void Shows(Control parent, string name, bool visible)
         {
             var label = Find<Label>(parent, name);
-            Pump(() => label.Visible == visible, 10);
-            Assert.True(label.Visible == visible, name);
+            Wait.Until(() => label.Visible == visible, 10);
         }
 
         private static T Find<T>(Control parent, string name) where T : Control
@@ -376,29 +374,6 @@ namespace MelreRo.FenneVex.Tests
                 }
                 return () => act(form);
             };
-        }
-
-        private static void WaitUntil(Func<bool> condition, int seconds = 30)
-        {
-            Assert.True(Pump(condition, seconds), "等待超时");
-        }
-
-        /// <summary>
-        /// 处理消息直到 condition 成立或超时，返回是否成立
-        /// </summary>
-        private static bool Pump(Func<bool> condition, int seconds)
-        {
-            var deadline = DateTime.Now.AddSeconds(seconds);
-            while (!condition())
-            {
-                if (DateTime.Now > deadline)
-                {
-                    return false;
-                }
-                System.Windows.Forms.Application.DoEvents();
-                Thread.Sleep(20);
-            }
-            return true;
         }
 
         /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using MelreRo.FenneVex.App;
 using MelreRo.FenneVex.Application;
@@ -19,39 +18,24 @@ namespace MelreRo.FenneVex.Tests
 {
     /// <summary>
     /// 在线订单插件(OnlineOrderListFrm)在 Xvfb 下对着替身服务器跑 J18–J23：
-    /// 窗体在自己的 UI 线程上运行，测试线程用 Invoke 操作它；替身的数据在测试后还原
+    /// 窗体在自己的 UI 线程上运行，测试线程用 Invoke 操作它
     /// </summary>
     [Collection("stub")]
-    public class OnlineOrderListTests : IDisposable
+    public class OnlineOrderListTests
     {
         private readonly StubFixture _stub;
-        private readonly JObject _savedData;
 
         public OnlineOrderListTests(StubFixture stub)
         {
             _stub = stub;
+            stub.FreshData();
             StubFixture.FreshDb();
-            lock (_stub.Server.Data)
-            {
-                _savedData = (JObject)_stub.Server.Data.DeepClone();
-            }
             var cache = GlobalCacheService.Instance;
             cache.ProgramConfig = new ProgramConfig() { Key = stub.Key, SecretKey = stub.Secret };
             cache.ShopConfig = new ShopConfig() { ShopName = "示例便利店" };
             cache.PrintConfig = new PrintConfig() { PrintName = "PDF" };
             cache.OnlineOrderPrintConfig = new OnlineOrderPrintConfig() { IsPrintHeader = true, PrintHeaderContent = "示例便利店", OrderTypeJson = "{\"food\":1,\"waimai\":1}" };
             cache.NavigateConfig = new NavigateConfig() { Navigates = new List<NavigateItem>() { new NavigateItem() { Name = "OnlineOrder" } } };
-        }
-
-        public void Dispose()
-        {
-            lock (_stub.Server.Data)
-            {
-                foreach (var property in _savedData.Properties())
-                {
-                    _stub.Server.Data[property.Name] = property.Value.DeepClone();
-                }
-            }
         }
 
         private JArray StubOrders
@@ -159,16 +143,18 @@ namespace MelreRo.FenneVex.Tests
             // 窗体像主窗体那样放在未选中的页签里
             using (var window = new OrderWindow(frm => ((List<Assembly>)typeof(OnlineOrderListFrm).GetField("assemblys", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(frm)).Add(typeof(NotifyFrm).Assembly), true))
             {
-                var notifyFrm = window.WaitFor(() => System.Windows.Forms.Application.OpenForms.OfType<NotifyFrm>().FirstOrDefault());
+                // 显示时查一次退款申请，之后每 30 秒一次：给两次查询的时间
+                NotifyFrm notifyFrm = null;
+                Wait.Until(() => (notifyFrm = window.Ui(() => System.Windows.Forms.Application.OpenForms.OfType<NotifyFrm>().FirstOrDefault())) != null, 70);
                 Assert.False(window.Ui(() => notifyFrm.InvokeRequired), "reminder not on the UI thread");
                 Assert.Contains("单号：W20250101003", window.Ui(() => notifyFrm.Controls.Find("lblContent", true)[0].Text));
 
                 window.Ui(() => ((Button)notifyFrm.Controls.Find("btnHandle", true)[0]).PerformClick());
                 var btnAgree = (Button)window.Ui(() => notifyFrm.Controls.Find("btnAgree", true)[0]);
-                window.WaitFor(() => btnAgree.Visible ? btnAgree : null);
+                Wait.Until(() => window.Ui(() => btnAgree.Visible));
                 Assert.Contains("暂无退款记录", window.Ui(() => notifyFrm.Controls.Find("lblContent", true)[0].Text));
                 window.Ui(() => btnAgree.PerformClick());
-                window.WaitFor(() => notifyFrm.IsDisposed ? notifyFrm : null);
+                Wait.Until(() => window.Ui(() => notifyFrm.IsDisposed));
                 lock (_stub.Server.Data)
                 {
                     Assert.Equal(1, (int)_stub.Server.Data["orderRefunds"][0]["status"]);
@@ -178,55 +164,36 @@ namespace MelreRo.FenneVex.Tests
         }
 
         /// <summary>
-        /// 在线订单窗体在自己的 STA 线程上运行(Application.Run)
+        /// 在线订单窗体在自己的 STA 线程上运行
         /// </summary>
-        private class OrderWindow : IDisposable
+        private class OrderWindow : WindowThread
         {
-            private readonly Thread _thread;
-            private Form _host;
-
             public OnlineOrderListFrm Frm { get; private set; }
 
             /// <param name="beforeShow">显示前对窗体做的事</param>
             /// <param name="inHiddenTab">像主窗体那样嵌在页签里（放在第二个、未选中的页签）</param>
             public OrderWindow(Action<OnlineOrderListFrm> beforeShow = null, bool inHiddenTab = false)
             {
-                var shown = new ManualResetEvent(false);
-                _thread = new Thread(() =>
+                Start(() =>
                 {
                     var service = new OnlineOrderService(new OnlineOrderRepository(new CommonResultRepository()), new OnlineOrderRepository(new CommonResultRepository()));
                     Frm = new OnlineOrderListFrm(null, service, service, new OtherService(new OtherRespository(new CommonResultRepository())));
                     beforeShow?.Invoke(Frm);
-                    _host = Frm;
-                    if (inHiddenTab)
+                    if (!inHiddenTab)
                     {
-                        var tabControl = new TabControl() { Dock = DockStyle.Fill };
-                        tabControl.TabPages.Add(new TabPage("收银流水"));
-                        tabControl.TabPages.Add(new TabPage("在线订单"));
-                        Frm.TopLevel = false;
-                        Frm.Dock = DockStyle.Fill;
-                        tabControl.TabPages[1].Controls.Add(Frm);
-                        _host = new Form() { ClientSize = new System.Drawing.Size(1000, 680) };
-                        _host.Controls.Add(tabControl);
-                        Frm.Show();
+                        return Frm;
                     }
-                    _host.Shown += (sender, e) => shown.Set();
-                    System.Windows.Forms.Application.Run(_host);
+                    var tabControl = new TabControl() { Dock = DockStyle.Fill };
+                    tabControl.TabPages.Add(new TabPage("收银流水"));
+                    tabControl.TabPages.Add(new TabPage("在线订单"));
+                    Frm.TopLevel = false;
+                    Frm.Dock = DockStyle.Fill;
+                    tabControl.TabPages[1].Controls.Add(Frm);
+                    var host = new Form() { ClientSize = new System.Drawing.Size(1000, 680) };
+                    host.Controls.Add(tabControl);
+                    Frm.Show();
+                    return host;
                 });
-                _thread.SetApartmentState(ApartmentState.STA);
-                _thread.IsBackground = true;
-                _thread.Start();
-                Assert.True(shown.WaitOne(20000), "online order window not shown");
-            }
-
-            public T Ui<T>(Func<T> func)
-            {
-                return (T)_host.Invoke(func);
-            }
-
-            public void Ui(Action action)
-            {
-                _host.Invoke(action);
             }
 
             /// <summary>
@@ -251,7 +218,7 @@ namespace MelreRo.FenneVex.Tests
             public void UpdateOrders()
             {
                 Ui(() => Click(Field<Label>("lblUpdateOrder")));
-                WaitFor(() => Field<Label>("lblMaskLayer").Visible ? null : Frm);
+                Wait.Until(() => Ui(() => !Field<Label>("lblMaskLayer").Visible));
             }
 
             public void SelectTab(string name)
@@ -308,27 +275,6 @@ namespace MelreRo.FenneVex.Tests
                     Field<ToolStripMenuItem>("tsmiUpdateStatus").DropDownItems.Cast<ToolStripItem>().Single(x => x.Text == status).PerformClick();
                     menu.Close();
                 });
-            }
-
-            public T WaitFor<T>(Func<T> find) where T : class
-            {
-                var end = DateTime.Now.AddSeconds(30);
-                T result;
-                while ((result = Ui(find)) == null)
-                {
-                    Assert.True(DateTime.Now < end, "timed out");
-                    Thread.Sleep(100);
-                }
-                return result;
-            }
-
-            public void Dispose()
-            {
-                if (_thread.IsAlive)
-                {
-                    _host.BeginInvoke(new Action(() => _host.Close()));
-                    _thread.Join(10000);
-                }
             }
         }
     }

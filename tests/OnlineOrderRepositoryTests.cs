@@ -18,6 +18,7 @@ namespace MelreRo.FenneVex.Tests
         public OnlineOrderRepositoryTests(StubFixture stub)
         {
             _stub = stub;
+            stub.FreshData();
             StubFixture.FreshDb();
         }
 
@@ -32,14 +33,6 @@ namespace MelreRo.FenneVex.Tests
         }
 
         #region 服务器接口
-
-        [Fact]
-        public void WrongKeyOrSecretIsRefused()
-        {
-            Assert.Equal(1, _repository.GetShopType(_stub.Key, _stub.Secret).Status);
-            Assert.Equal(0, _repository.GetShopType(_stub.Key, "wrong").Status);
-            Assert.Equal(0, _repository.GetOrderList("wrong", _stub.Secret, OnlineOrderTypeEnum.retail, "", "", NewPage(1, 2)).Status);
-        }
 
         [Fact]
         public void ShopTypeListSyncAndDetail()

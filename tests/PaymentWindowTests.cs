@@ -4,11 +4,11 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using MelreRo.FenneVex.App;
 using MelreRo.FenneVex.Application;
 using MelreRo.FenneVex.Domain.Config;
+using MelreRo.FenneVex.Domain.Enum;
 using MelreRo.FenneVex.Domain.Model;
 using MelreRo.FenneVex.Infrastructure.Repository;
 using MelreRo.FenneVex.Module.MobilePay;
@@ -19,7 +19,8 @@ namespace MelreRo.FenneVex.Tests
 {
     /// <summary>
     /// 付款窗口(PayFrm)在 Xvfb 下对着替身服务器跑 J0、J1、J2、J3、J5：
-    /// 窗口在自己的 UI 线程上运行，测试线程用 Invoke 操作它，按键走 PreProcessMessage + WndProc(和真实按键同一路径)
+    /// 窗口在自己的 UI 线程上运行，测试线程用 Invoke 操作它，按键走 PreProcessMessage + WndProc(和真实按键同一路径)；
+    /// 窗口测试走不到的收银服务分支(大额条码付款、二维码超时)直接调 CashService
     /// </summary>
     [Collection("stub")]
     public class PaymentWindowTests
@@ -32,6 +33,7 @@ namespace MelreRo.FenneVex.Tests
         public PaymentWindowTests(StubFixture fixture)
         {
             _fixture = fixture;
+            fixture.FreshData();
             StubFixture.FreshDb();
             var cache = GlobalCacheService.Instance;
             cache.ProgramConfig = new ProgramConfig() { Key = fixture.Key, SecretKey = fixture.Secret, TimeOut = "30", UseSingleVoucher = true, UseCashSoundEffect = false, PayCompleteSecond = 1 };
@@ -84,6 +86,21 @@ namespace MelreRo.FenneVex.Tests
             }
         }
 
+        [Fact]
+        public void BarCodePay_LargeAmount_IsPaidOnlyAfterTheBuyerConfirms()
+        {
+            var cashService = new CashService();
+            var payResult = cashService.PayOrder("1200.00", WechatCode, string.Empty, PayTypeEnum.Wx);
+            Assert.Equal(ResultCode.Sucess, payResult.Result);
+            Assert.Equal(0, payResult.Data.PayStatus);
+
+            Assert.Equal(ResultCode.失败, cashService.GetOrderStatus(payResult.Data.OrderId, PayTypeEnum.Wx).Result);
+            CustomerPays(payResult.Data.OrderId);
+            var status = cashService.GetOrderStatus(payResult.Data.OrderId, PayTypeEnum.Wx);
+            Assert.Equal(ResultCode.Sucess, status.Result);
+            Assert.Equal(1, status.Data.PayStatus);
+        }
+
         #endregion
 
         #region J2 二维码付款
@@ -109,7 +126,7 @@ namespace MelreRo.FenneVex.Tests
             {
                 string orderId = window.StartQrCode();
                 // Esc 在开始等待付款(Esc 解锁)之前按下不起作用，所以按到出现"正在取消"为止
-                PayWindow.WaitUntil(() =>
+                Wait.Until(() =>
                 {
                     window.Press(Keys.Escape);
                     return !window.Ui(() => window.Find<Label>("lblPayTypeResultDescription", "ucQrCode").Text).StartsWith("请扫描二维码付款");
@@ -119,6 +136,19 @@ namespace MelreRo.FenneVex.Tests
                 var payment = ServerPayment(orderId);
                 Assert.Equal(2, (int)payment["paystatus"]);
             }
+        }
+
+        [Fact]
+        public void QrCodePay_NotPaidInTime_Posts1124()
+        {
+            GlobalCacheService.Instance.ProgramConfig.TimeOut = "2";
+            var cashService = new CashService();
+            var payResult = cashService.PayOrder("6.00", string.Empty, string.Empty, PayTypeEnum.Baidupay);
+            var catcher = new MessageCatcher();
+            cashService.ValidateOrderStatus(payResult.Data.OrderId, catcher.Handle, PayTypeEnum.Baidupay);
+
+            Wait.Until(() => catcher.Messages.Contains(1124), 6);
+            Assert.DoesNotContain(1126, catcher.Messages);
         }
 
         #endregion
@@ -191,31 +221,26 @@ namespace MelreRo.FenneVex.Tests
         public void J6_SimulateClicksTheControlAtTheConfiguredPoint()
         {
             int clicks = 0;
-            var done = new ManualResetEvent(false);
-            var thread = new Thread(() =>
+            Button button = null;
+            using (var window = new WindowThread(() =>
             {
-                var mainForm = new Form() { StartPosition = FormStartPosition.Manual, Location = new System.Drawing.Point(50, 50), ClientSize = new System.Drawing.Size(300, 200) };
-                var button = new Button() { Location = new System.Drawing.Point(40, 60), Size = new System.Drawing.Size(100, 30) };
+                button = new Button() { Location = new System.Drawing.Point(40, 60), Size = new System.Drawing.Size(100, 30) };
                 button.Click += (sender, e) => clicks++;
-                mainForm.Controls.Add(button);
-                mainForm.Shown += (sender, e) =>
+                return new Form() { StartPosition = FormStartPosition.Manual, Location = new System.Drawing.Point(50, 50), ClientSize = new System.Drawing.Size(300, 200), Controls = { button } };
+            }))
+            {
+                window.Ui(() =>
                 {
                     var point = button.PointToScreen(new System.Drawing.Point(10, 10));
                     GlobalCacheService.Instance.SimulateConfigInfo = new List<SimulationConfig>
                     {
                         new SimulationConfig() { Type = ActionType.点击, Location = point.X + "," + point.Y, Frequency = 2 }
                     };
-                    var simulate = new MelreRo.FenneVex.App.Simulation.PayCompleteKeySimulate(mainForm.Handle);
+                    var simulate = new MelreRo.FenneVex.App.Simulation.PayCompleteKeySimulate(button.Parent.Handle);
                     simulate.backaction();
                     simulate.Simulate();
-                    mainForm.Close();
-                };
-                System.Windows.Forms.Application.Run(mainForm);
-                done.Set();
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            Assert.True(done.WaitOne(20000));
+                });
+            }
             Assert.Equal(2, clicks);
         }
 
@@ -245,6 +270,24 @@ namespace MelreRo.FenneVex.Tests
             }
         }
 
+        /// <summary>
+        /// 记下发给它的二维码付款结果消息（1124 超时、1126 已付）
+        /// </summary>
+        private class MessageCatcher : Control
+        {
+            public readonly List<int> Messages = new List<int>();
+
+            protected override void WndProc(ref Message m)
+            {
+                if (m.Msg == 1124 || m.Msg == 1126)
+                {
+                    Messages.Add(m.Msg);
+                    return;
+                }
+                base.WndProc(ref m);
+            }
+        }
+
         private static void AssertWater(string orderId, int payStatus)
         {
             var water = new CashService().GetOrderItemByOrderId(orderId);
@@ -253,45 +296,21 @@ namespace MelreRo.FenneVex.Tests
         }
 
         /// <summary>
-        /// 付款窗口在自己的 STA 线程上运行(Application.Run)，主窗体句柄用一个隐藏窗体代替
+        /// 付款窗口在自己的 STA 线程上运行，主窗体句柄用一个隐藏窗体代替
         /// </summary>
-        private class PayWindow : IDisposable
+        private class PayWindow : WindowThread
         {
-            private readonly Thread _thread;
-            private Form _mainForm;
-
             public PayFrm Frm { get; private set; }
-
-            public bool Closed
-            {
-                get { return !_thread.IsAlive; }
-            }
 
             public PayWindow(string money)
             {
-                var shown = new ManualResetEvent(false);
-                _thread = new Thread(() =>
+                Start(() =>
                 {
-                    _mainForm = new Form();
-                    Frm = new PayFrm(new CashService(), new MemberService(new MemberRepository(new CommonResultRepository())), _mainForm.Handle, money);
-                    Frm.Shown += (sender, e) => shown.Set();
-                    System.Windows.Forms.Application.Run(Frm);
-                    _mainForm.Dispose();
+                    var mainForm = new Form();
+                    Frm = new PayFrm(new CashService(), new MemberService(new MemberRepository(new CommonResultRepository())), mainForm.Handle, money);
+                    Frm.Disposed += (sender, e) => mainForm.Dispose();
+                    return Frm;
                 });
-                _thread.SetApartmentState(ApartmentState.STA);
-                _thread.IsBackground = true;
-                _thread.Start();
-                Assert.True(shown.WaitOne(20000), "payment window not shown");
-            }
-
-            public T Ui<T>(Func<T> func)
-            {
-                return (T)Frm.Invoke(func);
-            }
-
-            public void Ui(Action action)
-            {
-                Frm.Invoke(action);
             }
 
             /// <summary>
@@ -338,7 +357,7 @@ namespace MelreRo.FenneVex.Tests
             {
                 Ui(() => Find<Button>("btnQrCode", "PayChannelControl").PerformClick());
                 Press(Keys.Enter);
-                WaitUntil(() => Ui(() => Find<Label>("lblPayTypeResultDescription", "ucQrCode").Text).StartsWith("请扫描二维码付款"));
+                Wait.Until(() => Ui(() => Find<Label>("lblPayTypeResultDescription", "ucQrCode").Text).StartsWith("请扫描二维码付款"));
                 return Ui(() => Frm.Controls.OfType<PayChannelControl>().First().GetResult().OrderId);
             }
 
@@ -347,7 +366,7 @@ namespace MelreRo.FenneVex.Tests
             /// </summary>
             public AliCouponInfo SelectFirstCoupon()
             {
-                WaitUntil(() => Ui(() => Find<FlowLayoutPanel>("flpCoupon", "PayChannelControl").Controls.Count) > 0);
+                Wait.Until(() => Ui(() => Find<FlowLayoutPanel>("flpCoupon", "PayChannelControl").Controls.Count) > 0);
                 return Ui(() =>
                 {
                     var item = (uc_SkuItem)Find<FlowLayoutPanel>("flpCoupon", "PayChannelControl").Controls[0];
@@ -361,23 +380,8 @@ namespace MelreRo.FenneVex.Tests
             public T WaitForm<T>(Func<T, bool> match = null) where T : Form
             {
                 T form = null;
-                WaitUntil(() => (form = Ui(() => System.Windows.Forms.Application.OpenForms.OfType<T>().FirstOrDefault(f => f != Frm && (match == null || match(f))))) != null);
+                Wait.Until(() => (form = Ui(() => System.Windows.Forms.Application.OpenForms.OfType<T>().FirstOrDefault(f => f != Frm && (match == null || match(f))))) != null);
                 return form;
-            }
-
-            public void WaitClosed()
-            {
-                Assert.True(_thread.Join(60000), "payment window did not close");
-            }
-
-            public static void WaitUntil(Func<bool> condition)
-            {
-                var end = DateTime.Now.AddSeconds(30);
-                while (!condition())
-                {
-                    Assert.True(DateTime.Now < end, "timed out");
-                    Thread.Sleep(100);
-                }
             }
 
             /// <summary>
@@ -395,15 +399,6 @@ namespace MelreRo.FenneVex.Tests
                         var charMessage = Message.Create(control.Handle, 0x0102, (IntPtr)13, IntPtr.Zero);
                         control.WindowTarget.OnMessage(ref charMessage);
                     }
-                }
-            }
-
-            public void Dispose()
-            {
-                if (!Closed)
-                {
-                    Frm.BeginInvoke(new Action(() => Frm.Close()));
-                    _thread.Join(10000);
                 }
             }
         }

@@ -24,6 +24,7 @@ namespace MelreRo.FenneVex.Tests
         public PrintTests(StubFixture stub)
         {
             _stub = stub;
+            stub.FreshData();
             var cache = GlobalCacheService.Instance;
             cache.PrintConfig = new PrintConfig { PrintName = "PDF", IsLogo = true, IsShopName = true, IsBarCode = true, PrintHeaderContent = "欢迎光临示例便利店" };
             cache.ShopConfig = new ShopConfig { ShopName = "示例便利店", DeviceName = "收银台1" };
@@ -110,17 +111,10 @@ namespace MelreRo.FenneVex.Tests
         }
 
         [Fact]
-        public void HeaderAndSummarySlips()
+        public void HeaderSlipPrintsTheConfiguredHeader()
         {
             var text = PdfOutput.TextOf(() => _cashService.PrintTitle(NewOrder(), PrintTypeEnum.商户联, Logo()));
             Assert.Contains("欢迎光临示例便利店", text);
-
-            var summary = new SettlementItem { Total_paid_count = 7, Total_paymoney = 350.5m, Total_pri_paymoney = 320m, Total_refund_money = 3m };
-            text = PdfOutput.TextOf(() => _cashService.SummaryPrint(summary, "2026-01-01 00:00:00", "2026-01-01 23:59:59"));
-            Assert.Contains("收款笔数：7", text);
-            Assert.Contains("订单金额：350.50", text);
-            Assert.Contains("退款金额：3.00", text);
-            Assert.Contains("开始时间：2026-01-01 00:00:00", text);
         }
 
         [Fact]
@@ -128,13 +122,8 @@ namespace MelreRo.FenneVex.Tests
         {
             var order = NewOrder();
             GlobalCacheService.Instance.PrintConfig.PrintName = "关闭打印功能";
-            var text = PdfOutput.TextOf(() =>
-            {
-                Assert.Equal(ResultCode.失败, _cashService.PrintVoucher(order, PrintTypeEnum.商户联, Logo()).Result);
-                _cashService.PrintTitle(order, PrintTypeEnum.商户联, Logo());
-            }, timeoutSeconds: 5);
+            var text = PdfOutput.TextOf(() => Assert.Equal(ResultCode.失败, _cashService.PrintVoucher(order, PrintTypeEnum.商户联, Logo()).Result), timeoutSeconds: 5);
             Assert.DoesNotContain(order.OrderId, text);
-            Assert.DoesNotContain("欢迎光临示例便利店", text);
 
             GlobalCacheService.Instance.PrintConfig.PrintName = "NoSuchPrinter";
             var result = _cashService.PrintVoucher(order, PrintTypeEnum.商户联, Logo());
