@@ -140,7 +140,7 @@ namespace MelreRo.FenneVex.Plugin.Cash
             subItems.Add(new ListViewItem.ListViewSubItem(listViewItem, orderItem.OrderId) { Tag = orderItem.ShopName });  //1
             subItems.Add(ToMoneyText(orderItem.PayMoney));                                                                  //2
             subItems.Add(ToMoneyText(orderItem.Pri_Paymoney));                                                              //3
-            subItems.Add(waterContentView ? CashService.GetPayTypeName(orderItem.Payment) : orderItem.Buyer_Account);                  //4
+            subItems.Add(waterContentView ? CashService.GetPayTypeName(orderItem.Payment) : orderItem.Buyer_Account);      //4
             subItems.Add(new ListViewItem.ListViewSubItem(listViewItem, UnixTimeUtil.ToTimeString(orderItem.AddTime)) { Tag = orderItem.AddTime });  //5
             subItems.Add(GetPayStatusName(orderItem));                                                                      //6
             if (waterContentView)
@@ -152,7 +152,7 @@ namespace MelreRo.FenneVex.Plugin.Cash
             }
             else
             {
-                subItems.Add(CashService.GetPayTypeName(orderItem.Payment));                                                            //7
+                subItems.Add(CashService.GetPayTypeName(orderItem.Payment));                                                //7
                 subItems.Add(orderItem.NickName);                                                                           //8
                 subItems.Add(orderItem.PayTime.ToString());                                                                 //9
                 subItems.Add(orderItem.Payment);                                                                            //10
