@@ -93,6 +93,11 @@ namespace MelreRo.FenneVex.Tests
                 {
                     Wait.Until(() => driver.Messages.Count > 0);
                     Assert.Equal("会员不存在", driver.Messages.Single());
+
+                    // 没有查到会员时动作窗口提示后关闭，会员详情还在
+                    Click(Find<Label>(detail, "lblMemRechargeBtn"));
+                    Assert.Equal(new[] { "会员不存在", "提示：请先查询会员！" }, driver.Messages);
+                    Assert.True(host.Visible);
                 }
             });
         }
@@ -286,6 +291,18 @@ namespace MelreRo.FenneVex.Tests
                     }
                     Assert.Equal(1, ended);
                     Assert.Equal(5m, (decimal)Member(8)["money"]);
+
+                    // 余额加赠送余额正好等于折后价时照付，余额付到 0
+                    Member(8)["freemoney"] = 15m;
+                    using (var driver = new ModalDriver())
+                    {
+                        PdfOutput.TextOf(() =>
+                        {
+                            enter("13900000008");
+                            Wait.Until(() => ended == 2 && driver.Messages.Count == 1);
+                        });
+                    }
+                    Assert.Equal(0m, (decimal)Member(8)["money"] + (decimal)Member(8)["freemoney"]);
                 }
             });
         }

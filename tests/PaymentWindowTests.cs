@@ -87,6 +87,27 @@ namespace MelreRo.FenneVex.Tests
         }
 
         [Fact]
+        public void J1_BestpayCodeWithTheChannelOffIsRefusedAndTheNextCodePays()
+        {
+            _fixture.Server.Data["payChannels"]["pay.best"] = "0";
+            var repository = new CommonResultRepository();
+            GlobalCacheService.Instance.CommercialPayList = repository.Request(ServerUrlConfig.GetMerchantPayTypeList, repository.GetParameters(_fixture.Key, _fixture.Secret), true).Data.ToString();
+            using (var window = new PayWindow("12.50"))
+            {
+                window.Scan("511234567890123456");
+                var messageForm = window.WaitForm<Form>(f => f.Text == "提示");
+                Assert.Equal("商家未开通翼支付通道。", messageForm.Controls.OfType<Label>().First().Text);
+                messageForm.BeginInvoke(new Action(() => messageForm.DialogResult = DialogResult.OK));
+                // 提示关闭后条码框解锁，可以再扫
+                Wait.Until(() => window.Ui(() => !window.Find<ScanCodeTextBoxEx>("txtBarCode", "ucScanCode").ReadOnly));
+
+                window.Scan(AlipayCode);
+                window.WaitClosed();
+                Assert.Equal(1, window.Frm.Result.PayStatus);
+            }
+        }
+
+        [Fact]
         public void BarCodePay_LargeAmount_IsPaidOnlyAfterTheBuyerConfirms()
         {
             var cashService = new CashService();
@@ -125,16 +146,25 @@ namespace MelreRo.FenneVex.Tests
             using (var window = new PayWindow("6.00"))
             {
                 string orderId = window.StartQrCode();
-                // Esc 在开始等待付款(Esc 解锁)之前按下不起作用，所以按到出现"正在取消"为止
+                // Esc 在开始等待付款(Esc 解锁)之前按下不起作用，所以按到出现"正在取消"为止；
+                // Esc 解锁后、取消动作登记前的一瞬间按下会找不到动作，再按一次
                 Wait.Until(() =>
                 {
-                    window.Press(Keys.Escape);
+                    try
+                    {
+                        window.Press(Keys.Escape);
+                    }
+                    catch (KeyNotFoundException)
+                    {
+                    }
                     return !window.Ui(() => window.Find<Label>("lblPayTypeResultDescription", "ucQrCode").Text).StartsWith("请扫描二维码付款");
                 });
                 window.WaitClosed();
                 Assert.Equal(2, window.Frm.EndCode);
                 var payment = ServerPayment(orderId);
                 Assert.Equal(2, (int)payment["paystatus"]);
+                var water = AssertWater(orderId, 2);
+                Assert.Equal(DateTime.Today, DateTimeOffset.FromUnixTimeSeconds(water.RefundTime).LocalDateTime.Date);
             }
         }
 
@@ -179,6 +209,8 @@ namespace MelreRo.FenneVex.Tests
                     window.Find<Button>("btnOk", cashForm).PerformClick();
                 }), 2);
                 Assert.Equal(2, receipts.Split(new[] { "支付时间：" + DateTime.Now.ToString("yyyy-MM-dd") }, StringSplitOptions.None).Length - 1);
+                Assert.Contains("支付方式：现金", receipts);
+                Assert.DoesNotContain("二维码支付", receipts);
                 window.WaitClosed();
                 Assert.Equal(1, window.Frm.EndCode);
                 Assert.Equal(1, window.Frm.Result.PayStatus);
@@ -288,11 +320,12 @@ namespace MelreRo.FenneVex.Tests
             }
         }
 
-        private static void AssertWater(string orderId, int payStatus)
+        private static OrderItem AssertWater(string orderId, int payStatus)
         {
             var water = new CashService().GetOrderItemByOrderId(orderId);
             Assert.NotNull(water);
             Assert.Equal(payStatus, water.PayStatus);
+            return water;
         }
 
         /// <summary>

@@ -78,9 +78,9 @@ namespace MelreRo.FenneVex.Application
 
       var payWay = string.Empty;
 
-      // Self-service orders never get a barcode or QR suffix, so payWay stays empty for them. For
-      // other orders a null PayType also leaves it empty.
-      if (payType != PayTypeEnum.自助点菜)
+      // Self-service and cash orders never get a barcode or QR suffix, so payWay stays empty for
+      // them. For other orders a null PayType also leaves it empty.
+      if (payType != PayTypeEnum.自助点菜 && payType != PayTypeEnum.Cash)
       {
         if (orderItem.PayType != null)
         {

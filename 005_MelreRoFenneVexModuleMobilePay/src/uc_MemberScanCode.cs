@@ -245,12 +245,11 @@ namespace MelreRo.FenneVex.Module.MobilePay
                             var obj = _memberService.MemcComputeDiscount(_memberInfo.Id, Convert.ToDecimal(_money));
                             // This is the balance left after the discounted price. For example,
                             // Money 80 plus Freemoney 20 minus ActualPrice 90 leaves 10 and the
-                            // payment goes ahead. A result of exactly 0 is refused below, so a
-                            // member whose balance equals the price cannot pay.
+                            // payment goes ahead.
                             YueAmount = _memberInfo.Money + _memberInfo.Freemoney - Convert.ToDecimal(obj.Data.ActualPrice);
                             #endregion
 
-                            if (YueAmount <= 0)
+                            if (YueAmount < 0)
                             {
                                 InvokeAction(() =>
                                 {
@@ -468,7 +467,7 @@ namespace MelreRo.FenneVex.Module.MobilePay
                             YueAmount = _memberInfo.Money + _memberInfo.Freemoney - Convert.ToDecimal(obj.Data.ActualPrice);
                             #endregion
 
-                            if (YueAmount <= 0)
+                            if (YueAmount < 0)
                             {
                                 InvokeAction(() =>
                                 {

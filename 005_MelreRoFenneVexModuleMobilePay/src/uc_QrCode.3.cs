@@ -11,6 +11,7 @@ using MelreRo.FenneVex.Domain.Config;
 using MelreRo.FenneVex.Domain.Enum;
 using System.Reflection;
 using MelreRo.FenneVex.Application;
+using MelreRo.FenneVex.Common;
 using MelreRo.FenneVex.Common.QrCodeHelper;
 using System.Runtime.InteropServices;
 using System.Diagnostics;
@@ -574,6 +575,14 @@ namespace MelreRo.FenneVex.Module.MobilePay
 						lblPayTypeResultDescription.Text = "取消订单付款成功,5秒后自动关闭,按[Enter]直接关闭";
 						pbPayTypeResult.Image = ImagesContainer.GetImage("icon_tipcancel.png");
 					}));
+				}
+				//更新订单流水：已撤销，撤销时间为现在
+				var waterService = _cashService as ICashWaterService;
+				if (waterService != null)
+				{
+					orderItem.PayStatus = 2;
+					orderItem.RefundTime = UnixTimeUtil.GetUnixTime(DateTime.Now);
+					waterService.UpdateOrderWaterItem(orderItem);
 				}
 				//请求客户端显示操作
 				_cashService.NotifyCustomerFormAction(mainHandle, 4);

@@ -148,9 +148,15 @@ namespace MelreRo.FenneVex.Module.MobilePay
                                         if (huiYiFUPayment != 1)
                                         {
                                             // This runs on a worker thread. The early return skips
-                                            // SubmitBarCodePayNew, so nothing here unlocks the
-                                            // input or Esc.
+                                            // SubmitBarCodePayNew, so the locks are undone here on
+                                            // the UI thread, as for an unknown prefix.
                                             LFMessageBox.Show("商家未开通翼支付通道。");
+                                            this.Invoke(new Action(() =>
+                                            {
+                                                txtBarCode.Text = string.Empty;
+                                                txtBarCode.ReadOnly = false;
+                                                IsLockEsc = false;
+                                            }));
                                             return;
                                         }
                                         SubmitBarCodePayNew(this._money, barCode, string.Empty, PayTypeEnum.Hui);

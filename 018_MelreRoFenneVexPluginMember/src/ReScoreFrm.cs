@@ -30,6 +30,12 @@ namespace MelreRo.FenneVex.Plugin.Member
             InitializeComponent();
             _memberService = memberService;
             _memberInfo = memberInfo;
+            // 详情里的会员没有查到时，提示后关闭，不请求服务器
+            if (memberInfo == null)
+            {
+                this.Load += (sender, e) => { LFMessageBox.Show("提示：请先查询会员！", "提示"); Close(); };
+                return;
+            }
             lblMemberInfo.Text = string.Format("会员：{0}  卡号：{1}\r\n可用积分：{2}", memberInfo.Truename, memberInfo.CardNum, memberInfo.Avail_score);
             this.Load += ReScoreFrm_Load;
             btnOk.Click += btnOk_Click;

@@ -30,6 +30,12 @@ namespace MelreRo.FenneVex.Plugin.Member
             InitializeComponent();
             _memberService = memberService;
             _memberInfo = memberInfo;
+            // 详情里的会员没有查到时，提示后关闭，不请求服务器
+            if (memberInfo == null)
+            {
+                this.Load += (sender, e) => { LFMessageBox.Show("提示：请先查询会员！", "提示"); Close(); };
+                return;
+            }
             lblMemberInfo.Text = string.Format("会员：{0}  卡号：{1}\r\n余额：{2}  赠送余额：{3}", memberInfo.Truename, memberInfo.CardNum,
                 memberInfo.Money.ToString("f2"), memberInfo.Freemoney.ToString("f2"));
             this.Load += RechargeFrm_Load;
