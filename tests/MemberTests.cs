@@ -94,9 +94,10 @@ namespace MelreRo.FenneVex.Tests
                     Wait.Until(() => driver.Messages.Count > 0);
                     Assert.Equal("会员不存在", driver.Messages.Single());
 
-                    // 没有查到会员时动作窗口提示后关闭，会员详情还在
+                    // 没有查到会员时动作窗口提示后关闭，会员详情还在并照常重新查询
                     Click(Find<Label>(detail, "lblMemRechargeBtn"));
-                    Assert.Equal(new[] { "会员不存在", "提示：请先查询会员！" }, driver.Messages);
+                    Wait.Until(() => driver.Messages.Count == 3);
+                    Assert.Equal(new[] { "会员不存在", "提示：请先查询会员！", "会员不存在" }, driver.Messages);
                     Assert.True(host.Visible);
                 }
             });
