@@ -63,6 +63,20 @@ namespace MelreRo.FenneVex.Tests
             Assert.NotNull(cache.SimulateConfigInfo);
             Assert.False(string.IsNullOrEmpty(cache.GuidValue));
             Assert.True(Directory.Exists(cache.QrCodeSavePath));
+
+            // 设置里的服务器地址对所有地址都生效，哪怕之前已经取过
+            Assert.StartsWith("http://api2.cashpoint.example/", ServerUrlConfig.NewBarCodePayUrl);
+            try
+            {
+                ServerUrlConfig.ProgramConfig = new ProgramConfig() { ServerUrl = "http://other.example", NewServerUrl = "http://other2.example" };
+                Assert.Equal("http://other.example/UserApi/Order/getShopType", ServerUrlConfig.GetShopTypeUrl);
+                Assert.Equal("http://other2.example/payapi/cash/pay_order", ServerUrlConfig.GetNewCashPayUrl);
+                Assert.Equal("http://other2.example/payapi/pay/barcode", ServerUrlConfig.NewBarCodePayUrl);
+            }
+            finally
+            {
+                ServerUrlConfig.ProgramConfig = new ProgramConfig();
+            }
         }
 
         #endregion

@@ -33,6 +33,7 @@ namespace MelreRo.FenneVex.Domain.Config
                 ServerUrl = !string.IsNullOrEmpty(value.ServerUrl) ? value.ServerUrl : "http://api.cashpoint.example";
                 NewServerUrl = !string.IsNullOrEmpty(value.NewServerUrl) ? value.NewServerUrl : "http://api2.cashpoint.example";
                 PlugInServerUrl = !string.IsNullOrEmpty(value.PlugInServerUrl) ? value.PlugInServerUrl : "http://plugin.cashpoint.example";
+                CleanData();
             }
         }
 
@@ -61,12 +62,17 @@ namespace MelreRo.FenneVex.Domain.Config
             qrCodeRepayUrl = string.Empty;
             qrCodePayUrl = string.Empty;
             barCodePayUrl = string.Empty;
+            newBarCodePayUrl = string.Empty;
+            newQrCodePayUrl = string.Empty;
+            getNewOrderDetailUrl = string.Empty;
+            getNewCashOrderDetailUrl = string.Empty;
+            newcheckStaffUrl = string.Empty;
         }
 
-        public static string GetRefundLogUrl = $"{ServerUrl}/PayApi/OfflinePay/getRefundLog";
+        public static string GetRefundLogUrl => $"{ServerUrl}/PayApi/OfflinePay/getRefundLog";
 
         #region Url地址
-        public static string GetSinCouponUrl = $"{NewServerUrl}/payapi/pay/sin_coupon";
+        public static string GetSinCouponUrl => $"{NewServerUrl}/payapi/pay/sin_coupon";
 
         private static string barCodePayUrl = string.Empty;
         /// <summary>
@@ -424,7 +430,7 @@ namespace MelreRo.FenneVex.Domain.Config
             }
         }
 
-        private static string onlinePrintOrderUrl = $"{ServerUrl}/UserApi/Order/printOrder";
+        private static string onlinePrintOrderUrl => $"{ServerUrl}/UserApi/Order/printOrder";
         public static string OnlinePrintOrderUrl
         {
             get { return onlinePrintOrderUrl; }
@@ -447,159 +453,159 @@ namespace MelreRo.FenneVex.Domain.Config
             }
         }
 
-        public static string UpdateUrl = $"{ServerUrl}/Home/Index/getCustomerUpgrade";
+        public static string UpdateUrl => $"{ServerUrl}/Home/Index/getCustomerUpgrade";
 
-        public static string VerifyGoodsUrl = $"{ServerUrl}/Home/Koubei/verify_goods";
+        public static string VerifyGoodsUrl => $"{ServerUrl}/Home/Koubei/verify_goods";
 
-        public static string GetStoresUrl = $"{ServerUrl}/Home/Koubei/get_koubei_shop";
+        public static string GetStoresUrl => $"{ServerUrl}/Home/Koubei/get_koubei_shop";
 
-        public static string GetVerifyGoodsRecordUrl = $"{ServerUrl}/Home/Koubei/verify_lists";
+        public static string GetVerifyGoodsRecordUrl => $"{ServerUrl}/Home/Koubei/verify_lists";
         
-        public static string WangOrderListUrl = $"{ServerUrl}/Home/Koubei/ktv_order_lists";
+        public static string WangOrderListUrl => $"{ServerUrl}/Home/Koubei/ktv_order_lists";
 
-        public static string WangOrderRefundListUrl = $"{ServerUrl}/Home/Koubei/get_refund_lists";
+        public static string WangOrderRefundListUrl => $"{ServerUrl}/Home/Koubei/get_refund_lists";
 
-        public static string WangOrderEnableRefundListUrl = $"{ServerUrl}/Home/Koubei/refund_food_query";
+        public static string WangOrderEnableRefundListUrl => $"{ServerUrl}/Home/Koubei/refund_food_query";
 
-        public static string WangOrderRefundUrl = $"{ServerUrl}/Home/Koubei/ktv_refund";
+        public static string WangOrderRefundUrl => $"{ServerUrl}/Home/Koubei/ktv_refund";
 
-        public static string WangOrderTotalMoneyUrl = $"{ServerUrl}/Home/Koubei/ktv_order_amount";
+        public static string WangOrderTotalMoneyUrl => $"{ServerUrl}/Home/Koubei/ktv_order_amount";
 
-        public static string WangOrderTotalRefundMoneyUrl = $"{ServerUrl}/Home/Koubei/ktv_refund_order_amount";
+        public static string WangOrderTotalRefundMoneyUrl => $"{ServerUrl}/Home/Koubei/ktv_refund_order_amount";
 
-        public static string WangOrderEditUrl = $"{ServerUrl}/Home/Koubei/edit_order";
+        public static string WangOrderEditUrl => $"{ServerUrl}/Home/Koubei/edit_order";
 
-        public static string WangOrderTableListUrl = $"{ServerUrl}/Home/Koubei/table_lists";
+        public static string WangOrderTableListUrl => $"{ServerUrl}/Home/Koubei/table_lists";
 
-        public static string WangOrderTableEditUrl = $"{ServerUrl}/Home/Koubei/edit_table";
+        public static string WangOrderTableEditUrl => $"{ServerUrl}/Home/Koubei/edit_table";
 
-        public static string WangOrderNewUrl = $"{ServerUrl}/Home/Koubei/get_order_notify";
-        public static string WangReserveOrderListUrl = $"{ServerUrl}/Home/Koubei/reserve_lists";
+        public static string WangOrderNewUrl => $"{ServerUrl}/Home/Koubei/get_order_notify";
+        public static string WangReserveOrderListUrl => $"{ServerUrl}/Home/Koubei/reserve_lists";
 
-        public static string WangReserveOrderEditUrl = $"{ServerUrl}/Home/Koubei/edit_reserve";
+        public static string WangReserveOrderEditUrl => $"{ServerUrl}/Home/Koubei/edit_reserve";
 
-        public static string WangReservePackageListUrl = $"{ServerUrl}/Home/Koubei/product_lists";
+        public static string WangReservePackageListUrl => $"{ServerUrl}/Home/Koubei/product_lists";
 
-        public static string WangReservePackageEditUrl = $"{ServerUrl}/Home/Koubei/edit_product";
+        public static string WangReservePackageEditUrl => $"{ServerUrl}/Home/Koubei/edit_product";
 
-        public static string GetBankCollectUrl = $"{ServerUrl}/Home/Index/getBankCollect";
+        public static string GetBankCollectUrl => $"{ServerUrl}/Home/Index/getBankCollect";
 
-        public static string GetCustomerServiceUrl = $"{ServerUrl}/Home/Index/getCustomerService";
+        public static string GetCustomerServiceUrl => $"{ServerUrl}/Home/Index/getCustomerService";
         
 
-        public static string GetCardListUrl = $"{ServerUrl}/UserApi/Index/getCardList";
+        public static string GetCardListUrl => $"{ServerUrl}/UserApi/Index/getCardList";
 
-        public static string GetMemberListUrl = $"{ServerUrl}/UserApi/Index/getMemberList";
+        public static string GetMemberListUrl => $"{ServerUrl}/UserApi/Index/getMemberList";
 
-        public static string GetUserInfoUrl = $"{ServerUrl}/UserApi/Index/getUserInfo";
+        public static string GetUserInfoUrl => $"{ServerUrl}/UserApi/Index/getUserInfo";
 
-        public static string GetCardnumUrl = $"{ServerUrl}/UserApi/Index/getCardnum";
+        public static string GetCardnumUrl => $"{ServerUrl}/UserApi/Index/getCardnum";
 
-        public static string GetAddMemberUrl = $"{ServerUrl}/UserApi/Index/addMember";
+        public static string GetAddMemberUrl => $"{ServerUrl}/UserApi/Index/addMember";
 
-        public static string GetScannerUrl = $"{ServerUrl}/UserApi/Index/scanner";
-        public static string GetScannerListUrl = $"{ServerUrl}/UserApi/Index/scannerList";
+        public static string GetScannerUrl => $"{ServerUrl}/UserApi/Index/scanner";
+        public static string GetScannerListUrl => $"{ServerUrl}/UserApi/Index/scannerList";
 
-        public static string UpLoadMemberImg = $"{ServerUrl}/UserApi/Index/yunUpload";
+        public static string UpLoadMemberImg => $"{ServerUrl}/UserApi/Index/yunUpload";
 
-        public static string MemberDelscore = $"{ServerUrl}/UserApi/Index/delscore";
+        public static string MemberDelscore => $"{ServerUrl}/UserApi/Index/delscore";
 
-        public static string GetCouponUrl = $"{ServerUrl}/UserApi/Index/getCoupon";
+        public static string GetCouponUrl => $"{ServerUrl}/UserApi/Index/getCoupon";
 
-        public static string GetPlatPassUrl = $"{ServerUrl}/UserApi/Index/platPassList";
-        public static string GetAlipassListUrl = $"{ServerUrl}/UserApi/Index/alipassList";
-        public static string GetWxpassListUrl = $"{ServerUrl}/UserApi/Index/wxpassList";
-        public static string GetSendPlatPassUrl = $"{ServerUrl}/UserApi/Index/sendPlatPass";
-        public static string GetSendAlipassUrl = $"{ServerUrl}/UserApi/Index/sendAlipass";
-        public static string GetSendWxpassUrl = $"{ServerUrl}/UserApi/Index/sendWxpass";
-        public static string GetMemcOrderUrl = $"{ServerUrl}/UserApi/Index/memcOrder";
+        public static string GetPlatPassUrl => $"{ServerUrl}/UserApi/Index/platPassList";
+        public static string GetAlipassListUrl => $"{ServerUrl}/UserApi/Index/alipassList";
+        public static string GetWxpassListUrl => $"{ServerUrl}/UserApi/Index/wxpassList";
+        public static string GetSendPlatPassUrl => $"{ServerUrl}/UserApi/Index/sendPlatPass";
+        public static string GetSendAlipassUrl => $"{ServerUrl}/UserApi/Index/sendAlipass";
+        public static string GetSendWxpassUrl => $"{ServerUrl}/UserApi/Index/sendWxpass";
+        public static string GetMemcOrderUrl => $"{ServerUrl}/UserApi/Index/memcOrder";
 
-        public static string GetCalcOrderUrl = $"{ServerUrl}/UserApi/Index/calcOrder";
+        public static string GetCalcOrderUrl => $"{ServerUrl}/UserApi/Index/calcOrder";
 
-        public static string GetPayOrderUrl = $"{ServerUrl}/UserApi/Index/payOrder";
+        public static string GetPayOrderUrl => $"{ServerUrl}/UserApi/Index/payOrder";
 
-        public static string GetMemberPaypwdUrl = $"{ServerUrl}/UserApi/Index/memberPaypwd";
+        public static string GetMemberPaypwdUrl => $"{ServerUrl}/UserApi/Index/memberPaypwd";
 
-        public static string GetRuleListUrl = $"{ServerUrl}/UserApi/Index/getRuleList";
+        public static string GetRuleListUrl => $"{ServerUrl}/UserApi/Index/getRuleList";
 
-        public static string GetRechargeUrl = $"{ServerUrl}/UserApi/Index/recharge";
+        public static string GetRechargeUrl => $"{ServerUrl}/UserApi/Index/recharge";
 
-        public static string GetReasonsUrl = $"{ServerUrl}/UserApi/Index/reasons";
+        public static string GetReasonsUrl => $"{ServerUrl}/UserApi/Index/reasons";
 
-        public static string GetReScoreUrl = $"{ServerUrl}/UserApi/Index/reScore";
+        public static string GetReScoreUrl => $"{ServerUrl}/UserApi/Index/reScore";
 
-        public static string GetCouponSendLogUrl = $"{ServerUrl}/UserApi/Index/getCouponSendLog";
+        public static string GetCouponSendLogUrl => $"{ServerUrl}/UserApi/Index/getCouponSendLog";
 
-        public static string GetAlipassLogUrl = $"{ServerUrl}/UserApi/Index/aliPassLog";
+        public static string GetAlipassLogUrl => $"{ServerUrl}/UserApi/Index/aliPassLog";
 
-        public static string GetWxPassLogUrl = $"{ServerUrl}/UserApi/Index/wxPassLog";
+        public static string GetWxPassLogUrl => $"{ServerUrl}/UserApi/Index/wxPassLog";
 
-        public static string GetVerifyCodeUrl = $"{ServerUrl}/UserApi/Index/verifyCode";
-
-
-        public static string GetShopTypeUrl = $"{ServerUrl}/UserApi/Order/getShopType";
-
-        public static string GetOnlineOrderListUrl = $"{ServerUrl}/UserApi/Order/getOrderList";
-
-        public static string GetOnlineOrderDetailUrl = $"{ServerUrl}/UserApi/Order/getOrderDetail";
-
-        public static string GetUpdateOnlieOrderUrl = $"{ServerUrl}/UserApi/Order/updateOrder";
-
-        public static string GetAddDeliverUrl = $"{ServerUrl}/UserApi/Order/addDeliver";
-
-        public static string GetSyncOrderAllUrl = $"{ServerUrl}/UserApi/Order/syncOrderAll";
-
-        public static string GetSyncOrderUrl = $"{ServerUrl}/UserApi/Order/syncOrder";
-
-        public static string GetPollCallUrl = $"{ServerUrl}/UserApi/Order/pollCall";
-
-        public static string GetCloseCallUrl = $"{ServerUrl}/UserApi/Order/closeCall";
-
-        public static string GetMerGatherUrl = $"{NewServerUrl}/bsapi/merchant/mer_gather";
-
-        public static string GetMemberExpenseLogUrl = $"{ServerUrl}/UserApi/Index/memberExpenseLog";
-
-        public static string GetMemberScoreLogUrl = $"{ServerUrl}/UserApi/Index/memberScoreLog";
-
-        public static string GetMemberRechargeLogUrl = $"{ServerUrl}/UserApi/Index/memberRechargeLog";
+        public static string GetVerifyCodeUrl => $"{ServerUrl}/UserApi/Index/verifyCode";
 
 
-        public static string GetKoubeiOrderListUrl = $"{ServerUrl}/UserApi/Koubei/getOrderList";
+        public static string GetShopTypeUrl => $"{ServerUrl}/UserApi/Order/getShopType";
 
-        public static string GetKoubeiOrderDetailUrl = $"{ServerUrl}/UserApi/Koubei/getOrderDetail";
+        public static string GetOnlineOrderListUrl => $"{ServerUrl}/UserApi/Order/getOrderList";
 
-        public static string GetEditKoubeiOrder = $"{ServerUrl}/UserApi/Koubei/editOrder";
+        public static string GetOnlineOrderDetailUrl => $"{ServerUrl}/UserApi/Order/getOrderDetail";
 
-        public static string GetKoubeiPollCallUrl = $"{ServerUrl}/UserApi/Koubei/pollCall";
+        public static string GetUpdateOnlieOrderUrl => $"{ServerUrl}/UserApi/Order/updateOrder";
 
-        public static string GetKoubeiCloseCallUrl = $"{ServerUrl}/UserApi/Koubei/closeCall";
+        public static string GetAddDeliverUrl => $"{ServerUrl}/UserApi/Order/addDeliver";
 
-        public static string GetBehaviorUrl = $"{NewServerUrl}/bsapi/behav/soft";
+        public static string GetSyncOrderAllUrl => $"{ServerUrl}/UserApi/Order/syncOrderAll";
 
-        public static string GetFeedbackUrl = $"{NewServerUrl}/bsapi/merchant/mer_faq";
+        public static string GetSyncOrderUrl => $"{ServerUrl}/UserApi/Order/syncOrder";
 
-        public static string GetTimeUrl = $"{ServerUrl}/Home/Index/getTime";
+        public static string GetPollCallUrl => $"{ServerUrl}/UserApi/Order/pollCall";
 
-        public static string GetBillsUrl = $"{ServerUrl}/UserApi/Index/getBills";
+        public static string GetCloseCallUrl => $"{ServerUrl}/UserApi/Order/closeCall";
+
+        public static string GetMerGatherUrl => $"{NewServerUrl}/bsapi/merchant/mer_gather";
+
+        public static string GetMemberExpenseLogUrl => $"{ServerUrl}/UserApi/Index/memberExpenseLog";
+
+        public static string GetMemberScoreLogUrl => $"{ServerUrl}/UserApi/Index/memberScoreLog";
+
+        public static string GetMemberRechargeLogUrl => $"{ServerUrl}/UserApi/Index/memberRechargeLog";
 
 
-        public static string GetOrderRefundServiceUrl = $"{ServerUrl}/UserApi/Order/getOrderRefund";
+        public static string GetKoubeiOrderListUrl => $"{ServerUrl}/UserApi/Koubei/getOrderList";
 
-        public static string ClosOrderRefundUrl = $"{ServerUrl}/UserApi/Order/closOrderRefund";
+        public static string GetKoubeiOrderDetailUrl => $"{ServerUrl}/UserApi/Koubei/getOrderDetail";
 
-        public static string GetRefundlogUrl = $"{ServerUrl}/UserApi/Index/ajaxGetRefundlog";
+        public static string GetEditKoubeiOrder => $"{ServerUrl}/UserApi/Koubei/editOrder";
 
-        public static string GetRefundMoneyUrl = $"{ServerUrl}/UserApi/Index/refundMoney";
+        public static string GetKoubeiPollCallUrl => $"{ServerUrl}/UserApi/Koubei/pollCall";
 
-        public static string VerifyCodeUrl = $"{ServerUrl}/UserApi/Order/verify_code";
+        public static string GetKoubeiCloseCallUrl => $"{ServerUrl}/UserApi/Koubei/closeCall";
 
-        public static string WSDUrl = $"{ServerUrl}/PayApi/OfflinePay/bankQrcode";
+        public static string GetBehaviorUrl => $"{NewServerUrl}/bsapi/behav/soft";
+
+        public static string GetFeedbackUrl => $"{NewServerUrl}/bsapi/merchant/mer_faq";
+
+        public static string GetTimeUrl => $"{ServerUrl}/Home/Index/getTime";
+
+        public static string GetBillsUrl => $"{ServerUrl}/UserApi/Index/getBills";
+
+
+        public static string GetOrderRefundServiceUrl => $"{ServerUrl}/UserApi/Order/getOrderRefund";
+
+        public static string ClosOrderRefundUrl => $"{ServerUrl}/UserApi/Order/closOrderRefund";
+
+        public static string GetRefundlogUrl => $"{ServerUrl}/UserApi/Index/ajaxGetRefundlog";
+
+        public static string GetRefundMoneyUrl => $"{ServerUrl}/UserApi/Index/refundMoney";
+
+        public static string VerifyCodeUrl => $"{ServerUrl}/UserApi/Order/verify_code";
+
+        public static string WSDUrl => $"{ServerUrl}/PayApi/OfflinePay/bankQrcode";
 
         public static string VirtualSerialPortSoftUrl = $"http://images.cashpoint.example/files/虚拟串口软件.zip";
 
-        public static string GetClosOrderRefundUrl = $"{ServerUrl}/UserApi/Order/closOrderRefund";
+        public static string GetClosOrderRefundUrl => $"{ServerUrl}/UserApi/Order/closOrderRefund";
 
-        private static string getMerchantPayTypeList = $"{NewServerUrl}/bsapi/merchant/mer_service";
+        private static string getMerchantPayTypeList => $"{NewServerUrl}/bsapi/merchant/mer_service";
 
         /// <summary>
         /// /主动获取支付类型
@@ -611,7 +617,7 @@ namespace MelreRo.FenneVex.Domain.Config
 
 
 
-        private static string getNewCashPayUrl = $"{NewServerUrl}/payapi/cash/pay_order";
+        private static string getNewCashPayUrl => $"{NewServerUrl}/payapi/cash/pay_order";
 
         /// <summary>
         /// /现金支付
@@ -621,7 +627,7 @@ namespace MelreRo.FenneVex.Domain.Config
             get { return getNewCashPayUrl; }
         }
 
-        private static string getNewCashRefundUrl = $"{NewServerUrl}/payapi/cash/refund_order";
+        private static string getNewCashRefundUrl => $"{NewServerUrl}/payapi/cash/refund_order";
 
         /// <summary>
         /// /现金支付退款
@@ -631,7 +637,7 @@ namespace MelreRo.FenneVex.Domain.Config
             get { return getNewCashRefundUrl; }
         }
 
-        private static string getNewRefundUrl = $"{NewServerUrl}/payapi/pay/refund_order";
+        private static string getNewRefundUrl => $"{NewServerUrl}/payapi/pay/refund_order";
 
         /// <summary>
         /// /在线支付退款
@@ -641,7 +647,7 @@ namespace MelreRo.FenneVex.Domain.Config
             get { return getNewRefundUrl; }
         }
 
-        private static string getNewMer_Summary = $"{NewServerUrl}/bsapi/merchant/mer_summary";
+        private static string getNewMer_Summary => $"{NewServerUrl}/bsapi/merchant/mer_summary";
 
         /// <summary>
         /// 商家服务商账户交易统计
@@ -651,7 +657,7 @@ namespace MelreRo.FenneVex.Domain.Config
             get { return getNewMer_Summary; }
         }
 
-        private static string getNewMer_SummaryList = $"{NewServerUrl}/bsapi/merchant/summary_list";
+        private static string getNewMer_SummaryList => $"{NewServerUrl}/bsapi/merchant/summary_list";
 
         /// <summary>
         /// 商家日交易统计
