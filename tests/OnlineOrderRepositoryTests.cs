@@ -137,6 +137,15 @@ namespace MelreRo.FenneVex.Tests
             Assert.Equal(new[] { "L3" }, _repository.SearchOrderList(OnlineOrderTypeEnum.retail, "9000", -1, -1, NewPage(1, 10)).Select(x => x.OrderId));
             Assert.Equal(new[] { "L3", "L2" }, _repository.SearchOrderList(OnlineOrderTypeEnum.retail, "", 1, -1, NewPage(1, 10)).Select(x => x.OrderId));
             Assert.Equal(new[] { "L2" }, _repository.SearchOrderList(OnlineOrderTypeEnum.retail, " ", -1, 2, NewPage(1, 10)).Select(x => x.OrderId));
+
+            // 库里同一订单有两行时批量在那一张上出错：整批回滚，报告没有写入
+            using (var conn = new Mono.Data.Sqlite.SqliteConnection("Data Source=" + SqliteCommon.DbPath))
+            {
+                conn.Open();
+                new Mono.Data.Sqlite.SqliteCommand("insert into OnlineOrderItem (OrderId, Order_Type) values ('L3', 'retail')", conn).ExecuteNonQuery();
+            }
+            Assert.Equal(0, _repository.AddOrUpdateOnlineOrderItemBatch(OnlineOrderTypeEnum.retail, new List<OnlineOrderItem> { Item("L4", 400, "1005", "4", 0), Item("L3", 300, "1002", "3", 1) }));
+            Assert.Null(_repository.GetOnlineOrderDetailByOrderId(OnlineOrderTypeEnum.retail, "L4"));
         }
 
         [Fact]

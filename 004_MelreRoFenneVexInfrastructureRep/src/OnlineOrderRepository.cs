@@ -290,6 +290,8 @@ namespace MelreRo.FenneVex.Infrastructure.Repository
                     {
                         LogUtil.ErrorLog(string.Empty, ex);
                         transaction.Rollback();
+                        // Nothing of the batch stays, so no row counts as written.
+                        row = 0;
                     }
                     #endregion
                 }
