@@ -278,11 +278,14 @@ namespace MelreRo.FenneVex.Tests
                         Assert.Contains("实付金额：18", voucher);
                     }
 
+                    // 卡号不是数字的会员在付款前出错：说出错，可以再扫
+                    Member(4)["cardid"] = "V4";
                     var refusals = new Dictionary<string, string>
                     {
                         { "13900000008", "余额不足！" },
                         { "李娜", "输入正确的卡号/手机号/姓名" },
-                        { "13999999999", "找不到该会员，请重新输入" }
+                        { "13999999999", "找不到该会员，请重新输入" },
+                        { "800004", "付款出错，请重试！" }
                     };
                     foreach (var refusal in refusals)
                     {
@@ -290,8 +293,16 @@ namespace MelreRo.FenneVex.Tests
                         Wait.Until(() => prompt.Text == refusal.Value);
                         Assert.False(pay.IsPaySuccess);
                     }
-                    Assert.Equal(1, ended);
                     Assert.Equal(5m, (decimal)Member(8)["money"]);
+
+                    // 输密码时余额已在别处花掉：服务器拒付，面板说付款失败，不结束
+                    using (var driver = new ModalDriver(Step<PayOrderSecretFrm>(f => true, f => { Member(6)["money"] = 0m; Submit(f, "txtPassword", "888888"); })))
+                    {
+                        enter("800006");
+                        Wait.Until(() => prompt.Text == "付款失败！");
+                    }
+                    Assert.False(text.ReadOnly);
+                    Assert.Equal(1, ended);
 
                     // 余额加赠送余额正好等于折后价时照付，余额付到 0
                     Member(8)["freemoney"] = 15m;

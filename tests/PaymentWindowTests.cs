@@ -105,19 +105,38 @@ namespace MelreRo.FenneVex.Tests
         {
             _fixture.Server.Data["payChannels"]["pay.best"] = "0";
             var repository = new CommonResultRepository();
-            GlobalCacheService.Instance.CommercialPayList = repository.Request(ServerUrlConfig.GetMerchantPayTypeList, repository.GetParameters(_fixture.Key, _fixture.Secret), true).Data.ToString();
+            string channelOff = repository.Request(ServerUrlConfig.GetMerchantPayTypeList, repository.GetParameters(_fixture.Key, _fixture.Secret), true).Data.ToString();
             using (var window = new PayWindow("12.50"))
             {
-                window.Scan("511234567890123456");
-                var messageForm = window.WaitForm<Form>(f => f.Text == "提示");
-                Assert.Equal("商家未开通翼支付通道。", messageForm.Controls.OfType<Label>().First().Text);
-                messageForm.BeginInvoke(new Action(() => messageForm.DialogResult = DialogResult.OK));
-                // 提示关闭后条码框解锁，可以再扫
-                Wait.Until(() => window.Ui(() => !window.Find<ScanCodeTextBoxEx>("txtBarCode", "ucScanCode").ReadOnly));
+                // 通道列表里没有翼支付一项(构造函数里的列表)，和翼支付通道关着一样
+                foreach (var payList in new[] { GlobalCacheService.Instance.CommercialPayList, channelOff })
+                {
+                    GlobalCacheService.Instance.CommercialPayList = payList;
+                    window.Scan("511234567890123456");
+                    var messageForm = window.WaitForm<Form>(f => f.Text == "提示");
+                    Assert.Equal("商家未开通翼支付通道。", window.Ui(() => messageForm.Controls.OfType<Label>().First().Text));
+                    messageForm.BeginInvoke(new Action(() => messageForm.DialogResult = DialogResult.OK));
+                    // 提示关闭后条码框解锁，可以再扫
+                    Wait.Until(() => window.Ui(() => !window.Find<ScanCodeTextBoxEx>("txtBarCode", "ucScanCode").ReadOnly));
+                }
 
                 window.Scan(AlipayCode);
                 window.WaitClosed();
                 Assert.Equal(1, window.Frm.Result.PayStatus);
+            }
+        }
+
+        [Fact]
+        public void J1_AFaultWhileVerifyingIsShownAndEnterCloses()
+        {
+            // 设置里的超时留空：等顾客确认的大额单在轮询前出错
+            GlobalCacheService.Instance.ProgramConfig.TimeOut = "";
+            using (var window = new PayWindow("1200.00"))
+            {
+                window.Scan(WechatCode);
+                Wait.Until(() => window.Ui(() => window.Find<Label>("lblPayTypeResultDescription", "ucScanCode").Text).StartsWith("付款失败:"));
+                window.Press(Keys.Enter);
+                window.WaitClosed();
             }
         }
 

@@ -156,6 +156,7 @@ namespace MelreRo.FenneVex.Module.MobilePay
                 }
                 #endregion
             }
+            form.Dispose();
             // Runs after the dialog closes whatever its result, so the caller is notified on
             // cancel too.
             unAction.Invoke();

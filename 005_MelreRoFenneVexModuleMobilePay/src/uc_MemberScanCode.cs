@@ -328,7 +328,7 @@ namespace MelreRo.FenneVex.Module.MobilePay
                                     dcretil.Add("Amount", _money);//交易总额
                                     // The discount text is Discountrate followed by 折.
                                     dcretil.Add("DiscInfo", "会员折扣" + obj.Data.Discountrate + "折");// 优惠信息
-                                    dcretil.Add("YuEAmount", _money);//余额
+                                    dcretil.Add("YuEAmount", YueAmount.ToString());//余额
                                     dcretil.Add("Money", "0");//积分余额
                                     dcretil.Add("MobileMoney", "0");//优惠券余额
                                     // Gets the remaining balance computed above, for example 10.
@@ -346,9 +346,17 @@ namespace MelreRo.FenneVex.Module.MobilePay
                                     }));
                                     LFMessageBox.Show("提示：消费成功！", "提示", true);
                                 }
+                                else
+                                {
+                                    InvokeAction(() =>
+                                    {
+                                        txtBarCode.ReadOnly = false;
+                                        lblPayTypeResultDescription.Text = "付款失败！";
+                                    });
+                                    return;
+                                }
 
-                                // Runs after every payment attempt, successful or not, once the
-                                // password step has passed.
+                                // Runs after a successful payment; a refused one returned above.
                                 if (this != null && !this.IsDisposed)
                                     Invoke(new Action(() =>
                                     {
@@ -370,9 +378,14 @@ namespace MelreRo.FenneVex.Module.MobilePay
                     {
                         // Reading Exception marks a fault as observed. Under .NET Framework 4.0 an
                         // unobserved task exception is rethrown when the task is finalized, which
-                        // ends the process. Nothing else is done with it, so a fault shows no
-                        // message on screen.
+                        // ends the process. The fault is logged and the box unlocked for a retry.
                         var ex = t.Exception;
+                        LogUtil.ErrorLog("会员付款异常", ex);
+                        InvokeAction(() =>
+                        {
+                            txtBarCode.ReadOnly = false;
+                            lblPayTypeResultDescription.Text = "付款出错，请重试！";
+                        });
                     }, TaskContinuationOptions.OnlyOnFaulted).ContinueWith(t =>
                     {
                         // This second continuation has no options, so it runs whether or not the
@@ -531,7 +544,7 @@ namespace MelreRo.FenneVex.Module.MobilePay
                                     dcretil.Add("CardNum", _memberInfo.CardNum);//会员卡号
                                     dcretil.Add("Amount", _money);//交易总额
                                     dcretil.Add("DiscInfo", "会员折扣" + obj.Data.Discountrate + "折");// 优惠信息
-                                    dcretil.Add("YuEAmount", _money);//余额
+                                    dcretil.Add("YuEAmount", YueAmount.ToString());//余额
                                     dcretil.Add("Money", "0");//积分余额
                                     dcretil.Add("MobileMoney", "0");//优惠券余额
                                     dcretil.Add("BalMoney", YueAmount.ToString());//优惠券余额
@@ -545,6 +558,15 @@ namespace MelreRo.FenneVex.Module.MobilePay
                                         _resultHide();
                                     }));
                                     LFMessageBox.Show("提示：消费成功！", "提示", true);
+                                }
+                                else
+                                {
+                                    InvokeAction(() =>
+                                    {
+                                        txtBarCode.ReadOnly = false;
+                                        lblPayTypeResultDescription.Text = "付款失败！";
+                                    });
+                                    return;
                                 }
 
                                 if (this != null && !this.IsDisposed)
@@ -566,6 +588,12 @@ namespace MelreRo.FenneVex.Module.MobilePay
                     }).ContinueWith(t =>
                     {
                         var ex = t.Exception;
+                        LogUtil.ErrorLog("会员付款异常", ex);
+                        InvokeAction(() =>
+                        {
+                            txtBarCode.ReadOnly = false;
+                            lblPayTypeResultDescription.Text = "付款出错，请重试！";
+                        });
                     }, TaskContinuationOptions.OnlyOnFaulted).ContinueWith(t =>
                     {
                         t.Dispose();
@@ -607,6 +635,7 @@ namespace MelreRo.FenneVex.Module.MobilePay
             InvokeAction(() =>
             {
                 res = payOrderSecFrm.ShowDialog(this);
+                payOrderSecFrm.Dispose();
             });
 
             return res == DialogResult.OK;
@@ -618,7 +647,7 @@ namespace MelreRo.FenneVex.Module.MobilePay
         {
             base.OnLoad(e);
             // The key handler is attached on load. ColorService.Instance is a shared singleton,
-            // and it keeps this control as a subscriber.
+            // and it keeps this control as a subscriber until Dispose.
             this.txtBarCode.KeyDown += ScanCode;
             ColorService.Instance.OnAppColorChanged += Instance_OnAppColorChanged;
         }
@@ -788,6 +817,7 @@ namespace MelreRo.FenneVex.Module.MobilePay
             {
                 components.Dispose();
             }
+            ColorService.Instance.OnAppColorChanged -= Instance_OnAppColorChanged;
             base.Dispose(disposing);
         }
 

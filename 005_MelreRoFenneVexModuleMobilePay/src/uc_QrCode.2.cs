@@ -12,8 +12,9 @@ namespace MelreRo.FenneVex.Module.MobilePay
     {
         /// <summary>
         /// Maps a wallet type to the QR-code API name. Unmatched enum values get
-        /// "pay.alipay.qrcode". With auto, Alipay and WeChat take the first enabled channel key;
-        /// otherwise fixed rules apply.
+        /// "pay.alipay.qrcode", WeChat without a matching channel "pay.wxpay.qrcode". With auto,
+        /// Alipay and WeChat take the first enabled channel key; otherwise fixed rules apply.
+        /// Without merchant pay settings both keep their default.
         /// </summary>
         private string GetPayTypeApiStr(PayTypeEnum _payTypeEnum, bool auto = false)
         {
@@ -23,10 +24,9 @@ namespace MelreRo.FenneVex.Module.MobilePay
             switch (_payTypeEnum)
             {
                 case PayTypeEnum.Alipay:
+                    if (PayTypeStr == null) break;
                     if (auto)
                     {
-                        // Casting null to IDictionary gives null, so if CommercialPayList is null
-                        // this foreach throws a NullReferenceException.
                         foreach (var YJZFMerchantPayTypeInfo in (IDictionary<string, object>)PayTypeStr)
                         {
                             // Matches a substring, so a switch value such as "10" also counts as
@@ -65,10 +65,12 @@ namespace MelreRo.FenneVex.Module.MobilePay
                     }
                     break;
                 case PayTypeEnum.Wxpay:
+                    PayTypeApiStr = "pay.wxpay.qrcode";
+                    if (PayTypeStr == null) break;
                     if (auto)
                     {
-                        // Same first-match scan as the Alipay branch. The default stays
-                        // "pay.alipay.qrcode" even for WeChat when nothing matches.
+                        // Same first-match scan as the Alipay branch. The WeChat default stays
+                        // when nothing matches.
                         foreach (var YJZFMerchantPayTypeInfo in (IDictionary<string, object>)PayTypeStr)
                         {
                             if (YJZFMerchantPayTypeInfo.Key.Contains("_wxpay") && YJZFMerchantPayTypeInfo.Value.ToString().Contains("1"))
@@ -82,7 +84,7 @@ namespace MelreRo.FenneVex.Module.MobilePay
                     else
                     {
                         // Only one "1" among the four WeChat switches picks that channel.
-                        // Otherwise the Alipay default is returned for WeChat too.
+                        // Otherwise the WeChat default is returned.
                         if (PayTypeStr.pay_wxpay == "0" && PayTypeStr.mybank_wxpay == "1" &&
                             PayTypeStr.heli_wxpay == "0" && PayTypeStr.fuiou_wxpay == "0")
                             PayTypeApiStr = "mybank.wxpay.qrcode";

@@ -11,8 +11,8 @@ namespace MelreRo.FenneVex.Module.MobilePay
     {
         /// <summary>
         /// Maps a payment type to a gateway API name such as "heli.wxpay.barcode". The default is
-        /// "pay.alipay.barcode", so a type with no case below, or settings matching no rule, falls
-        /// back to it.
+        /// "pay.alipay.barcode" ("pay.wxpay.barcode" for WeChat), so a type with no case below,
+        /// missing settings, or settings matching no rule, fall back to it.
         /// </summary>
         private string GetPayTypeApiStr(PayTypeEnum _payTypeEnum, bool auto = false)
         {
@@ -57,6 +57,7 @@ namespace MelreRo.FenneVex.Module.MobilePay
                     }
                     else
                     {
+                        if (dictionary == null) break;
                         // Each rule fires only when exactly one of the four channels is "1" and
                         // the other three are "0". Any other mix leaves the default. Since the
                         // rules are mutually exclusive, their order does not matter.
@@ -80,10 +81,11 @@ namespace MelreRo.FenneVex.Module.MobilePay
                     }
                 case PayTypeEnum.Wechat:
                     {
+                        api = "pay.wxpay.barcode";
                         try
                         {
-                            // On auto with no settings, control falls through to the rule checks
-                            // below instead of returning.
+                            // On auto with no settings, control falls through to the default below
+                            // instead of returning.
                             if (auto )
                             {
                                 if (dictionary != null)
@@ -108,9 +110,9 @@ namespace MelreRo.FenneVex.Module.MobilePay
                             LogUtil.ErrorLog(e.Message, e);
                         }
 
-                        // These rules run when auto is false or when the loop above threw. On null
-                        // settings, member access on a null dynamic throws here, outside the try
-                        // block.
+                        // These rules run when auto is false or when the loop above threw. Without
+                        // settings the WeChat default is kept.
+                        if (dictionary == null) break;
                         if (account_mode_config.pay_wxpay == "0" && account_mode_config.mybank_wxpay == "1" && account_mode_config.heli_wxpay == "0" && account_mode_config.fuiou_wxpay == "0")
                         {
                             api = "mybank.wxpay.barcode";

@@ -126,8 +126,8 @@ namespace MelreRo.FenneVex.Module.MobilePay
                             case "51":
                             {
                                 // The Bestpay branch checks the merchant's channel list before
-                                // charging. Anything thrown inside it is logged and ends the
-                                // attempt.
+                                // charging. Anything thrown inside it is logged, ends the attempt
+                                // and unlocks the panel.
                                 Task.Factory.StartNew(() =>
                                 {
                                     try
@@ -137,7 +137,7 @@ namespace MelreRo.FenneVex.Module.MobilePay
                                         // CommercialPayList is read as text, split on commas, and
                                         // searched for the entry containing "pay.best". If no
                                         // entry matches, best is null and the Replace below throws
-                                        // into the catch.
+                                        // into the catch, which unlocks the panel again.
                                         string[] tempArr = GlobalCacheService.Instance.CommercialPayList.ToString().Split(',');
                                         string best = tempArr.Where(w => w.Contains("pay.best")).FirstOrDefault();
                                         best = best.Replace("\"", "");
@@ -148,11 +148,12 @@ namespace MelreRo.FenneVex.Module.MobilePay
                                         if (huiYiFUPayment != 1)
                                         {
                                             // This runs on a worker thread. The early return skips
-                                            // SubmitBarCodePayNew, so the locks are undone here on
-                                            // the UI thread, as for an unknown prefix.
-                                            LFMessageBox.Show("商家未开通翼支付通道。");
+                                            // SubmitBarCodePayNew, so the message is shown and the
+                                            // locks are undone here on the UI thread, as for an
+                                            // unknown prefix.
                                             this.Invoke(new Action(() =>
                                             {
+                                                LFMessageBox.Show(this, "商家未开通翼支付通道。");
                                                 txtBarCode.Text = string.Empty;
                                                 txtBarCode.ReadOnly = false;
                                                 IsLockEsc = false;
@@ -164,6 +165,13 @@ namespace MelreRo.FenneVex.Module.MobilePay
                                     catch (Exception ex)
                                     {
                                         LogUtil.BehaviorLog("翼支付支付异常", ex);
+                                        this.Invoke(new Action(() =>
+                                        {
+                                            LFMessageBox.Show(this, "商家未开通翼支付通道。");
+                                            txtBarCode.Text = string.Empty;
+                                            txtBarCode.ReadOnly = false;
+                                            IsLockEsc = false;
+                                        }));
                                     }
                                 }).ContinueWith(t => { var exception = t.Exception; }, TaskContinuationOptions.OnlyOnFaulted).ContinueWith(t => t.Dispose());
                                 break;
@@ -282,7 +290,7 @@ namespace MelreRo.FenneVex.Module.MobilePay
         void SubmitBarCodePayNew(String money, String dynamicId, String strJsonGoodDetail, PayTypeEnum payType)
         {
             // This runs on a worker thread, so every control update goes through Invoke. Any
-            // exception is logged and swallowed, and the panel is then not closed by _resultEnter.
+            // exception is logged and shown, and Enter or Esc then closes the panel.
             try
             {
                 ProgramConfig programConfig = GlobalCacheService.Instance.ProgramConfig;
@@ -461,15 +469,14 @@ namespace MelreRo.FenneVex.Module.MobilePay
                             ResultModel<OrderStatus> statusResult = this._cashService.GetOrderStatus(orderInfo.OrderId, payType);
                             if (statusResult.Result == ResultCode.Sucess)
                             {
-                                float su = 0;
-                                float.TryParse(money, out su);
-                                this._resultOrderItem.SuMoney = this._resultOrderItem.SuMoney.HasValue ? (this._resultOrderItem.SuMoney + su) : su;
-
                                 ResultModel<OrderItem> detailResult = _cashService.GetOrderDetail(this._resultOrderItem.OrderId, payType);                                           //获取订单详情
                                 if (detailResult.Result == ResultCode.Sucess)
                                 {
                                     this._resultOrderItem = detailResult.Data;
                                 }
+                                float su = 0;
+                                float.TryParse(money, out su);
+                                this._resultOrderItem.SuMoney = this._resultOrderItem.SuMoney.HasValue ? (this._resultOrderItem.SuMoney + su) : su;
                                 // Setting the flag here and breaking ends the loop on payment.
                                 this._isCancelBarCodePay = true;
                                 this._resultOrderItem.SuNum += 1;
@@ -617,6 +624,17 @@ namespace MelreRo.FenneVex.Module.MobilePay
             catch (Exception ex)
             {
                 LogUtil.ErrorLog("扫码付款异常", ex);
+                this._isCancelBarCodePay = true;
+                if ((this != null) && (!this.IsDisposed))
+                {
+                    this.Invoke(new Action(() =>
+                    {
+                        this.lblPayTypeResultDescription.Text = String.Format("付款失败:{0}.\r\n按[Enter]直接关闭", ex.Message);
+                        pbPayTypeResult.Image = ImagesContainer.GetImage("icon_tiperror.png");
+                        this.IsLockEnter = false;
+                        this.IsLockEsc = false;
+                    }));
+                }
             }
         }
 
