@@ -58,14 +58,15 @@ namespace MelreRo.FenneVex.Plugin.Cash
                 {
                     #region 结算
                     SettlementItem jsonResult = null;
-                    // A settlement body that cannot be parsed leaves jsonResult null and is
-                    // treated the same as having nothing to settle.
+                    // A settlement body that cannot be parsed leaves jsonResult null; it is logged
+                    // and shown as a failed settlement, not as having nothing to settle.
                     try
                     {
                         jsonResult = ParseToSettlementItem2_0(response.Data.ToString());
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        LogUtil.ErrorLog("结算数据解析异常", ex);
                     }
                     #endregion
 
@@ -97,7 +98,7 @@ namespace MelreRo.FenneVex.Plugin.Cash
                             Invoke(new Action(() =>
                             {
                                 lblLoading.Text = string.Empty;
-                                lblShowMessage.Text = "提示：该时间内暂无结算数据！";
+                                lblShowMessage.Text = jsonResult == null ? "提示：结算数据获取失败！" : "提示：该时间内暂无结算数据！";
                             }));
                             return;
                         }
@@ -120,6 +121,14 @@ namespace MelreRo.FenneVex.Plugin.Cash
             {
                 //捕获线程抛出的异常
                 Exception ex = t.Exception;
+                LogUtil.ErrorLog("结算异常", ex);
+                if (this != null && !IsDisposed)
+                {
+                    Invoke(new Action(() =>
+                    {
+                        lblLoading.Text = "结算数据获取失败";
+                    }));
+                }
             }, TaskContinuationOptions.OnlyOnFaulted)
             .ContinueWith(t =>
             {

@@ -102,7 +102,8 @@ namespace MelreRo.FenneVex.Plugin.Cash
                 string json1 = this._cashService.NewRefund(item.SubItems[1].Text, refundMoney, reason, _orderid, GetPayTypeEnum(item.SubItems[4].Text)
                     , orderDataType, orderTradeno, orderAddtime, GlobalCacheService.Instance.GuidValue);
                 dynamic jsonStatus = JsonHelper.Deserialize<dynamic>(json1) as JObject;
-                var success = jsonStatus.message;
+                // An empty or non-object answer counts as a failed refund.
+                var success = jsonStatus?.message;
                 if (success == "SUCCESS")
                 {
                     dynamic orderStatus1 = jsonStatus;
