@@ -132,22 +132,29 @@ namespace MelreRo.FenneVex.Plugin.OnlineOrder
             {
                 return;
             }
-            // Polls on a background task for the life of the process; the loop has no exit
-            // condition, so the task only ends if Monitor throws.
+            // Polls on a background task until the form is disposed; a failed check is logged and
+            // the next one runs as usual.
             Task.Factory.StartNew(() =>
             {
-                while (true)
+                while (!this.IsDisposed)
                 {
                     // Monitor runs off the UI thread, so anything that touches controls inside it
                     // must go through Invoke.
-                    this.Monitor();
+                    try
+                    {
+                        this.Monitor();
+                    }
+                    catch (Exception ex)
+                    {
+                        LogUtil.ErrorLog("退款提醒异常", ex);
+                    }
                     // Sleeps 30000 ms between checks, giving one refund check every 30 seconds.
                     Thread.Sleep(30000);
                 }
             }).ContinueWith(t =>
             {
-                // Reading t.Exception marks the fault as observed, so an exception from Monitor
-                // stops polling without being rethrown when the task is finalized.
+                // Reading t.Exception marks a fault as observed, so it is not rethrown when the
+                // task is finalized.
                 var ex = t.Exception;
             }, TaskContinuationOptions.OnlyOnFaulted).ContinueWith(t =>
             {
