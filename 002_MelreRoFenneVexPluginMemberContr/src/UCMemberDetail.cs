@@ -150,11 +150,12 @@ namespace MelreRo.FenneVex.Plugin.Member.Controls
         {
             // The load runs on a worker thread, and every UI change inside it goes through
             // InvokeAction. Reading t.Exception marks a fault as observed, so it is not rethrown
-            // later as an unobserved task exception.
+            // later as an unobserved task exception; the fault is logged.
             Task.Factory.StartNew(() => { GetDetailDataInfo(_cardNum); }).
                 ContinueWith((t) =>
                 {
                     var ex = t.Exception;
+                    LogUtil.ErrorLog("会员详情加载异常", ex);
                 }, TaskContinuationOptions.OnlyOnFaulted).ContinueWith((t) => t.Dispose());
         }
 
@@ -186,7 +187,7 @@ namespace MelreRo.FenneVex.Plugin.Member.Controls
             // place.
             _memberInfo = model;
             string imgUrl = model.Portrait;
-            if (string.IsNullOrWhiteSpace(imgUrl) || !imgUrl.StartsWith("http://"))
+            if (string.IsNullOrWhiteSpace(imgUrl) || !(imgUrl.StartsWith("http://") || imgUrl.StartsWith("https://")))
             {
                 var membImgLogo = MelreRo.FenneVex.Resources.ImagesContainer.GetImage("df_member_logo.png"); if (membImgLogo != null) { this.InvokeAction(() => SetMemberDefLogo(membImgLogo)); }
             }
@@ -268,10 +269,10 @@ namespace MelreRo.FenneVex.Plugin.Member.Controls
                             this.lblAvailTimesTitle.Visible = this.lblAvailTimes.Visible = false;
                             if (!string.IsNullOrEmpty(model.Avail_periods))
                             {
-                                // Drops everything from the last comma onward, or keeps the whole
-                                // string when there is no comma. For example, "09-12,14-18,"
-                                // becomes "09-12,14-18" and "09-12,14-18" becomes "09-12".
-                                int endIndex = model.Avail_periods.Contains(",") ? (model.Avail_periods.LastIndexOf(",", StringComparison.Ordinal)) : (model.Avail_periods.Length);
+                                // Drops a trailing comma, or keeps the whole string when there is
+                                // none. For example, "09-12,14-18," becomes "09-12,14-18" and
+                                // "09-12,14-18" stays as it is.
+                                int endIndex = model.Avail_periods.EndsWith(",") ? (model.Avail_periods.Length - 1) : (model.Avail_periods.Length);
                                 this.lblAvailPeriods.Text = model.Avail_periods.Substring(0, endIndex);
                             }
 
@@ -293,6 +294,7 @@ namespace MelreRo.FenneVex.Plugin.Member.Controls
             // TopMost keeps the modal dialog above other top-level windows while it is open.
             frm.TopMost = true;
             frm.ShowDialog(this);
+            frm.Dispose();
             // ShowDialog blocks until the dialog closes. The reload then picks up any balance or
             // points change it made.
             GetDetailData();
@@ -307,6 +309,7 @@ namespace MelreRo.FenneVex.Plugin.Member.Controls
             frm.BringToFront();
             frm.TopMost = true;
             frm.ShowDialog(this);
+            frm.Dispose();
             GetDetailData();
         }
 
@@ -319,6 +322,7 @@ namespace MelreRo.FenneVex.Plugin.Member.Controls
             frm.BringToFront();
             frm.TopMost = true;
             frm.ShowDialog(this);
+            frm.Dispose();
             GetDetailData();
         }
 
@@ -331,6 +335,7 @@ namespace MelreRo.FenneVex.Plugin.Member.Controls
             frm.BringToFront();
             frm.TopMost = true;
             frm.ShowDialog(this);
+            frm.Dispose();
             GetDetailData();
         }
 
@@ -343,6 +348,7 @@ namespace MelreRo.FenneVex.Plugin.Member.Controls
             frm.BringToFront();
             frm.TopMost = true;
             frm.ShowDialog(this);
+            frm.Dispose();
             GetDetailData();
         }
         #endregion
@@ -363,7 +369,10 @@ namespace MelreRo.FenneVex.Plugin.Member.Controls
                 }
             }).ContinueWith((t) =>
             {
+                // A failed load is logged and the refresh button is enabled again.
                 var ex = t.Exception;
+                LogUtil.ErrorLog("会员详情刷新异常", ex);
+                this.InvokeAction(() => lblSyncData.Enabled = true);
             }, TaskContinuationOptions.OnlyOnFaulted).ContinueWith((t) => t.Dispose());
         }
 
@@ -572,7 +581,7 @@ namespace MelreRo.FenneVex.Plugin.Member.Controls
                 lblBackBtn_Click(null, null);
                 return true;
             }
-            return false;
+            return base.ProcessCmdKey(ref msg, keyData);
         }
 
         private void InitControlColor()
