@@ -646,11 +646,11 @@ namespace MelreRo.FenneVex.Application
             if (printConfig.IsShopName)
             {
               // Refund orders may arrive without a merchant name. The name is then looked up from
-              // the order detail and stored back on orderItem. If the lookup returns no Data, this
-              // throws.
+              // the order detail and stored back on orderItem. If the lookup returns no Data, the
+              // name stays empty.
               if(orderItem.NickName == null || orderItem.NickName == "")
               {
-                orderItem.NickName = GetOrderDetailByOrderId(orderItem.OrderId).Data.NickName;
+                orderItem.NickName = GetOrderDetailByOrderId(orderItem.OrderId).Data?.NickName;
               }
               printSource.Add(new ContentProperty()
               {
