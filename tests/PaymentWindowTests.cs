@@ -179,17 +179,10 @@ namespace MelreRo.FenneVex.Tests
             using (var window = new PayWindow("6.00"))
             {
                 string orderId = window.StartQrCode();
-                // Esc 在开始等待付款(Esc 解锁)之前按下不起作用，所以按到出现"正在取消"为止；
-                // Esc 解锁后、取消动作登记前的一瞬间按下会找不到动作，再按一次
+                // Esc 在开始等待付款(Esc 解锁)之前按下不起作用，所以按到出现"正在取消"为止
                 Wait.Until(() =>
                 {
-                    try
-                    {
-                        window.Press(Keys.Escape);
-                    }
-                    catch (KeyNotFoundException)
-                    {
-                    }
+                    window.Press(Keys.Escape);
                     return !window.Ui(() => window.Find<Label>("lblPayTypeResultDescription", "ucQrCode").Text).StartsWith("请扫描二维码付款");
                 });
                 window.WaitClosed();

@@ -354,16 +354,6 @@ namespace MelreRo.FenneVex.Module.MobilePay
             _isWaitKeyActionStatus = true;
             var programConfig = GlobalCacheService.Instance.ProgramConfig;
             var printConfig = GlobalCacheService.Instance.PrintConfig;
-            if (this != null && !this.IsDisposed)
-            {
-                this.Invoke(new Action(() =>
-                {
-                    //如果是一维码支付,则允许[回车]打印
-                    IsLockEnter = !printConfig.IsQrCode;
-                    //允许[Esc]
-                    IsLockEsc = false;
-                }));
-            }
             if (printConfig.IsQrCode)
             {
                 _qrCodeWaitKeyAction[ActionKeyOver.回车键] = new Action(() =>
@@ -400,6 +390,16 @@ namespace MelreRo.FenneVex.Module.MobilePay
                 _qrCodeWaitKeyAction[ActionKeyOver.回车键] = new Action(() => { });
                 _qrCodeWaitKeyAction[ActionKeyOver.Esc键] = new Action(() => { });
             });
+            if (this != null && !this.IsDisposed)
+            {
+                this.Invoke(new Action(() =>
+                {
+                    //如果是一维码支付,则允许[回车]打印
+                    IsLockEnter = !printConfig.IsQrCode;
+                    //允许[Esc]
+                    IsLockEsc = false;
+                }));
+            }
             _qrCodeWaitKeyAction[PaySuccessAction] = new Action(() =>
             {
                 if (GlobalCacheService.Instance.ProgramConfig.UseCashSoundEffect)
