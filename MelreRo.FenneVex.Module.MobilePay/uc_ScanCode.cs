@@ -1,10 +1,14 @@
+using MelreRo.FenneVex.Common;
 using MelreRo.FenneVex.Resources;
 using MelreRo.FenneVex.Application;
 using MelreRo.FenneVex.Domain.Model;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Windows.Forms;
+using System.Windows.Forms.VisualStyles;
 
 namespace MelreRo.FenneVex.Module.MobilePay
 {
