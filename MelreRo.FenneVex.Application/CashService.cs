@@ -156,7 +156,7 @@ namespace MelreRo.FenneVex.Application
             printSource.Add(new ContentProperty()
             {
               ContentType = ContentTypeEnum.图片,
-              Image = Common.BarCode.BarcodeUtils.GenderCode(false, new Font("宋体", 7), orderItem.OrderId, barcodeWidth, barcodeHeight),
+              Image = Common.BarCode.BarcodeUtils.GenerateCode(false, new Font("宋体", 7), orderItem.OrderId, barcodeWidth, barcodeHeight),
               ImageSize = new Size(barcodeWidth, barcodeHeight)
             });
           }
@@ -352,7 +352,7 @@ namespace MelreRo.FenneVex.Application
             printSource.Add(new ContentProperty()
             {
               ContentType = ContentTypeEnum.图片,
-              Image = Common.BarCode.BarcodeUtils.GenderCode(false, new Font("宋体", 7), orderItem.OrderId, barcodeWidth, barcodeHeight),
+              Image = Common.BarCode.BarcodeUtils.GenerateCode(false, new Font("宋体", 7), orderItem.OrderId, barcodeWidth, barcodeHeight),
               ImageSize = new Size(barcodeWidth, barcodeHeight)
             });
           }
@@ -687,7 +687,7 @@ namespace MelreRo.FenneVex.Application
               printSource.Add(new ContentProperty()
               {
                 ContentType = ContentTypeEnum.图片,
-                Image = Common.BarCode.BarcodeUtils.GenderCode(false, new Font("宋体", 7), orderItem.OrderId, barcodeWidth, barcodeHeight),
+                Image = Common.BarCode.BarcodeUtils.GenerateCode(false, new Font("宋体", 7), orderItem.OrderId, barcodeWidth, barcodeHeight),
                 ImageSize = new Size(barcodeWidth, barcodeHeight)
               });
             }
@@ -841,11 +841,11 @@ namespace MelreRo.FenneVex.Application
             // and the (float) cast below then throws. The discount fields were set to 0 just
             // above, so they cannot make it null. Example: PayMoney 100, Pri_Paymoney 60,
             // CouponDiscount 5, StoreDiscount 5 gives 100 - 60 - 5 - 5 = 30.00.
-            var cookBookMoney = orderItem.PayMoney - orderItem.Pri_Paymoney - orderItem.CouponDiscount - orderItem.StoreDiscount;
+            var refundTotal = orderItem.PayMoney - orderItem.Pri_Paymoney - orderItem.CouponDiscount - orderItem.StoreDiscount;
             printSource.Add(new ContentProperty()
             {
               ContentType = ContentTypeEnum.文本,
-              Content = string.Format("退款总计：{0}", ((float)cookBookMoney).ToString("f2")),
+              Content = string.Format("退款总计：{0}", ((float)refundTotal).ToString("f2")),
               Font = new Font("Arial", 8, FontStyle.Regular),
               Brush = new SolidBrush(Color.Black)
             });

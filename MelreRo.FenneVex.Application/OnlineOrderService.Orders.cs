@@ -237,7 +237,7 @@ namespace MelreRo.FenneVex.Application
         /// </summary>
         private Image GetBarCode(string orderId, OnlineOrderPrintConfig printConfig)
         {
-            return Common.BarCode.BarcodeUtils.GenderCode(false, new Font("宋体", 7), orderId, printConfig.Width, printConfig.Height);
+            return Common.BarCode.BarcodeUtils.GenerateCode(false, new Font("宋体", 7), orderId, printConfig.Width, printConfig.Height);
         }
 
         private string ConvertTimeToString(string unixTime)

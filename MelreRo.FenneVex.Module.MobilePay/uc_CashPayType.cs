@@ -17,7 +17,7 @@ namespace MelreRo.FenneVex.Module.MobilePay
     {
         #region 属性字段
 
-        private PayChannelControl.ResultEnter unAction;
+        private PayChannelControl.ResultEnter resultEnter;
         private ICashService cashService;
         private OrderItem orderItem;
         //收银码发送句柄
@@ -31,13 +31,13 @@ namespace MelreRo.FenneVex.Module.MobilePay
 
         #region 入口及结果接口
 
-        public uc_CashPayType(ICashService _cashService, IntPtr _mainHandle, IntPtr _masterHandle, PayChannelControl.ResultEnter _unAction)
+        public uc_CashPayType(ICashService _cashService, IntPtr _mainHandle, IntPtr _masterHandle, PayChannelControl.ResultEnter _resultEnter)
         {
             this.cashService = _cashService;
             this.mainHandle = _mainHandle;
             this.masterHandle = _masterHandle;
             this.orderItem = new OrderItem();
-            this.unAction = _unAction;
+            this.resultEnter = _resultEnter;
         }
 
         public void CashOrder(string money)
@@ -96,10 +96,10 @@ namespace MelreRo.FenneVex.Module.MobilePay
                 orderItem.IsPrint = PrintDoubleVoucher(printCfg, orderItem, PayTypeEnum.Cash);
 
                 // Order logging runs only when the service also implements ICashWaterService.
-                var pos = cashService as ICashWaterService;
-                if (pos != null)
+                var waterService = cashService as ICashWaterService;
+                if (waterService != null)
                 {
-                    pos.AddOrderWaterItem(orderItem);
+                    waterService.AddOrderWaterItem(orderItem);
                 }
 
                 #region 消息通知
@@ -108,7 +108,7 @@ namespace MelreRo.FenneVex.Module.MobilePay
                 // whether or not a "cash" form was found.
                 if (masterHandle == IntPtr.Zero)
                 {
-                    IntPtr ppshandle = IntPtr.Zero;
+                    IntPtr cashFormHandle = IntPtr.Zero;
                     foreach (Form item in System.Windows.Forms.Application.OpenForms)
                     {
                         if (item is IPluginFormHolder)
@@ -124,7 +124,7 @@ namespace MelreRo.FenneVex.Module.MobilePay
                                     if (key.ToLower() == "cash")
                                     {
                                         var form2 = forms[key];
-                                        ppshandle = form2.Handle;
+                                        cashFormHandle = form2.Handle;
                                         break;
                                     }
                                 }
@@ -132,16 +132,16 @@ namespace MelreRo.FenneVex.Module.MobilePay
                             break;
                         }
                     }
-                    if (ppshandle != IntPtr.Zero)
+                    if (cashFormHandle != IntPtr.Zero)
                     {
                         // The order id is passed as a pointer to an unmanaged ANSI copy; the
                         // receiver reads it from that address. Message 0 reports the payment,
                         // message 1 a successful print.
                         IntPtr id = Marshal.StringToHGlobalAnsi(orderItem.OrderId);
-                        cashService.NotifyCashResult(ppshandle, 0, id.ToInt32());
+                        cashService.NotifyCashResult(cashFormHandle, 0, id.ToInt32());
                         if (orderItem.IsPrint)
                         {
-                            cashService.NotifyCashResult(ppshandle, 1, id.ToInt32());
+                            cashService.NotifyCashResult(cashFormHandle, 1, id.ToInt32());
                         }
                     }
                 }
@@ -159,7 +159,7 @@ namespace MelreRo.FenneVex.Module.MobilePay
             form.Dispose();
             // Runs after the dialog closes whatever its result, so the caller is notified on
             // cancel too.
-            unAction.Invoke();
+            resultEnter.Invoke();
         }
 
         /// <summary>
@@ -185,7 +185,7 @@ namespace MelreRo.FenneVex.Module.MobilePay
                 Dictionary<string, Image> ims = new Dictionary<string, Image>();
                 if (printConfig.IsShoper)
                 {
-                    var sellerResult = cashService.PrintVoucher(orderItem, PrintTypeEnum.Cash, ims, false);
+                    var sellerResult = cashService.PrintVoucher(orderItem, PrintTypeEnum.Merchant, ims, false);
                     sellerRet = sellerResult.Result == ResultCode.Success;
                 }
                 if (printConfig.IsCustomer)
@@ -197,7 +197,7 @@ namespace MelreRo.FenneVex.Module.MobilePay
                         // delayed.
                         Thread.Sleep(5000);
                     }
-                    var customerResult = cashService.PrintVoucher(orderItem, PrintTypeEnum.Print, ims, false);
+                    var customerResult = cashService.PrintVoucher(orderItem, PrintTypeEnum.Customer, ims, false);
                     customerRet = customerResult.Result == ResultCode.Success;
                 }
 
@@ -208,7 +208,7 @@ namespace MelreRo.FenneVex.Module.MobilePay
                         // The header uses the merchant print type whenever the merchant copy is
                         // enabled, otherwise the customer type; it runs after both vouchers and
                         // its result is ignored.
-                        cashService.PrintTitle(orderItem, printConfig.IsShoper ? PrintTypeEnum.Cash : PrintTypeEnum.Print, ims);
+                        cashService.PrintTitle(orderItem, printConfig.IsShoper ? PrintTypeEnum.Merchant : PrintTypeEnum.Customer, ims);
                     }
                 }
             }

@@ -242,11 +242,11 @@ namespace MelreRo.FenneVex.Module.MobilePay
                             // Convert.ToDecimal turns a null _money into 0 and throws
                             // FormatException on text that is not a number. _money comes from
                             // Active.
-                            var obj = _memberService.MemcComputeDiscount(_memberInfo.Id, Convert.ToDecimal(_money));
+                            var discountResult = _memberService.MemcComputeDiscount(_memberInfo.Id, Convert.ToDecimal(_money));
                             // This is the balance left after the discounted price. For example,
                             // Money 80 plus Freemoney 20 minus ActualPrice 90 leaves 10 and the
                             // payment goes ahead.
-                            YueAmount = _memberInfo.Money + _memberInfo.Freemoney - Convert.ToDecimal(obj.Data.ActualPrice);
+                            YueAmount = _memberInfo.Money + _memberInfo.Freemoney - Convert.ToDecimal(discountResult.Data.ActualPrice);
                             #endregion
 
                             if (YueAmount < 0)
@@ -303,8 +303,8 @@ namespace MelreRo.FenneVex.Module.MobilePay
                                 // is passed twice, next to the undiscounted _money.
                                 bool res = _memberService.PayOrder(_memberInfo.Id,
                                         Convert.ToDecimal(_money), 0,
-                                        Convert.ToDecimal(obj.Data.ActualPrice),
-                                        Convert.ToDecimal(obj.Data.ActualPrice), 0, orderMerch, Int32.Parse(_memberInfo.CardId),
+                                        Convert.ToDecimal(discountResult.Data.ActualPrice),
+                                        Convert.ToDecimal(discountResult.Data.ActualPrice), 0, orderMerch, Int32.Parse(_memberInfo.CardId),
                                         "", 0, PayTypeEnum.现金, "");
                                 if (res)
                                 {
@@ -319,24 +319,24 @@ namespace MelreRo.FenneVex.Module.MobilePay
 
                                     // Dictionary.Add throws on a repeated key, so each voucher
                                     // field may be added only once.
-                                    Dictionary<string, string> dcretil = new Dictionary<string, string>();
-                                    dcretil.Add("Truename", _memberInfo.Truename); //持卡人
-                                    dcretil.Add("OrderId", "");//平台交易流水号
-                                    dcretil.Add("AddTime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));//交易时间：Now
-                                    dcretil.Add("PayStatus", "支付成功");//交易状态
-                                    dcretil.Add("CardNum", _memberInfo.CardNum);//会员卡号
-                                    dcretil.Add("Amount", _money);//交易总额
+                                    Dictionary<string, string> voucherData = new Dictionary<string, string>();
+                                    voucherData.Add("Truename", _memberInfo.Truename); //持卡人
+                                    voucherData.Add("OrderId", "");//平台交易流水号
+                                    voucherData.Add("AddTime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));//交易时间：Now
+                                    voucherData.Add("PayStatus", "支付成功");//交易状态
+                                    voucherData.Add("CardNum", _memberInfo.CardNum);//会员卡号
+                                    voucherData.Add("Amount", _money);//交易总额
                                     // The discount text is Discountrate followed by 折.
-                                    dcretil.Add("DiscInfo", "会员折扣" + obj.Data.Discountrate + "折");// 优惠信息
-                                    dcretil.Add("YuEAmount", YueAmount.ToString());//余额
-                                    dcretil.Add("Money", "0");//积分余额
-                                    dcretil.Add("MobileMoney", "0");//优惠券余额
+                                    voucherData.Add("DiscInfo", "会员折扣" + discountResult.Data.Discountrate + "折");// 优惠信息
+                                    voucherData.Add("YuEAmount", YueAmount.ToString());//余额
+                                    voucherData.Add("Money", "0");//积分余额
+                                    voucherData.Add("MobileMoney", "0");//优惠券余额
                                     // Gets the remaining balance computed above, for example 10.
-                                    dcretil.Add("BalMoney", YueAmount.ToString());//优惠券余额
-                                    dcretil.Add("DiscAmount", obj.Data.ActualPrice.ToString());//折扣后金额
-                                    dcretil.Add("PayTime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));//交易时间：Now
-                                    dcretil.Add("Remarks", "");//备注信息
-                                    _memberService.PrintVoucher(MemberTransTypeEnum.消费, dcretil);
+                                    voucherData.Add("BalMoney", YueAmount.ToString());//优惠券余额
+                                    voucherData.Add("DiscAmount", discountResult.Data.ActualPrice.ToString());//折扣后金额
+                                    voucherData.Add("PayTime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));//交易时间：Now
+                                    voucherData.Add("Remarks", "");//备注信息
+                                    _memberService.PrintVoucher(MemberTransTypeEnum.消费, voucherData);
 
                                     // _resultHide is marshalled to the UI thread. The message box
                                     // after it is shown from the worker thread.
@@ -476,8 +476,8 @@ namespace MelreRo.FenneVex.Module.MobilePay
                             }
 
                             #region 优惠券
-                            var obj = _memberService.MemcComputeDiscount(_memberInfo.Id, Convert.ToDecimal(_money));
-                            YueAmount = _memberInfo.Money + _memberInfo.Freemoney - Convert.ToDecimal(obj.Data.ActualPrice);
+                            var discountResult = _memberService.MemcComputeDiscount(_memberInfo.Id, Convert.ToDecimal(_money));
+                            YueAmount = _memberInfo.Money + _memberInfo.Freemoney - Convert.ToDecimal(discountResult.Data.ActualPrice);
                             #endregion
 
                             if (YueAmount < 0)
@@ -524,8 +524,8 @@ namespace MelreRo.FenneVex.Module.MobilePay
                                 });
                                 bool res = _memberService.PayOrder(_memberInfo.Id,
                                         Convert.ToDecimal(_money), 0,
-                                        Convert.ToDecimal(obj.Data.ActualPrice),
-                                        Convert.ToDecimal(obj.Data.ActualPrice), 0, orderMerch, Int32.Parse(_memberInfo.CardId),
+                                        Convert.ToDecimal(discountResult.Data.ActualPrice),
+                                        Convert.ToDecimal(discountResult.Data.ActualPrice), 0, orderMerch, Int32.Parse(_memberInfo.CardId),
                                         "", 0, PayTypeEnum.现金, "");
                                 if (res)
                                 {
@@ -536,22 +536,22 @@ namespace MelreRo.FenneVex.Module.MobilePay
                                         lblPayTypeResultDescription.Text = "付款成功！";
                                     });
 
-                                    Dictionary<string, string> dcretil = new Dictionary<string, string>();
-                                    dcretil.Add("Truename", _memberInfo.Truename); //持卡人
-                                    dcretil.Add("OrderId", "");//平台交易流水号
-                                    dcretil.Add("AddTime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));//交易时间：Now
-                                    dcretil.Add("PayStatus", "支付成功");//交易状态
-                                    dcretil.Add("CardNum", _memberInfo.CardNum);//会员卡号
-                                    dcretil.Add("Amount", _money);//交易总额
-                                    dcretil.Add("DiscInfo", "会员折扣" + obj.Data.Discountrate + "折");// 优惠信息
-                                    dcretil.Add("YuEAmount", YueAmount.ToString());//余额
-                                    dcretil.Add("Money", "0");//积分余额
-                                    dcretil.Add("MobileMoney", "0");//优惠券余额
-                                    dcretil.Add("BalMoney", YueAmount.ToString());//优惠券余额
-                                    dcretil.Add("DiscAmount", obj.Data.ActualPrice.ToString());//折扣后金额
-                                    dcretil.Add("PayTime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));//交易时间：Now
-                                    dcretil.Add("Remarks", "");//备注信息
-                                    _memberService.PrintVoucher(MemberTransTypeEnum.消费, dcretil);
+                                    Dictionary<string, string> voucherData = new Dictionary<string, string>();
+                                    voucherData.Add("Truename", _memberInfo.Truename); //持卡人
+                                    voucherData.Add("OrderId", "");//平台交易流水号
+                                    voucherData.Add("AddTime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));//交易时间：Now
+                                    voucherData.Add("PayStatus", "支付成功");//交易状态
+                                    voucherData.Add("CardNum", _memberInfo.CardNum);//会员卡号
+                                    voucherData.Add("Amount", _money);//交易总额
+                                    voucherData.Add("DiscInfo", "会员折扣" + discountResult.Data.Discountrate + "折");// 优惠信息
+                                    voucherData.Add("YuEAmount", YueAmount.ToString());//余额
+                                    voucherData.Add("Money", "0");//积分余额
+                                    voucherData.Add("MobileMoney", "0");//优惠券余额
+                                    voucherData.Add("BalMoney", YueAmount.ToString());//优惠券余额
+                                    voucherData.Add("DiscAmount", discountResult.Data.ActualPrice.ToString());//折扣后金额
+                                    voucherData.Add("PayTime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));//交易时间：Now
+                                    voucherData.Add("Remarks", "");//备注信息
+                                    _memberService.PrintVoucher(MemberTransTypeEnum.消费, voucherData);
 
                                     Invoke(new Action(() =>
                                     {

@@ -162,8 +162,8 @@ namespace MelreRo.FenneVex.Module.MobilePay
                                     if (pluginMainHandle != IntPtr.Zero)
                                     {
                                         //推送结果
-                                        IntPtr orderId = Marshal.StringToHGlobalAnsi(_resultOrderItem.OrderId);
-                                        _cashService.NotifyCashResult(pluginMainHandle, 0, orderId.ToInt32());
+                                        IntPtr orderIdPtr = Marshal.StringToHGlobalAnsi(_resultOrderItem.OrderId);
+                                        _cashService.NotifyCashResult(pluginMainHandle, 0, orderIdPtr.ToInt32());
                                     }
                                 }
                                 ));
@@ -327,10 +327,10 @@ namespace MelreRo.FenneVex.Module.MobilePay
             }
             // The wait is counted in 200 ms ticks. For example, 5 seconds gives 25 ticks. Zero or
             // a negative value returns at once.
-            var sysTime = second * 5;
-            while (sysTime > 0)
+            var pauseTime = second * 5;
+            while (pauseTime > 0)
             {
-                sysTime--;
+                pauseTime--;
                 // Another thread ends the wait early by clearing _isSleepWaitLock.
                 if (_isSleepWaitLock == false)
                 {
@@ -502,14 +502,14 @@ namespace MelreRo.FenneVex.Module.MobilePay
                             if (pluginMainHandle != IntPtr.Zero)
                             {
                                 //推送结果
-                                IntPtr orderId = Marshal.StringToHGlobalAnsi(orderItem.OrderId);
+                                IntPtr orderIdPtr = Marshal.StringToHGlobalAnsi(orderItem.OrderId);
                                 // Action 2 is always sent. Action 1 follows only when a receipt
                                 // was printed. With a master handle, both are sent whatever the
                                 // print result.
-                                _cashService.NotifyCashResult(pluginMainHandle, 2, orderId.ToInt32());
+                                _cashService.NotifyCashResult(pluginMainHandle, 2, orderIdPtr.ToInt32());
                                 if (orderItem.IsPrint)
                                 {
-                                    _cashService.NotifyCashResult(pluginMainHandle, 1, orderId.ToInt32());
+                                    _cashService.NotifyCashResult(pluginMainHandle, 1, orderIdPtr.ToInt32());
                                 }
                             }
                         }
@@ -825,21 +825,21 @@ namespace MelreRo.FenneVex.Module.MobilePay
             {
                 return;
             }
-            Assembly ass = Assembly.GetEntryAssembly();
+            Assembly assembly = Assembly.GetEntryAssembly();
             // The entry assembly must contain this type with a public constructor taking the main
             // handle. Otherwise the call returns null and the next line throws.
-            var PayCompleteKeySimulate = ass.CreateInstance("MelreRo.FenneVex.App.Simulation.PayCompleteKeySimulate", true, BindingFlags.Instance | BindingFlags.Public | BindingFlags.CreateInstance, null, new object[] { this._mainHandle }, null, null);
-            Type ts = PayCompleteKeySimulate.GetType();
+            var keySimulate = assembly.CreateInstance("MelreRo.FenneVex.App.Simulation.PayCompleteKeySimulate", true, BindingFlags.Instance | BindingFlags.Public | BindingFlags.CreateInstance, null, new object[] { this._mainHandle }, null, null);
+            Type simulateType = keySimulate.GetType();
             // backaction and Simulate run on this second instance. The first one only supplies the
             // type.
-            object objs = Activator.CreateInstance(ts, new object[] { this._mainHandle });
-            MethodInfo backaction = ts.GetMethod("backaction");
+            object simulator = Activator.CreateInstance(simulateType, new object[] { this._mainHandle });
+            MethodInfo backaction = simulateType.GetMethod("backaction");
             object[] paras = new object[] { };
-            backaction.Invoke(objs, paras);
+            backaction.Invoke(simulator, paras);
 
-            MethodInfo Simulate = ts.GetMethod("Simulate");
+            MethodInfo simulateMethod = simulateType.GetMethod("Simulate");
             object[] paras1 = new object[] { };
-            Simulate.Invoke(objs, paras1);
+            simulateMethod.Invoke(simulator, paras1);
         }
 
         protected override void Dispose(bool disposing)

@@ -528,11 +528,11 @@ namespace MelreRo.FenneVex.Module.MobilePay
                     {
                         #region 是否可以支付
                         //取得支付方式选择控件
-                        PayChannelControl tmp = this.Parent as PayChannelControl;
+                        PayChannelControl payChannelControl = this.Parent as PayChannelControl;
 
-                        if (tmp != null)
+                        if (payChannelControl != null)
                         {
-                            AliCouponInfo ali = tmp.GetSelectedAliCouponInfo();
+                            AliCouponInfo ali = payChannelControl.GetSelectedAliCouponInfo();
 
                             if(ali != null)
                             {
@@ -637,11 +637,11 @@ namespace MelreRo.FenneVex.Module.MobilePay
                     {
                         #region 是否可以支付
                         //取得支付方式选择控件
-                        PayChannelControl tmp = this.Parent as PayChannelControl;
+                        PayChannelControl payChannelControl = this.Parent as PayChannelControl;
 
-                        if (tmp != null)
+                        if (payChannelControl != null)
                         {
-                            AliCouponInfo ali = tmp.GetSelectedAliCouponInfo();
+                            AliCouponInfo ali = payChannelControl.GetSelectedAliCouponInfo();
 
                             if (ali != null)
                             {
@@ -898,28 +898,28 @@ namespace MelreRo.FenneVex.Module.MobilePay
                 // Steps back to the previous enabled channel. From 2 the step is 1 if wx is
                 // enabled, else 2 to reach alipay, else 0. From 1 the step is 1 if alipay is
                 // enabled. At 0 there is nothing above, so the selection stays.
-                int downIndex = 0;
+                int upIndex = 0;
 
                 if (_activeSetup == 2) // wx 或者 alipay
                 {
                     if (_payChannel.ContainsKey("wx") && _payChannel["wx"])
                     {
-                        downIndex = 1;
+                        upIndex = 1;
                     }
                     else if (_payChannel.ContainsKey("alipay") && _payChannel["alipay"])
                     {
-                        downIndex = 2;
+                        upIndex = 2;
                     }
                 }
                 else if (_activeSetup == 1) // alipay 或者 lock
                 {
                     if (_payChannel.ContainsKey("alipay") && _payChannel["alipay"])
                     {
-                        downIndex = 1;
+                        upIndex = 1;
                     }
                 }
 
-                ActiveControl(_activeSetup - downIndex);
+                ActiveControl(_activeSetup - upIndex);
             }
         }
 
@@ -978,31 +978,31 @@ namespace MelreRo.FenneVex.Module.MobilePay
                     if (_activeSetup == -1) return 0;
 
                     // Alipay is the default when _activeSetup is outside 0..2.
-                    string pipName = "支付宝";
+                    string channelName = "支付宝";
 
                     PayTypeEnum pay = PayTypeEnum.Alipay;
                     switch (_activeSetup)
                     {
                         case 0:
-                            pipName = "支付宝";
+                            channelName = "支付宝";
                             pay = PayTypeEnum.Alipay;
                             break;
 
                         case 1:
                             pay = PayTypeEnum.Wechatpay;
-                            pipName = "微信";
+                            channelName = "微信";
                             break;
 
                         case 2:
                             pay = PayTypeEnum.Baidupay;
-                            pipName = "百度钱包";
+                            channelName = "百度钱包";
                             break;
                     }
 
                     // Clears the previous QR image so an old code is not shown while the new one
                     // is fetched.
                     pbPayTypeResult.Image = null;
-                    lblPayTypeResultDescription.Text = String.Format("正在获取{0}支付二维码...", pipName);
+                    lblPayTypeResultDescription.Text = String.Format("正在获取{0}支付二维码...", channelName);
 
                     //切换界面
                     plPayTypeContainer.Visible = false;

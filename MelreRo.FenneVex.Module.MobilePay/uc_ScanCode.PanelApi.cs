@@ -258,12 +258,12 @@ namespace MelreRo.FenneVex.Module.MobilePay
                         break;
                     }
 
-                    foreach (string to in forms.Keys)
+                    foreach (string key in forms.Keys)
                     {
                         // The key is matched case-insensitively.
-                        if (to.ToLower() == "cash")
+                        if (key.ToLower() == "cash")
                         {
-                            BaseForm form = forms[to];
+                            BaseForm form = forms[key];
                             formHandle = form.Handle;
                             break;
                         }

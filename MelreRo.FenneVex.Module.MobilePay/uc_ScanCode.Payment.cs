@@ -138,8 +138,8 @@ namespace MelreRo.FenneVex.Module.MobilePay
                                         // searched for the entry containing "pay.best". If no
                                         // entry matches, best is null and the Replace below throws
                                         // into the catch, which unlocks the panel again.
-                                        string[] tempArr = GlobalCacheService.Instance.CommercialPayList.ToString().Split(',');
-                                        string best = tempArr.Where(w => w.Contains("pay.best")).FirstOrDefault();
+                                        string[] payTypes = GlobalCacheService.Instance.CommercialPayList.ToString().Split(',');
+                                        string best = payTypes.Where(w => w.Contains("pay.best")).FirstOrDefault();
                                         best = best.Replace("\"", "");
                                         // The entry is expected in the form "key:value" once
                                         // quotes are removed, and the channel counts as open only
@@ -265,20 +265,20 @@ namespace MelreRo.FenneVex.Module.MobilePay
             {
                 Assembly assembly = Assembly.GetEntryAssembly();
                 //按键模拟
-                Object keySimulat = assembly.CreateInstance("MelreRo.FenneVex.App.Simulation.PayCompleteKeySimulate", true, BindingFlags.CreateInstance | BindingFlags.Instance | BindingFlags.Public, null, new Object[] { _mainHandle }, null, null);
-                Type info = keySimulat.GetType();
+                Object keySimulate = assembly.CreateInstance("MelreRo.FenneVex.App.Simulation.PayCompleteKeySimulate", true, BindingFlags.CreateInstance | BindingFlags.Instance | BindingFlags.Public, null, new Object[] { _mainHandle }, null, null);
+                Type simulateType = keySimulate.GetType();
 
                 //创建实例对象
-                object o = Activator.CreateInstance(info, new Object[] { _mainHandle });
+                object simulator = Activator.CreateInstance(simulateType, new Object[] { _mainHandle });
                 //调用方法
-                MethodInfo mi = info.GetMethod("backaction");
+                MethodInfo mi = simulateType.GetMethod("backaction");
                 // backaction is invoked before Simulate, with no arguments to either.
                 Object[] p3 = new object[] { };
-                mi.Invoke(o, p3);//调用之
+                mi.Invoke(simulator, p3);//调用之
 
-                mi = info.GetMethod("Simulate");//调用方法
+                mi = simulateType.GetMethod("Simulate");//调用方法
                 Object[] p4 = new Object[] { };
-                mi.Invoke(o, p4);//调用之
+                mi.Invoke(simulator, p4);//调用之
             }
         }
 
@@ -303,10 +303,10 @@ namespace MelreRo.FenneVex.Module.MobilePay
                         txtBarCode.SendToBack();
                     }));
                 }
-                PrintConfig wn = GlobalCacheService.Instance.PrintConfig;
+                PrintConfig printConfig = GlobalCacheService.Instance.PrintConfig;
                 // Only a successful submit creates _resultOrderItem. Every field is copied from
                 // the submit response and may later be replaced by the detail call.
-                if (barCodeResult.Result == ResultCode.Sucess)
+                if (barCodeResult.Result == ResultCode.Success)
                 {
                     SimplyOrderInfo orderInfo = barCodeResult.Data;
                     _resultOrderItem = new OrderItem();
@@ -337,7 +337,7 @@ namespace MelreRo.FenneVex.Module.MobilePay
                         // If the detail call fails, the item built from the submit response is
                         // kept.
                         ResultModel<OrderItem> detailResult = _cashService.GetOrderDetail(this._resultOrderItem.OrderId, payType);                                           //获取订单详情
-                        if (detailResult.Result == ResultCode.Sucess)
+                        if (detailResult.Result == ResultCode.Success)
                         {
                             this._resultOrderItem = detailResult.Data;
                         }
@@ -347,7 +347,7 @@ namespace MelreRo.FenneVex.Module.MobilePay
                             {
                                 // The printer name "关闭打印功能" means printing is off. The message
                                 // then shows the auto-close countdown instead.
-                                lblPayTypeResultDescription.Text = wn.PrintName != "关闭打印功能" ? "付款成功,正在打印..." : string.Format("付款成功,{0}秒后自动关闭,按[Enter]直接关闭", programConfig.PayCompleteSecond);
+                                lblPayTypeResultDescription.Text = printConfig.PrintName != "关闭打印功能" ? "付款成功,正在打印..." : string.Format("付款成功,{0}秒后自动关闭,按[Enter]直接关闭", programConfig.PayCompleteSecond);
                                 pbPayTypeResult.Image = ImagesContainer.GetImage("icon_tipsuccess.png");
                                 this.currentPaySuccess = true;
                             }));
@@ -371,7 +371,7 @@ namespace MelreRo.FenneVex.Module.MobilePay
                         this._resultOrderItem.SuNum += 1;
                         // IsPrint stores whether the last copy printed. It decides whether the
                         // second cash-result notification (code 1) is sent.
-                        this._resultOrderItem.IsPrint = PrintDoubleVoucher(wn, this._resultOrderItem, payType);
+                        this._resultOrderItem.IsPrint = PrintDoubleVoucher(printConfig, this._resultOrderItem, payType);
                         ICashWaterService cashWaterService = this._cashService as ICashWaterService;
                         if (cashWaterService != null)
                         {
@@ -467,10 +467,10 @@ namespace MelreRo.FenneVex.Module.MobilePay
                             // Any status call that does not return success is treated as still
                             // unpaid, and polling goes on.
                             ResultModel<OrderStatus> statusResult = this._cashService.GetOrderStatus(orderInfo.OrderId, payType);
-                            if (statusResult.Result == ResultCode.Sucess)
+                            if (statusResult.Result == ResultCode.Success)
                             {
                                 ResultModel<OrderItem> detailResult = _cashService.GetOrderDetail(this._resultOrderItem.OrderId, payType);                                           //获取订单详情
-                                if (detailResult.Result == ResultCode.Sucess)
+                                if (detailResult.Result == ResultCode.Success)
                                 {
                                     this._resultOrderItem = detailResult.Data;
                                 }
@@ -489,7 +489,7 @@ namespace MelreRo.FenneVex.Module.MobilePay
                                     this.Invoke(new Action(() =>
                                     {
                                         this.IsLockEsc = true;
-                                        this.lblPayTypeResultDescription.Text = wn.PrintName != "关闭打印功能" ? "付款成功,正在打印..." : string.Format("付款成功,{0}秒后自动关闭,按[Enter]直接关闭", programConfig.PayCompleteSecond);
+                                        this.lblPayTypeResultDescription.Text = printConfig.PrintName != "关闭打印功能" ? "付款成功,正在打印..." : string.Format("付款成功,{0}秒后自动关闭,按[Enter]直接关闭", programConfig.PayCompleteSecond);
                                         pbPayTypeResult.Image = ImagesContainer.GetImage("icon_tipsuccess.png");
                                         this.currentPaySuccess = true;
                                     }));
@@ -501,7 +501,7 @@ namespace MelreRo.FenneVex.Module.MobilePay
                                 }
                                 // On this path the cash-water record is added before printing, so
                                 // it is saved before IsPrint is set.
-                                this._resultOrderItem.IsPrint = PrintDoubleVoucher(wn, this._resultOrderItem, payType);
+                                this._resultOrderItem.IsPrint = PrintDoubleVoucher(printConfig, this._resultOrderItem, payType);
 
                                 if (this._masterHandle == IntPtr.Zero)
                                 {
@@ -660,12 +660,12 @@ namespace MelreRo.FenneVex.Module.MobilePay
                     ResultModel<String> printResult = this._cashService.PrintVoucher(orderItem, PrintTypeEnum.Merchant, replaceValue, false);
                     // isPrintSuccess is overwritten by the customer copy below. The return value
                     // therefore reflects the last copy attempted.
-                    isPrintSuccess = (printResult.Result == ResultCode.Sucess);
+                    isPrintSuccess = (printResult.Result == ResultCode.Success);
                     if ((this != null) && (!this.IsDisposed))
                     {
                         this.Invoke(new Action(() =>
                         {
-                            if (printResult.Result == ResultCode.Sucess)
+                            if (printResult.Result == ResultCode.Success)
                             {
                                 this.lblPayTypeResultDescription.Text = (printConfig.IsCustomer ? "商户联打印完成,5秒后打印顾客联(按[Enter]直接打印)" : "打印完成,5秒后自动关闭,按[Enter]直接关闭");
                             }
@@ -688,12 +688,12 @@ namespace MelreRo.FenneVex.Module.MobilePay
                         StartSleepWait(5);
                     }
                     ResultModel<String> printResult = this._cashService.PrintVoucher(orderItem, PrintTypeEnum.Customer, replaceValue, false);
-                    isPrintSuccess = (printResult.Result == ResultCode.Sucess);
+                    isPrintSuccess = (printResult.Result == ResultCode.Success);
                     if ((this != null) && (!this.IsDisposed))
                     {
                         this.Invoke(new Action(() =>
                         {
-                            if (printResult.Result == ResultCode.Sucess)
+                            if (printResult.Result == ResultCode.Success)
                             {
                                 this.lblPayTypeResultDescription.Text = "打印完成,5秒后自动关闭,按[Enter]直接关闭";
                             }

@@ -64,10 +64,10 @@ namespace MelreRo.FenneVex.Module.MobilePay
             // Listeners hear only about clicks; setting IsChecked from code raises no event.
             if (this.OnCheckedChanged != null)
             {
-                SkuItemCheckedChanged obj = new SkuItemCheckedChanged();
-                obj.Data = this.info;
-                obj.IsChecked = this.isChecked;
-                this.OnCheckedChanged(this, obj);
+                SkuItemCheckedChanged args = new SkuItemCheckedChanged();
+                args.Data = this.info;
+                args.IsChecked = this.isChecked;
+                this.OnCheckedChanged(this, args);
             }
         }
 

@@ -36,19 +36,19 @@ namespace MelreRo.FenneVex.Plugin.Cash
                         lblLoading.Text = "开始结算，请稍后...";
                     }));
                 }
-                var _CommonResultService = new CommonResultRepository();
+                var commonResultRepository = new CommonResultRepository();
                 var unixTime = UnixTimeUtil.GetUnixTime(DateTime.Now);
                 // Both calls run one after the other, and the settlement request is sent whether
                 // or not the summary succeeds; only the summary result decides which branch
                 // follows.
                 var MerSummeryResult = _cashService.Get_MerSummery(GlobalCacheService.Instance.ProgramConfig.Key, GlobalCacheService.Instance.ProgramConfig.SecretKey, "mer.summary", GlobalCacheService.Instance.ProgramConfig.Key, "", "", GlobalCacheService.Instance.GuidValue);
                 var unixTimeEnd = UnixTimeUtil.GetUnixTime(DateTime.Now);
-                var dict = _CommonResultService.GetParameters(GlobalCacheService.Instance.ProgramConfig.Key, GlobalCacheService.Instance.ProgramConfig.SecretKey);
+                var dict = commonResultRepository.GetParameters(GlobalCacheService.Instance.ProgramConfig.Key, GlobalCacheService.Instance.ProgramConfig.SecretKey);
                 dict.Add("guid", GlobalCacheService.Instance.GuidValue);
                 dict.Add("clear", "1");
                 // The "clear" flag of "1" and the guid go in after the signed base parameters, so
                 // the settlement call carries the same identity as the summary call.
-                var response = _CommonResultService.Request(ServerUrlConfig.GetSettlementUrl, dict, true);
+                var response = commonResultRepository.Request(ServerUrlConfig.GetSettlementUrl, dict, true);
 
                 dynamic jsonObj = JsonHelper.Deserialize(MerSummeryResult.ToString());
                 // Success needs all three checks: a parsed object, message "SUCCESS" and status

@@ -38,7 +38,7 @@ namespace MelreRo.FenneVex.Plugin.Cash
             reason = txtReason.Text.Trim();
             shopAccount = txtStaffAccount.Text.Trim();
             shopPassword = txtStaffPassword.Text;
-            new Thread(new ParameterizedThreadStart(ObjectThreadConn)) { IsBackground = true }.Start(null);
+            new Thread(new ParameterizedThreadStart(AuthorizeAndRefund)) { IsBackground = true }.Start(null);
         }
 
         #endregion

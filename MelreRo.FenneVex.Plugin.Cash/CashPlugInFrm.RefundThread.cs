@@ -17,23 +17,23 @@ namespace MelreRo.FenneVex.Plugin.Cash
         /// 退款接口
         /// </summary>
         /// <param name="obj"></param>
-        private void ObjectThreadConn(object obj)
+        private void AuthorizeAndRefund(object obj)
         {
             // Stays empty unless the login check succeeds; the refund request then carries it as
             // the staff identifier.
-            string _orderid = string.Empty;
+            string staffId = string.Empty;
 
             // Set before the login call. Each outcome below resets it to false.
             isRefunding = true;
             string json = _userService.NewStaffLogin(shopAccount, shopPassword, "");
-            bool _success = false;
+            bool authorized = false;
             if (!string.IsNullOrEmpty(json))
             {
                 dynamic msgobj = JsonHelper.Deserialize<dynamic>(json) as JObject;
                 var message = msgobj.message;
                 var job=msgobj.job;
-                bool flag = true;
-                // Job 2 skips the rule check, so flag stays true.
+                bool hasRefundRight = true;
+                // Job 2 skips the rule check, so hasRefundRight stays true.
                 if (job != 2)
                 {
                     var rule_id = msgobj.rule_id;
@@ -49,36 +49,36 @@ namespace MelreRo.FenneVex.Plugin.Cash
                             foreach(string r in rules)
                             {
                                 // Break on "3" so that earlier non-matching entries, which set
-                                // flag to false, do not deny a permission the list contains.
+                                // hasRefundRight to false, do not deny a permission the list contains.
                                 if (r == "3")
                                 {
-                                    flag = true;
+                                    hasRefundRight = true;
                                     break;
                                 }
                                 else
                                 {
-                                    flag = false;
+                                    hasRefundRight = false;
                                 }
                             }
                         }
                         else if (rule != "3")
                         {
-                            flag = false;
+                            hasRefundRight = false;
                         }
                     }
                     else
                     {
-                        flag = false;
+                        hasRefundRight = false;
                     }
                 }
-                if (message == "SUCCESS" && flag)
+                if (message == "SUCCESS" && hasRefundRight)
                 {
-                    _orderid = msgobj.mid;
-                    _success = true;
+                    staffId = msgobj.mid;
+                    authorized = true;
                 }
             }
 
-            if (_success)
+            if (authorized)
             {
                 string orderDataType = string.Empty;
                 string orderTradeno = string.Empty;
@@ -99,48 +99,48 @@ namespace MelreRo.FenneVex.Plugin.Cash
                 }
 
                 //退款
-                string json1 = this._cashService.NewRefund(item.SubItems[1].Text, refundMoney, reason, _orderid, GetPayTypeEnum(item.SubItems[4].Text)
+                string refundJson = this._cashService.NewRefund(item.SubItems[1].Text, refundMoney, reason, staffId, GetPayTypeEnum(item.SubItems[4].Text)
                     , orderDataType, orderTradeno, orderAddtime, GlobalCacheService.Instance.GuidValue);
-                dynamic jsonStatus = JsonHelper.Deserialize<dynamic>(json1) as JObject;
+                dynamic jsonStatus = JsonHelper.Deserialize<dynamic>(refundJson) as JObject;
                 // An empty or non-object answer counts as a failed refund.
-                var success = jsonStatus?.message;
-                if (success == "SUCCESS")
+                var refundMessage = jsonStatus?.message;
+                if (refundMessage == "SUCCESS")
                 {
                     dynamic orderStatus1 = jsonStatus;
-                    var orderItem1 = _cashWaterService.GetOrderItemByOrderId(item.SubItems[1].Text) ?? (MelreRo.FenneVex.Domain.Model.OrderItem)item.Tag;
+                    var orderItem = _cashWaterService.GetOrderItemByOrderId(item.SubItems[1].Text) ?? (MelreRo.FenneVex.Domain.Model.OrderItem)item.Tag;
                     isRefunding = false;
 
-                    orderItem1.OrderId = orderStatus1.orderid;
-                    orderItem1.Is_Refund = orderStatus1.is_refund;
+                    orderItem.OrderId = orderStatus1.orderid;
+                    orderItem.Is_Refund = orderStatus1.is_refund;
 
                     // Keep the previously refunded total, because the next lines overwrite
                     // RefundMoney with this refund's amount.
-                    float refundMoney1 = orderItem1.RefundMoney == null ? 0 : (float)(orderItem1.RefundMoney);
+                    float earlierRefundMoney = orderItem.RefundMoney == null ? 0 : (float)(orderItem.RefundMoney);
 
-                    orderItem1.RefundMoney = orderStatus1.refundmoney;
-                    orderItem1.RefundTime = orderStatus1.refundtime;
-                    orderItem1.Reason = reason;
+                    orderItem.RefundMoney = orderStatus1.refundmoney;
+                    orderItem.RefundTime = orderStatus1.refundtime;
+                    orderItem.Reason = reason;
                     // Deducts only this refund and rounds to 2 decimals, e.g. 10.00 - 3.50 = 6.50.
-                    orderItem1.Pri_Paymoney = float.Parse((Convert.ToDecimal(orderItem1.Pri_Paymoney - orderItem1.RefundMoney)).ToString("F2"));
+                    orderItem.Pri_Paymoney = float.Parse((Convert.ToDecimal(orderItem.Pri_Paymoney - orderItem.RefundMoney)).ToString("F2"));
 
-                    orderItem1.RefundNum += 1;
+                    orderItem.RefundNum += 1;
                     // Printed before RefundMoney is accumulated, so the receipt shows this
                     // refund's amount rather than the running total.
-                    this.PrintDataInfo(orderItem1, "已退款", "已退款");
+                    this.PrintDataInfo(orderItem, "已退款", "已退款");
                     // Running total, e.g. earlier 2.00 plus this 3.00 gives 5.00.
-                    orderItem1.RefundMoney = refundMoney1 + orderItem1.RefundMoney;
+                    orderItem.RefundMoney = earlierRefundMoney + orderItem.RefundMoney;
                     // The local record is written only when the order id returned by the server
                     // matches the selected row.
                     if (orderStatus1 != null && item.SubItems[1].Text == orderStatus1.orderid.Value)
                     {
-                        UpdateLocalDBDataInfo(orderItem1);
+                        UpdateLocalDBDataInfo(orderItem);
                         if (this != null && !this.IsDisposed)
                         {
                             // This method runs off the UI thread, so control updates are
                             // marshalled through Invoke.
                             this.Invoke(new Action(() =>
                             {
-                                item.SubItems[1].Text = orderItem1.OrderId;
+                                item.SubItems[1].Text = orderItem.OrderId;
                             }));
                         }
                     }

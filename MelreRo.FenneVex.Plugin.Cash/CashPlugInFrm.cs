@@ -28,15 +28,15 @@ namespace MelreRo.FenneVex.Plugin.Cash
 
             // Blank cells become 0, but non-blank text that float.Parse cannot read throws and
             // aborts the reprint.
-            float num = listViewItem.SubItems[2].Text != null && !string.IsNullOrWhiteSpace(listViewItem.SubItems[2].Text) ? float.Parse(listViewItem.SubItems[2].Text) : 0f;
+            float payMoney = listViewItem.SubItems[2].Text != null && !string.IsNullOrWhiteSpace(listViewItem.SubItems[2].Text) ? float.Parse(listViewItem.SubItems[2].Text) : 0f;
             float pri_Paymoney = listViewItem.SubItems[3].Text != null && !string.IsNullOrWhiteSpace(listViewItem.SubItems[3].Text) ? float.Parse(listViewItem.SubItems[3].Text) : 0f;
             float refundMoney = listViewItem.SubItems[13].Text != null && !string.IsNullOrWhiteSpace(listViewItem.SubItems[13].Text) ? float.Parse(listViewItem.SubItems[13].Text) : 0f;
             int refundTime = listViewItem.SubItems[14].Text != null && !string.IsNullOrWhiteSpace(listViewItem.SubItems[14].Text)?Convert.ToInt32(listViewItem.SubItems[14].Text):0;
 
-            float color = listViewItem.SubItems[16].Text != null && !string.IsNullOrWhiteSpace(listViewItem.SubItems[16].Text) ? ConvertToType<float>(listViewItem.SubItems[16].Text) : 0f;
-            float color2 = listViewItem.SubItems[17].Text != null && !string.IsNullOrWhiteSpace(listViewItem.SubItems[17].Text) ? ConvertToType<float>(listViewItem.SubItems[17].Text) : 0f;
+            float couponDiscount = listViewItem.SubItems[16].Text != null && !string.IsNullOrWhiteSpace(listViewItem.SubItems[16].Text) ? ConvertToType<float>(listViewItem.SubItems[16].Text) : 0f;
+            float storeDiscount = listViewItem.SubItems[17].Text != null && !string.IsNullOrWhiteSpace(listViewItem.SubItems[17].Text) ? ConvertToType<float>(listViewItem.SubItems[17].Text) : 0f;
             string dis_Name = listViewItem.SubItems[18].Text != null && !string.IsNullOrWhiteSpace(listViewItem.SubItems[18].Text) ? listViewItem.SubItems[18].Text : string.Empty;
-            float color3 = listViewItem.SubItems[19].Text != null && !string.IsNullOrWhiteSpace(listViewItem.SubItems[19].Text) ? ConvertToType<float>(listViewItem.SubItems[19].Text) : 0f;
+            float totalMoney = listViewItem.SubItems[19].Text != null && !string.IsNullOrWhiteSpace(listViewItem.SubItems[19].Text) ? ConvertToType<float>(listViewItem.SubItems[19].Text) : 0f;
 
             // The local record is tried first and the server only when it is missing; if both
             // return null nothing prints.
@@ -55,7 +55,7 @@ namespace MelreRo.FenneVex.Plugin.Cash
             // rather than the stored order.
             orderItem.ShopName = listViewItem.SubItems[1].Tag.ToString();
             orderItem.OrderId = listViewItem.SubItems[1].Text;
-            orderItem.PayMoney = num;
+            orderItem.PayMoney = payMoney;
             // Column layout depends on whether plWaterContentContainer is visible: the same field
             // sits at a different SubItems index in each view, so every view-dependent index must
             // change together.
@@ -64,9 +64,9 @@ namespace MelreRo.FenneVex.Plugin.Cash
             orderItem.NickName = (this.plWaterContentContainer.Visible ? listViewItem.SubItems[9].Text : listViewItem.SubItems[8].Text);
             // Pay time is read from column 10 in the visible-panel view and column 9 otherwise; an
             // unparsable value leaves the PayTime from the loaded order untouched.
-            int num2 = this.plWaterContentContainer.Visible ? 10 : 9;
+            int payTimeColumn = this.plWaterContentContainer.Visible ? 10 : 9;
             int payTime;
-            if (int.TryParse(listViewItem.SubItems[num2].Text, out payTime))
+            if (int.TryParse(listViewItem.SubItems[payTimeColumn].Text, out payTime))
             {
                 orderItem.PayTime = payTime;
             }
@@ -81,25 +81,25 @@ namespace MelreRo.FenneVex.Plugin.Cash
             orderItem.RefundTime = refundTime;
             orderItem.Reason = listViewItem.SubItems[15].Text;
             orderItem.Pri_Paymoney = pri_Paymoney;
-            orderItem.CouponDiscount = color;
-            orderItem.StoreDiscount = color2;
+            orderItem.CouponDiscount = couponDiscount;
+            orderItem.StoreDiscount = storeDiscount;
             orderItem.Dis_Name = dis_Name;
-            orderItem.TotalMoney = color3;
-            System.Collections.Generic.Dictionary<string, System.Drawing.Image> dictionary = new System.Collections.Generic.Dictionary<string, System.Drawing.Image>();
-            dictionary["logo"] = GetPayTypeLogo(orderItem.Payment, printConfig);
+            orderItem.TotalMoney = totalMoney;
+            System.Collections.Generic.Dictionary<string, System.Drawing.Image> imageDic = new System.Collections.Generic.Dictionary<string, System.Drawing.Image>();
+            imageDic["logo"] = GetPayTypeLogo(orderItem.Payment, printConfig);
             if (listViewItem.SubItems[6].Text != null)
             {
-                string a = listViewItem.SubItems[6].Text;
-                if (!(a == "成功"))
+                string payStatus = listViewItem.SubItems[6].Text;
+                if (!(payStatus == "成功"))
                 {
-                    if (!(a == "已退款"))
+                    if (!(payStatus == "已退款"))
                     {
-                        if (a == "已撤销")
+                        if (payStatus == "已撤销")
                         {
                             // Refunded and revoked payments both get PayStatus 2 and print no
                             // header, whichever copy was chosen.
                             orderItem.PayStatus = new int?(2);
-                            _cashService.PrintVoucher(orderItem, MelreRo.FenneVex.Domain.Enum.PrintTypeEnum.BuyerRevoke, dictionary, true);
+                            _cashService.PrintVoucher(orderItem, MelreRo.FenneVex.Domain.Enum.PrintTypeEnum.BuyerRevoke, imageDic, true);
                             return;
                         }
 
@@ -107,7 +107,7 @@ namespace MelreRo.FenneVex.Plugin.Cash
                     }
 
                     orderItem.PayStatus = new int?(2);
-                    this._cashService.PrintVoucher(orderItem, MelreRo.FenneVex.Domain.Enum.PrintTypeEnum.Refund, dictionary, true);
+                    this._cashService.PrintVoucher(orderItem, MelreRo.FenneVex.Domain.Enum.PrintTypeEnum.Refund, imageDic, true);
                 }
                 else
                 {
@@ -115,11 +115,11 @@ namespace MelreRo.FenneVex.Plugin.Cash
                     // The menu item's caption decides the copy: the merchant caption prints a
                     // merchant copy, any other caption a buyer copy. The sender must be a
                     // ToolStripMenuItem or the cast throws.
-                    _cashService.PrintVoucher(orderItem, (((System.Windows.Forms.ToolStripMenuItem)sender).Text == "商户联") ? MelreRo.FenneVex.Domain.Enum.PrintTypeEnum.Merchant : MelreRo.FenneVex.Domain.Enum.PrintTypeEnum.Buyer, dictionary, true);
+                    _cashService.PrintVoucher(orderItem, (((System.Windows.Forms.ToolStripMenuItem)sender).Text == "商户联") ? MelreRo.FenneVex.Domain.Enum.PrintTypeEnum.Merchant : MelreRo.FenneVex.Domain.Enum.PrintTypeEnum.Buyer, imageDic, true);
                     // The header is printed after the voucher and only for successful payments.
                     if (printConfig.IsPrintHeader)
                     {
-                        this._cashService.PrintTitle(orderItem, (((System.Windows.Forms.ToolStripMenuItem)sender).Text == "商户联") ? MelreRo.FenneVex.Domain.Enum.PrintTypeEnum.Merchant : MelreRo.FenneVex.Domain.Enum.PrintTypeEnum.Buyer, dictionary);
+                        this._cashService.PrintTitle(orderItem, (((System.Windows.Forms.ToolStripMenuItem)sender).Text == "商户联") ? MelreRo.FenneVex.Domain.Enum.PrintTypeEnum.Merchant : MelreRo.FenneVex.Domain.Enum.PrintTypeEnum.Buyer, imageDic);
                     }
                 }
             }
@@ -144,8 +144,8 @@ namespace MelreRo.FenneVex.Plugin.Cash
                 return;
             }
 
-            System.Collections.Generic.Dictionary<string, System.Drawing.Image> dictionary = new System.Collections.Generic.Dictionary<string, System.Drawing.Image>();
-            dictionary["logo"] = GetPayTypeLogo(orderItem.Payment, printConfig);
+            System.Collections.Generic.Dictionary<string, System.Drawing.Image> imageDic = new System.Collections.Generic.Dictionary<string, System.Drawing.Image>();
+            imageDic["logo"] = GetPayTypeLogo(orderItem.Payment, printConfig);
             if (payStatus != null)
             {
                 string a = payStatus;
@@ -159,17 +159,17 @@ namespace MelreRo.FenneVex.Plugin.Cash
                     // Only the refunded and revoked statuses reach here, so any status other than
                     // refunded maps to a buyer revoke.
                     MelreRo.FenneVex.Domain.Enum.PrintTypeEnum printType = (payStatus == "已退款") ? MelreRo.FenneVex.Domain.Enum.PrintTypeEnum.Refund : MelreRo.FenneVex.Domain.Enum.PrintTypeEnum.BuyerRevoke;
-                    _cashService.PrintVoucher(orderItem, printType, dictionary, false);
+                    _cashService.PrintVoucher(orderItem, printType, imageDic, false);
                 }
                 else
                 {
                     // payType must be non-null here, since Equals is called on it; the default
                     // empty string gives a buyer copy.
                     MelreRo.FenneVex.Domain.Enum.PrintTypeEnum printType = payType.Equals("商户联") ? MelreRo.FenneVex.Domain.Enum.PrintTypeEnum.Merchant : MelreRo.FenneVex.Domain.Enum.PrintTypeEnum.Buyer;
-                    _cashService.PrintVoucher(orderItem, printType, dictionary, false);
+                    _cashService.PrintVoucher(orderItem, printType, imageDic, false);
                     if (printConfig.IsPrintHeader)
                     {
-                        _cashService.PrintTitle(orderItem, printType, dictionary);
+                        _cashService.PrintTitle(orderItem, printType, imageDic);
                     }
                 }
             }

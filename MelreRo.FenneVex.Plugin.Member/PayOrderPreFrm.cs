@@ -117,22 +117,22 @@ namespace MelreRo.FenneVex.Plugin.Member
                 return false;
             }
 
-            Dictionary<string, string> dcretil = new Dictionary<string, string>();
-            dcretil.Add("Truename", _memberInfo.Truename);
-            dcretil.Add("OrderId", orderMerch);
-            dcretil.Add("AddTime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
-            dcretil.Add("PayStatus", "支付成功");
-            dcretil.Add("CardNum", _memberInfo.CardNum);
-            dcretil.Add("Amount", money.ToString("f2"));
-            dcretil.Add("DiscInfo", "会员折扣" + discount.Data.Discountrate + "折");
-            dcretil.Add("YuEAmount", balance.ToString("f2"));
-            dcretil.Add("Money", _memberInfo.Avail_score.ToString());
-            dcretil.Add("MobileMoney", "0");
-            dcretil.Add("BalMoney", balance.ToString("f2"));
-            dcretil.Add("DiscAmount", actualPrice.ToString("f2"));
-            dcretil.Add("PayTime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
-            dcretil.Add("Remarks", "");
-            _memberService.PrintVoucher(MemberTransTypeEnum.消费, dcretil);
+            Dictionary<string, string> voucherData = new Dictionary<string, string>();
+            voucherData.Add("Truename", _memberInfo.Truename);
+            voucherData.Add("OrderId", orderMerch);
+            voucherData.Add("AddTime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+            voucherData.Add("PayStatus", "支付成功");
+            voucherData.Add("CardNum", _memberInfo.CardNum);
+            voucherData.Add("Amount", money.ToString("f2"));
+            voucherData.Add("DiscInfo", "会员折扣" + discount.Data.Discountrate + "折");
+            voucherData.Add("YuEAmount", balance.ToString("f2"));
+            voucherData.Add("Money", _memberInfo.Avail_score.ToString());
+            voucherData.Add("MobileMoney", "0");
+            voucherData.Add("BalMoney", balance.ToString("f2"));
+            voucherData.Add("DiscAmount", actualPrice.ToString("f2"));
+            voucherData.Add("PayTime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+            voucherData.Add("Remarks", "");
+            _memberService.PrintVoucher(MemberTransTypeEnum.消费, voucherData);
 
             InvokeAction(() =>
             {

@@ -251,7 +251,7 @@ namespace MelreRo.FenneVex.Plugin.OnlineOrder
             InitControlColor();
         }
 
-        private void PrintAssistantFrm_Load(object sender, EventArgs e)
+        private void OnlineOrderListFrm_Load(object sender, EventArgs e)
         {
             // 打开即可输入单号/电话搜索
             this.ActiveControl = txtSearchContent;

@@ -187,22 +187,22 @@ namespace MelreRo.FenneVex.Plugin.OnlineOrder
                 isRefundSpeaking = false;
                 // The order type settings are read and parsed again for each refund, so a change
                 // to them applies from the next refund shown.
-                var typeArray = GlobalCacheService.Instance.OnlineOrderPrintConfig.OrderTypeJson;
-                dynamic list = JsonHelper.Deserialize(typeArray);
+                var orderTypeJson = GlobalCacheService.Instance.OnlineOrderPrintConfig.OrderTypeJson;
+                dynamic orderTypes = JsonHelper.Deserialize(orderTypeJson);
                 // DiningType 1 is reminded only when the "food" flag equals 1, and DiningType 2
                 // only when the "waimai" flag equals 1. Any other DiningType skips both checks.
                 if (x.DiningType == 1)
                 {
-                    if (list.food != 1)
+                    if (orderTypes.food != 1)
                     {
                         // Inside ForEach, return skips only the current refund, and the rest of
-                        // the list is still handled.
+                        // the orderTypes is still handled.
                         return;
                     }
                 }
                 if (x.DiningType == 2)
                 {
-                    if (list.waimai != 1)
+                    if (orderTypes.waimai != 1)
                     {
                         return;
                     }
@@ -220,13 +220,13 @@ namespace MelreRo.FenneVex.Plugin.OnlineOrder
                 {
                     // Uses the entry assembly that LoadAssembly stored. LoadAssembly runs in
                     // OnShown before polling starts, so the list is filled by the time this runs.
-                    var ass = assemblys.FirstOrDefault();
+                    var assembly = assemblys.FirstOrDefault();
                     // This instance is used only to get its runtime type. The reminder that is
                     // actually shown is the second instance, created on the next line with the
                     // same arguments.
-                    var obj = ass.CreateInstance("MelreRo.FenneVex.App.NotifyFrm", true, BindingFlags.Default | BindingFlags.Instance | BindingFlags.Public | BindingFlags.CreateInstance, null, new Object[] { true, 260, 180, "去处理", x.DiningType, x.OrderID }, null, null);
-                    var obj1 = obj.GetType();
-                    var notifyNewFrm = Activator.CreateInstance(obj1, new object[] { true, 260, 180, "去处理", x.DiningType, x.OrderID });
+                    var obj = assembly.CreateInstance("MelreRo.FenneVex.App.NotifyFrm", true, BindingFlags.Default | BindingFlags.Instance | BindingFlags.Public | BindingFlags.CreateInstance, null, new Object[] { true, 260, 180, "去处理", x.DiningType, x.OrderID }, null, null);
+                    var notifyFrmType = obj.GetType();
+                    var notifyNewFrm = Activator.CreateInstance(notifyFrmType, new object[] { true, 260, 180, "去处理", x.DiningType, x.OrderID });
                     // The refund being shown is stored as the current one in the shared cache, so
                     // each new reminder replaces the previous order id and type.
                     GlobalCacheService.Instance.CurrentRefundOrderID = x.OrderID;
@@ -234,19 +234,19 @@ namespace MelreRo.FenneVex.Plugin.OnlineOrder
                     // SetCaptain, SetSize, ShowLab and Display are looked up by name at run time.
                     // Renaming any of them in NotifyFrm would break this call, and the compiler
                     // would not catch it.
-                    var methodSetCaptain = obj1.GetMethod("SetCaptain");
+                    var methodSetCaptain = notifyFrmType.GetMethod("SetCaptain");
                     var methodSetCaptainParams = new object[] { "退款提醒" };
                     methodSetCaptain.Invoke(notifyNewFrm, methodSetCaptainParams);
                     // Any DiningType other than 1 is labelled as takeaway, although only types 1
                     // and 2 are filtered above.
                     var name = x.DiningType == 1 ? "餐饮" : "外卖";
-                    var methodSetSize = obj1.GetMethod("SetSize");
+                    var methodSetSize = notifyFrmType.GetMethod("SetSize");
                     var methodSetSizeArray = new object[] { 260, 180 };
                     methodSetSize.Invoke(notifyNewFrm, methodSetSizeArray);
-                    var methodShowLav = obj1.GetMethod("ShowLab");
-                    var methodShowLavParams = new object[] { true };
-                    methodShowLav.Invoke(notifyNewFrm, methodShowLavParams);
-                    var methodDisplay = obj1.GetMethod("Display");
+                    var methodShowLab = notifyFrmType.GetMethod("ShowLab");
+                    var methodShowLabParams = new object[] { true };
+                    methodShowLab.Invoke(notifyNewFrm, methodShowLabParams);
+                    var methodDisplay = notifyFrmType.GetMethod("Display");
                     // The message text shows the order id, the time the refund was requested, the
                     // refund amount and the reason, each on its own line.
                     var methodDisplayParams = new object[] { x, $"{name}订单买家发起退款\r\n单号：{x.OrderID}\r\n发起时间：{x.AddTime}\r\n退款金额：{x.ReFundMoney}\r\n退款原因：{x.ReFundReason}" };
@@ -322,7 +322,7 @@ namespace MelreRo.FenneVex.Plugin.OnlineOrder
 
         private void InitEvent()
         {
-            this.Load += PrintAssistantFrm_Load;
+            this.Load += OnlineOrderListFrm_Load;
             lblSetting.Click += (sender, e) =>
             {
                 var settingFrm = new SettingFrm(_appContext, new FrmDataObject { Frm = this }, _onlineOrderService);

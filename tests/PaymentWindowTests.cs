@@ -145,13 +145,13 @@ namespace MelreRo.FenneVex.Tests
         {
             var cashService = new CashService();
             var payResult = cashService.PayOrder("1200.00", WechatCode, string.Empty, PayTypeEnum.Wx);
-            Assert.Equal(ResultCode.Sucess, payResult.Result);
+            Assert.Equal(ResultCode.Success, payResult.Result);
             Assert.Equal(0, payResult.Data.PayStatus);
 
             Assert.Equal(ResultCode.失败, cashService.GetOrderStatus(payResult.Data.OrderId, PayTypeEnum.Wx).Result);
             CustomerPays(payResult.Data.OrderId);
             var status = cashService.GetOrderStatus(payResult.Data.OrderId, PayTypeEnum.Wx);
-            Assert.Equal(ResultCode.Sucess, status.Result);
+            Assert.Equal(ResultCode.Success, status.Result);
             Assert.Equal(1, status.Data.PayStatus);
         }
 

@@ -72,7 +72,7 @@ namespace MelreRo.FenneVex.Tests
             Assert.Contains("商户联(重打)", text);
 
             GlobalCacheService.Instance.PrintConfig.PrintShoper = "门店存根";
-            text = PdfOutput.TextOf(() => _cashService.PrintVoucher(order, PrintTypeEnum.Cash, Logo()));
+            text = PdfOutput.TextOf(() => _cashService.PrintVoucher(order, PrintTypeEnum.Merchant, Logo()));
             Assert.Contains("门店存根", text);
             Assert.DoesNotContain("商户联", text);
         }

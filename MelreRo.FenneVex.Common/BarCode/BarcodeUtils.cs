@@ -18,7 +18,7 @@ namespace MelreRo.FenneVex.Common.BarCode
         /// <param name="content">条码内容</param>
         /// <param name="width">宽</param>
         /// <param name="height">高</param>
-        public static Image GenderCode(bool showText, Font font, string content, int width, int height)
+        public static Image GenerateCode(bool showText, Font font, string content, int width, int height)
         {
             var writer = new BarcodeWriter()
             {

@@ -10,7 +10,6 @@ namespace MelreRo.FenneVex.Domain.Enum
         商户小票 = 1,
         商户联 = 1,
         Merchant = 1,
-        Cash = 1,
         #endregion
 
         #region 顾客联
@@ -18,7 +17,6 @@ namespace MelreRo.FenneVex.Domain.Enum
         顾客联 = 2,
         Buyer = 2,
         Customer = 2,
-        Print = 2,
         #endregion
 
         #region 扫码结账单

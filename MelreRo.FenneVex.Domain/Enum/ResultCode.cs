@@ -7,7 +7,6 @@ namespace MelreRo.FenneVex.Domain.Enum
     {
         失败 = 0,
         成功 = 1,
-        Success = 1,
-        Sucess = 1
+        Success = 1
     }
 }
