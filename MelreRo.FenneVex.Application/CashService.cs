@@ -164,7 +164,7 @@ namespace MelreRo.FenneVex.Application
           printSource.Add(new ContentProperty()
           {
             ContentType = ContentTypeEnum.文本,
-            Content = string.Format("下单时间：{0}", ConvertTimeToString(orderItem.AddTime.ToString())),
+            Content = string.Format("下单时间：{0}", ConvertTimeToString(orderItem.AddTime)),
             Font = new Font("Arial", 8, FontStyle.Regular),
             Brush = new SolidBrush(Color.Black)
           });
@@ -767,11 +767,10 @@ namespace MelreRo.FenneVex.Application
             // silently left out and the slip still prints.
             if (result != null && result.Result == Domain.Enum.ResultCode.成功)
             {
-              var list = result.Data.List;
               // Each refund record prints its own time, amount, reason and separator, in the order
               // the list returns them. The operator line shows the current session's login, not
               // the person who made that refund.
-              list.ForEach(refundinfo =>
+              result.Data.List.ForEach(refundinfo =>
               {
                 printSource.Add(new ContentProperty()
                 {
@@ -829,12 +828,12 @@ namespace MelreRo.FenneVex.Application
             // refund slip is built, a null discount on the caller's object becomes 0.
             if(orderItem.CouponDiscount == null)
             {
-              orderItem.CouponDiscount = float.Parse("0");
+              orderItem.CouponDiscount = 0f;
             }
 
             if (orderItem.StoreDiscount == null)
             {
-              orderItem.StoreDiscount = float.Parse("0");
+              orderItem.StoreDiscount = 0f;
             }
 
             // Each operand is nullable, so the result is null if PayMoney or Pri_Paymoney is null,

@@ -211,7 +211,7 @@ namespace MelreRo.FenneVex.Application
                     data.Add(new ContentProperty()
                     {
                         ContentType = ContentTypeEnum.Text,
-                        Content = string.Format("{0}", ori.Name.Substring(5, ori.Name.Length - 5)),
+                        Content = ori.Name.Substring(5, ori.Name.Length - 5),
                         Font = new Font("Arial", 8.7f, FontStyle.Regular),
                         Brush = new SolidBrush(Color.Black)
                     });
@@ -280,11 +280,10 @@ namespace MelreRo.FenneVex.Application
 
         if (printConfig.IsFootAd)
         {
-            string foot = printConfig.Notes;
             data.Add(new ContentProperty()
             {
                 ContentType = ContentTypeEnum.Text,
-                Content = foot,
+                Content = printConfig.Notes,
                 Font = new Font("Arial", 8, FontStyle.Regular),
                 Brush = new SolidBrush(Color.Black)
             });

@@ -54,8 +54,7 @@ namespace MelreRo.FenneVex.Module.MobilePay
                 }));
             }).ContinueWith(t =>
             {
-                var ex = t.Exception;
-                LogUtil.ErrorLog("会员支付密码验证失败", ex);
+                LogUtil.ErrorLog("会员支付密码验证失败", t.Exception);
             }, TaskContinuationOptions.OnlyOnFaulted);
         }
 

@@ -123,8 +123,7 @@ namespace MelreRo.FenneVex.Module.MobilePay
                                     // the form.
                                     if (key.ToLower() == "cash")
                                     {
-                                        var form2 = forms[key];
-                                        cashFormHandle = form2.Handle;
+                                        cashFormHandle = forms[key].Handle;
                                         break;
                                     }
                                 }

@@ -379,8 +379,7 @@ namespace MelreRo.FenneVex.Module.MobilePay
                         // Reading Exception marks a fault as observed. Under .NET Framework 4.0 an
                         // unobserved task exception is rethrown when the task is finalized, which
                         // ends the process. The fault is logged and the box unlocked for a retry.
-                        var ex = t.Exception;
-                        LogUtil.ErrorLog("会员付款异常", ex);
+                        LogUtil.ErrorLog("会员付款异常", t.Exception);
                         InvokeAction(() =>
                         {
                             txtBarCode.ReadOnly = false;
@@ -587,8 +586,7 @@ namespace MelreRo.FenneVex.Module.MobilePay
                         }
                     }).ContinueWith(t =>
                     {
-                        var ex = t.Exception;
-                        LogUtil.ErrorLog("会员付款异常", ex);
+                        LogUtil.ErrorLog("会员付款异常", t.Exception);
                         InvokeAction(() =>
                         {
                             txtBarCode.ReadOnly = false;

@@ -35,7 +35,7 @@ namespace MelreRo.FenneVex.Module.MobilePay
                             {
                                 // The prefix before the first underscore names the channel, e.g.
                                 // key "heli_alipay" gives "heli.alipay.qrcode".
-                                PayTypeApiStr = YJZFMerchantPayTypeInfo.Key.Split('_')[0].ToString() + ".alipay.qrcode";
+                                PayTypeApiStr = YJZFMerchantPayTypeInfo.Key.Split('_')[0] + ".alipay.qrcode";
                                 break;
                             }
                         }
@@ -75,7 +75,7 @@ namespace MelreRo.FenneVex.Module.MobilePay
                         {
                             if (YJZFMerchantPayTypeInfo.Key.Contains("_wxpay") && YJZFMerchantPayTypeInfo.Value.ToString().Contains("1"))
                             {
-                                PayTypeApiStr = YJZFMerchantPayTypeInfo.Key.Split('_')[0].ToString() + ".wxpay.qrcode";
+                                PayTypeApiStr = YJZFMerchantPayTypeInfo.Key.Split('_')[0] + ".wxpay.qrcode";
                                 break;
                             }
                         }

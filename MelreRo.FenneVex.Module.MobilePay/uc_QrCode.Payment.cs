@@ -430,8 +430,7 @@ namespace MelreRo.FenneVex.Module.MobilePay
                             // accessible _isfirst member. Otherwise the dynamic assignment fails
                             // at run time.
                             GlobalCacheService.Instance.SmartMoneyValue = "0.00";
-                            var counterCashForm = System.Windows.Forms.Control.FromHandle(_mainHandle);
-                            dynamic parentform = counterCashForm;
+                            dynamic parentform = System.Windows.Forms.Control.FromHandle(_mainHandle);
                             parentform._isfirst = false;
                         }
 
@@ -834,12 +833,10 @@ namespace MelreRo.FenneVex.Module.MobilePay
             // type.
             object simulator = Activator.CreateInstance(simulateType, new object[] { this._mainHandle });
             MethodInfo backaction = simulateType.GetMethod("backaction");
-            object[] paras = new object[] { };
-            backaction.Invoke(simulator, paras);
+            backaction.Invoke(simulator, new object[] { });
 
             MethodInfo simulateMethod = simulateType.GetMethod("Simulate");
-            object[] paras1 = new object[] { };
-            simulateMethod.Invoke(simulator, paras1);
+            simulateMethod.Invoke(simulator, new object[] { });
         }
 
         protected override void Dispose(bool disposing)

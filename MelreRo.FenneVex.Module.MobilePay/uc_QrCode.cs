@@ -135,9 +135,9 @@ namespace MelreRo.FenneVex.Module.MobilePay
         {
             switch (m.Msg)
             {
-                case 1124:
-                case 1125:
-                case 1126:
+                case TradeTimeOutMessage:
+                case TradeFailMessage:
+                case TradeSuccessMessage:
                     // These three codes carry the payment result for this control and are consumed
                     // here, so they never reach base.WndProc. Every other message goes to the
                     // default handling.
@@ -775,7 +775,7 @@ namespace MelreRo.FenneVex.Module.MobilePay
 
             // With no enabled channel the selection becomes -1, which Enter treats as nothing to
             // pay with.
-            bool hasPayFunction = _payChannel.Any<KeyValuePair<String, bool>>(b => b.Value);
+            bool hasPayFunction = _payChannel.Any(b => b.Value);
 
             if (!hasPayFunction)
             {

@@ -30,15 +30,14 @@ namespace MelreRo.FenneVex.Module.MobilePay
             // a dictionary and through dynamic member access, as in pay_alipay.
             dictionary = (IDictionary<string, object>)account_mode_config;
             api = "pay.alipay.barcode";
-            PayTypeEnum type = _payTypeEnum;
-            switch (type)
+            switch (_payTypeEnum)
             {
                 case PayTypeEnum.Alipay:
                     if (auto && dictionary !=null)
                     {
                         // With auto set, this returns straight away, and the default is kept if no
                         // channel is enabled.
-                        foreach (KeyValuePair<string, object> keyValuePair in (IDictionary<string, object>)account_mode_config)
+                        foreach (KeyValuePair<string, object> keyValuePair in dictionary)
                         {
                             System.Console.WriteLine(keyValuePair.Key + ": " + keyValuePair.Value);
                             // Picks the first key in dictionary order whose name contains
@@ -48,7 +47,7 @@ namespace MelreRo.FenneVex.Module.MobilePay
                             {
                                 // The prefix is the text before the first underscore in the key,
                                 // so "fuiou_alipay" yields "fuiou".
-                                api = keyValuePair.Key.Split('_')[0].ToString() + ".alipay.barcode";
+                                api = keyValuePair.Key.Split('_')[0] + ".alipay.barcode";
                                 break;
                             }
 
@@ -90,12 +89,12 @@ namespace MelreRo.FenneVex.Module.MobilePay
                             {
                                 if (dictionary != null)
                                 {
-                                    foreach (KeyValuePair<string, object> keyValuePair in (IDictionary<string, object>)account_mode_config)
+                                    foreach (KeyValuePair<string, object> keyValuePair in dictionary)
                                     {
                                         System.Console.WriteLine(keyValuePair.Key + ": " + keyValuePair.Value);
                                         if (keyValuePair.Key.Contains("_wxpay") && keyValuePair.Value.ToString().Contains("1"))
                                         {
-                                            api = keyValuePair.Key.Split('_')[0].ToString() + ".wxpay.barcode";
+                                            api = keyValuePair.Key.Split('_')[0] + ".wxpay.barcode";
                                             break;
                                         }
 

@@ -144,7 +144,7 @@ namespace MelreRo.FenneVex.Module.MobilePay
                                         // The entry is expected in the form "key:value" once
                                         // quotes are removed, and the channel counts as open only
                                         // when the value is exactly 1.
-                                        huiYiFUPayment = int.Parse(best.Split(':')[1].ToString());
+                                        huiYiFUPayment = int.Parse(best.Split(':')[1]);
                                         if (huiYiFUPayment != 1)
                                         {
                                             // This runs on a worker thread. The early return skips
@@ -273,12 +273,10 @@ namespace MelreRo.FenneVex.Module.MobilePay
                 //调用方法
                 MethodInfo mi = simulateType.GetMethod("backaction");
                 // backaction is invoked before Simulate, with no arguments to either.
-                Object[] p3 = new object[] { };
-                mi.Invoke(simulator, p3);//调用之
+                mi.Invoke(simulator, new object[] { });//调用之
 
                 mi = simulateType.GetMethod("Simulate");//调用方法
-                Object[] p4 = new Object[] { };
-                mi.Invoke(simulator, p4);//调用之
+                mi.Invoke(simulator, new Object[] { });//调用之
             }
         }
 

@@ -37,12 +37,10 @@ namespace MelreRo.FenneVex.Plugin.Cash
                     }));
                 }
                 var commonResultRepository = new CommonResultRepository();
-                var unixTime = UnixTimeUtil.GetUnixTime(DateTime.Now);
                 // Both calls run one after the other, and the settlement request is sent whether
                 // or not the summary succeeds; only the summary result decides which branch
                 // follows.
                 var MerSummeryResult = _cashService.Get_MerSummery(GlobalCacheService.Instance.ProgramConfig.Key, GlobalCacheService.Instance.ProgramConfig.SecretKey, "mer.summary", GlobalCacheService.Instance.ProgramConfig.Key, "", "", GlobalCacheService.Instance.GuidValue);
-                var unixTimeEnd = UnixTimeUtil.GetUnixTime(DateTime.Now);
                 var dict = commonResultRepository.GetParameters(GlobalCacheService.Instance.ProgramConfig.Key, GlobalCacheService.Instance.ProgramConfig.SecretKey);
                 dict.Add("guid", GlobalCacheService.Instance.GuidValue);
                 dict.Add("clear", "1");

@@ -106,19 +106,18 @@ namespace MelreRo.FenneVex.Plugin.Cash
                 var refundMessage = jsonStatus?.message;
                 if (refundMessage == "SUCCESS")
                 {
-                    dynamic orderStatus1 = jsonStatus;
                     var orderItem = _cashWaterService.GetOrderItemByOrderId(item.SubItems[1].Text) ?? (MelreRo.FenneVex.Domain.Model.OrderItem)item.Tag;
                     isRefunding = false;
 
-                    orderItem.OrderId = orderStatus1.orderid;
-                    orderItem.Is_Refund = orderStatus1.is_refund;
+                    orderItem.OrderId = jsonStatus.orderid;
+                    orderItem.Is_Refund = jsonStatus.is_refund;
 
                     // Keep the previously refunded total, because the next lines overwrite
                     // RefundMoney with this refund's amount.
                     float earlierRefundMoney = orderItem.RefundMoney == null ? 0 : (float)(orderItem.RefundMoney);
 
-                    orderItem.RefundMoney = orderStatus1.refundmoney;
-                    orderItem.RefundTime = orderStatus1.refundtime;
+                    orderItem.RefundMoney = jsonStatus.refundmoney;
+                    orderItem.RefundTime = jsonStatus.refundtime;
                     orderItem.Reason = reason;
                     // Deducts only this refund and rounds to 2 decimals, e.g. 10.00 - 3.50 = 6.50.
                     orderItem.Pri_Paymoney = float.Parse((Convert.ToDecimal(orderItem.Pri_Paymoney - orderItem.RefundMoney)).ToString("F2"));
@@ -131,7 +130,7 @@ namespace MelreRo.FenneVex.Plugin.Cash
                     orderItem.RefundMoney = earlierRefundMoney + orderItem.RefundMoney;
                     // The local record is written only when the order id returned by the server
                     // matches the selected row.
-                    if (orderStatus1 != null && item.SubItems[1].Text == orderStatus1.orderid.Value)
+                    if (jsonStatus != null && item.SubItems[1].Text == jsonStatus.orderid.Value)
                     {
                         UpdateLocalDBDataInfo(orderItem);
                         if (this != null && !this.IsDisposed)

@@ -98,7 +98,7 @@ namespace MelreRo.FenneVex.Plugin.Cash
                         {
                             // Refunded and revoked payments both get PayStatus 2 and print no
                             // header, whichever copy was chosen.
-                            orderItem.PayStatus = new int?(2);
+                            orderItem.PayStatus = 2;
                             _cashService.PrintVoucher(orderItem, MelreRo.FenneVex.Domain.Enum.PrintTypeEnum.BuyerRevoke, imageDic, true);
                             return;
                         }
@@ -106,12 +106,12 @@ namespace MelreRo.FenneVex.Plugin.Cash
                         return;
                     }
 
-                    orderItem.PayStatus = new int?(2);
+                    orderItem.PayStatus = 2;
                     this._cashService.PrintVoucher(orderItem, MelreRo.FenneVex.Domain.Enum.PrintTypeEnum.Refund, imageDic, true);
                 }
                 else
                 {
-                    orderItem.PayStatus = new int?(1);
+                    orderItem.PayStatus = 1;
                     // The menu item's caption decides the copy: the merchant caption prints a
                     // merchant copy, any other caption a buyer copy. The sender must be a
                     // ToolStripMenuItem or the cast throws.
@@ -148,10 +148,9 @@ namespace MelreRo.FenneVex.Plugin.Cash
             imageDic["logo"] = GetPayTypeLogo(orderItem.Payment, printConfig);
             if (payStatus != null)
             {
-                string a = payStatus;
-                if (!(a == "成功"))
+                if (!(payStatus == "成功"))
                 {
-                    if (!(a == "已退款") && !(a == "已撤销"))
+                    if (!(payStatus == "已退款") && !(payStatus == "已撤销"))
                     {
                         return;
                     }
@@ -189,7 +188,7 @@ namespace MelreRo.FenneVex.Plugin.Cash
                 {
                     // The returned result is not inspected, so a failed summary print shows no
                     // message.
-                    MelreRo.FenneVex.Domain.ResultModel<string> resultModel = this._cashWaterService.SummaryPrint(summarymodel, this.summarytime_s, this.summarytime_e);
+                    this._cashWaterService.SummaryPrint(summarymodel, this.summarytime_s, this.summarytime_e);
                 }
                 else
                 {
@@ -207,10 +206,9 @@ namespace MelreRo.FenneVex.Plugin.Cash
         /// </summary>
         private string GetBankTypeName(string banktype)
         {
-            string a;
-            if ((a = banktype) != null)
+            if (banktype != null)
             {
-                switch (a)
+                switch (banktype)
                 {
                     case "0":
                         return "pay";

@@ -191,7 +191,7 @@ namespace MelreRo.FenneVex.Plugin.OnlineOrder
                 dynamic orderTypes = JsonHelper.Deserialize(orderTypeJson);
                 // DiningType 1 is reminded only when the "food" flag equals 1, and DiningType 2
                 // only when the "waimai" flag equals 1. Any other DiningType skips both checks.
-                if (x.DiningType == 1)
+                if (x.DiningType == (int)OnlineOrderTypeEnum.food)
                 {
                     if (orderTypes.food != 1)
                     {
@@ -200,7 +200,7 @@ namespace MelreRo.FenneVex.Plugin.OnlineOrder
                         return;
                     }
                 }
-                if (x.DiningType == 2)
+                if (x.DiningType == (int)OnlineOrderTypeEnum.waimai)
                 {
                     if (orderTypes.waimai != 1)
                     {
@@ -224,8 +224,7 @@ namespace MelreRo.FenneVex.Plugin.OnlineOrder
                     // This instance is used only to get its runtime type. The reminder that is
                     // actually shown is the second instance, created on the next line with the
                     // same arguments.
-                    var obj = assembly.CreateInstance("MelreRo.FenneVex.App.NotifyFrm", true, BindingFlags.Default | BindingFlags.Instance | BindingFlags.Public | BindingFlags.CreateInstance, null, new Object[] { true, 260, 180, "去处理", x.DiningType, x.OrderID }, null, null);
-                    var notifyFrmType = obj.GetType();
+                    var notifyFrmType = assembly.CreateInstance("MelreRo.FenneVex.App.NotifyFrm", true, BindingFlags.Default | BindingFlags.Instance | BindingFlags.Public | BindingFlags.CreateInstance, null, new Object[] { true, 260, 180, "去处理", x.DiningType, x.OrderID }, null, null).GetType();
                     var notifyNewFrm = Activator.CreateInstance(notifyFrmType, new object[] { true, 260, 180, "去处理", x.DiningType, x.OrderID });
                     // The refund being shown is stored as the current one in the shared cache, so
                     // each new reminder replaces the previous order id and type.
@@ -235,22 +234,18 @@ namespace MelreRo.FenneVex.Plugin.OnlineOrder
                     // Renaming any of them in NotifyFrm would break this call, and the compiler
                     // would not catch it.
                     var methodSetCaptain = notifyFrmType.GetMethod("SetCaptain");
-                    var methodSetCaptainParams = new object[] { "退款提醒" };
-                    methodSetCaptain.Invoke(notifyNewFrm, methodSetCaptainParams);
+                    methodSetCaptain.Invoke(notifyNewFrm, new object[] { "退款提醒" });
                     // Any DiningType other than 1 is labelled as takeaway, although only types 1
                     // and 2 are filtered above.
-                    var name = x.DiningType == 1 ? "餐饮" : "外卖";
+                    var name = x.DiningType == (int)OnlineOrderTypeEnum.food ? "餐饮" : "外卖";
                     var methodSetSize = notifyFrmType.GetMethod("SetSize");
-                    var methodSetSizeArray = new object[] { 260, 180 };
-                    methodSetSize.Invoke(notifyNewFrm, methodSetSizeArray);
+                    methodSetSize.Invoke(notifyNewFrm, new object[] { 260, 180 });
                     var methodShowLab = notifyFrmType.GetMethod("ShowLab");
-                    var methodShowLabParams = new object[] { true };
-                    methodShowLab.Invoke(notifyNewFrm, methodShowLabParams);
+                    methodShowLab.Invoke(notifyNewFrm, new object[] { true });
                     var methodDisplay = notifyFrmType.GetMethod("Display");
                     // The message text shows the order id, the time the refund was requested, the
                     // refund amount and the reason, each on its own line.
-                    var methodDisplayParams = new object[] { x, $"{name}订单买家发起退款\r\n单号：{x.OrderID}\r\n发起时间：{x.AddTime}\r\n退款金额：{x.ReFundMoney}\r\n退款原因：{x.ReFundReason}" };
-                    methodDisplay.Invoke(notifyNewFrm, methodDisplayParams);
+                    methodDisplay.Invoke(notifyNewFrm, new object[] { x, $"{name}订单买家发起退款\r\n单号：{x.OrderID}\r\n发起时间：{x.AddTime}\r\n退款金额：{x.ReFundMoney}\r\n退款原因：{x.ReFundReason}" });
                 }));
             });
         }

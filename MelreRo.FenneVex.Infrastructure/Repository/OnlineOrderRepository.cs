@@ -316,8 +316,7 @@ namespace MelreRo.FenneVex.Infrastructure.Repository
                     // "storepro". Gives null when there is no row, when there is more than one
                     // row, or on error.
                     string sql = "select * from OnlineOrderItem where order_type='" + GetOnlineOrderType(onlineOrderType,false) + "' and OrderId=@OrderId";
-                    OnlineOrderItem onlineOrderItem = conn.Query<OnlineOrderItem>(sql, new { OrderId = orderId }).SingleOrDefault();
-                    return onlineOrderItem;
+                    return conn.Query<OnlineOrderItem>(sql, new { OrderId = orderId }).SingleOrDefault();
                 }
             }
             catch (Exception ex)
@@ -335,8 +334,7 @@ namespace MelreRo.FenneVex.Infrastructure.Repository
                 {
                     // Matches on the item's own order_type and OrderId. Zero means no row matched
                     // or the update failed.
-                    int row = conn.Execute("update OnlineOrderItem set TotalPrice=@TotalPrice,ActualPrice=@ActualPrice,Din_Status=@Din_Status,Sent=@Sent,PaId=@PaId,Logistics=@Logistics,Logisticsid=@Logisticsid,TableId=@TableId,TableNo=@TableNo where order_type=@order_type and OrderId=@OrderId ", orderItem);
-                    return row;
+                    return conn.Execute("update OnlineOrderItem set TotalPrice=@TotalPrice,ActualPrice=@ActualPrice,Din_Status=@Din_Status,Sent=@Sent,PaId=@PaId,Logistics=@Logistics,Logisticsid=@Logisticsid,TableId=@TableId,TableNo=@TableNo where order_type=@order_type and OrderId=@OrderId ", orderItem);
                 }
             }
             catch (Exception ex)
@@ -362,8 +360,7 @@ namespace MelreRo.FenneVex.Infrastructure.Repository
                     // Uses the same ordering as the count query, so pages follow newest Time
                     // first.
                     string sqlData = string.Format("select * from OnlineOrderItem where  order_type='{0}' order by Time desc limit '{1}','{2}'", GetOnlineOrderType(onlineOrderType,false), skip, page.PageSize);
-                    List<OnlineOrderItem> listData = conn.Query<OnlineOrderItem>(sqlData).ToList();
-                    return listData;
+                    return conn.Query<OnlineOrderItem>(sqlData).ToList();
                 }
             }
             catch (Exception ex)
@@ -412,8 +409,7 @@ namespace MelreRo.FenneVex.Infrastructure.Repository
                     page.DataCount = conn.Query<OnlineOrderItem>(sqlData, new { Content = "%" + content + "%" }).Count();
                     sqlData = string.Format("{0} order by Time desc limit '{1}','{2}'", sqlData, skip, page.PageSize);
                     // A null content becomes "%%". It is always bound, and used only when a text filter was added.
-                    List<OnlineOrderItem> listData = conn.Query<OnlineOrderItem>(sqlData, new { Content = "%" + content + "%" }).ToList();
-                    return listData;
+                    return conn.Query<OnlineOrderItem>(sqlData, new { Content = "%" + content + "%" }).ToList();
                 }
             }
             catch (Exception ex)
@@ -437,10 +433,9 @@ namespace MelreRo.FenneVex.Infrastructure.Repository
                     // newest row by addtime is read.
                     string sql = string.Format("select addtime from OnlineOrderItem where Time>@StartTime and Time<@EndTime and order_type='{0}' order by addtime desc limit 0,1",
                         GetOnlineOrderType(onlineOrderType, false));
-                    string t = conn.Query<string>(sql, new { StartTime = starttime, EndTime = endtime }).SingleOrDefault();
                     // Convert.ToInt32 of null gives 0, so no matching order returns 0. A
                     // non-numeric addtime throws and also ends as 0.
-                    return Convert.ToInt32(t);
+                    return Convert.ToInt32(conn.Query<string>(sql, new { StartTime = starttime, EndTime = endtime }).SingleOrDefault());
                 }
             }
             catch (Exception ex)
@@ -481,8 +476,7 @@ namespace MelreRo.FenneVex.Infrastructure.Repository
                     // Dapper expands the list into an IN (...) list. There is no type filter, so
                     // the same id under two types returns both rows.
                     string sql = "select * from OnlineOrderItem where orderId in @OrderIds";
-                    List<OnlineOrderItem> list = conn.Query<OnlineOrderItem>(sql, new { OrderIds = listOrderIds }).ToList();
-                    return list;
+                    return conn.Query<OnlineOrderItem>(sql, new { OrderIds = listOrderIds }).ToList();
                 }
             }
             catch (Exception ex)

@@ -243,13 +243,11 @@ namespace MelreRo.FenneVex.Plugin.Member.Controls
                 lblLastexpensetime.Text = MelreRo.FenneVex.Plugin.Member.Common.Utils.ConvertTimeToString(model.Lastexpensetime, "");
                 lblCardType.Text = MelreRo.FenneVex.Plugin.Member.Common.Utils.GetCardTypeInfo(model.Cardtype);
                 lblCardName.Text = model.Cardname;
-                var cardTypeField = model.Cardtype;
-
                 // Visibility is only ever switched off here, never back on, so a refresh keeps
                 // whatever an earlier pass hid. lblAvailPeriods and lblAvailTimes sit at the same
                 // spot, and so do their titles, so each card type hides at most one of each pair
                 // to avoid overlap.
-                switch (cardTypeField)
+                switch (model.Cardtype)
                 {
                     // A normal card has no periods, card expiry, valid days or remaining uses.
                     case (int)CardType.Normal:
