@@ -16,7 +16,7 @@ using Xunit;
 namespace MelreRo.FenneVex.Tests
 {
     /// <summary>
-    /// 收银插件（J7–J11）：CashPlugInFrm 和 AccountFrm 在 Xvfb 下对着替身服务器，小票打到队列 PDF。
+    /// 收银插件：CashPlugInFrm 和 AccountFrm 在 Xvfb 下对着替身服务器，小票打到队列 PDF。
     /// 窗体建在测试线程上，等待时由测试线程处理消息（退款和结算线程 Invoke 回来的操作在这里执行）
     /// </summary>
     [Collection("stub")]
@@ -109,7 +109,7 @@ namespace MelreRo.FenneVex.Tests
 
         #endregion
 
-        #region J7 流水列表、J8 重打
+        #region 流水列表、重打
 
         [Fact]
         public void List_ShowsPaymentsAfterNotify_AndReprintsBothCopiesFromBothViews()
@@ -148,7 +148,7 @@ namespace MelreRo.FenneVex.Tests
 
         #endregion
 
-        #region J9 退款
+        #region 退款
 
         /// <summary>
         /// 选中订单的行，填退款金额、原因和店员账号密码，按退款
@@ -199,7 +199,7 @@ namespace MelreRo.FenneVex.Tests
 
         #endregion
 
-        #region J10 汇总
+        #region 汇总
 
         [Fact]
         public void SummaryPrint_NeedsAQueryFirst_ThenPrintsThePeriodsTotals()
@@ -222,7 +222,7 @@ namespace MelreRo.FenneVex.Tests
 
         #endregion
 
-        #region J11 结算
+        #region 结算
 
         [Fact]
         public void Settle_PrintsTheShiftsSettlement_ThenAnEmptyShiftShowsNoData()

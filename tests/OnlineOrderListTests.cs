@@ -17,7 +17,7 @@ using Xunit;
 namespace MelreRo.FenneVex.Tests
 {
     /// <summary>
-    /// 在线订单插件(OnlineOrderListFrm)在 Xvfb 下对着替身服务器跑 J18–J23：
+    /// 在线订单插件(OnlineOrderListFrm)在 Xvfb 下对着替身服务器运行：
     /// 窗体在自己的 UI 线程上运行，测试线程用 Invoke 操作它
     /// </summary>
     [Collection("stub")]

@@ -18,7 +18,7 @@ using Xunit;
 namespace MelreRo.FenneVex.Tests
 {
     /// <summary>
-    /// 付款窗口(PayFrm)在 Xvfb 下对着替身服务器跑 J0、J1、J2、J3、J5：
+    /// 付款窗口(PayFrm)在 Xvfb 下对着替身服务器运行：
     /// 窗口在自己的 UI 线程上运行，测试线程用 Invoke 操作它，按键走 PreProcessMessage + WndProc(和真实按键同一路径)；
     /// 窗口测试走不到的收银服务分支(大额条码付款、二维码超时)直接调 CashService
     /// </summary>
@@ -46,10 +46,10 @@ namespace MelreRo.FenneVex.Tests
             Directory.CreateDirectory(cache.QrCodeSavePath);
         }
 
-        #region J0 启动
+        #region 启动
 
         [Fact]
-        public void J0_StartReadsSettingsSignsInAndFillsTheCache()
+        public void StartReadsSettingsSignsInAndFillsTheCache()
         {
             Assert.True(Program.Start(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config", "config.json")));
             var cache = GlobalCacheService.Instance;
@@ -81,10 +81,10 @@ namespace MelreRo.FenneVex.Tests
 
         #endregion
 
-        #region J1 条码付款
+        #region 条码付款
 
         [Fact]
-        public void J1_AlipayCodePaysAndShortCodeIsRefused()
+        public void AlipayCodePaysAndShortCodeIsRefused()
         {
             using (var window = new PayWindow("12.50"))
             {
@@ -101,7 +101,7 @@ namespace MelreRo.FenneVex.Tests
         }
 
         [Fact]
-        public void J1_BestpayCodeWithTheChannelOffIsRefusedAndTheNextCodePays()
+        public void BestpayCodeWithTheChannelOffIsRefusedAndTheNextCodePays()
         {
             _fixture.Server.Data["payChannels"]["pay.best"] = "0";
             var repository = new CommonResultRepository();
@@ -127,7 +127,7 @@ namespace MelreRo.FenneVex.Tests
         }
 
         [Fact]
-        public void J1_AFaultWhileVerifyingIsShownAndEnterCloses()
+        public void AFaultWhileVerifyingIsShownAndEnterCloses()
         {
             // 设置里的超时留空：等顾客确认的大额单在轮询前出错
             GlobalCacheService.Instance.ProgramConfig.TimeOut = "";
@@ -157,10 +157,10 @@ namespace MelreRo.FenneVex.Tests
 
         #endregion
 
-        #region J2 二维码付款
+        #region 二维码付款
 
         [Fact]
-        public void J2_QrOrderPaidByTheCustomerEndsWithTwo()
+        public void QrOrderPaidByTheCustomerEndsWithTwo()
         {
             using (var window = new PayWindow("8.80"))
             {
@@ -174,7 +174,7 @@ namespace MelreRo.FenneVex.Tests
         }
 
         [Fact]
-        public void J2_EscWhileWaitingCancelsTheOrderOnTheServer()
+        public void EscWhileWaitingCancelsTheOrderOnTheServer()
         {
             using (var window = new PayWindow("6.00"))
             {
@@ -209,10 +209,10 @@ namespace MelreRo.FenneVex.Tests
 
         #endregion
 
-        #region J3 现金
+        #region 现金
 
         [Fact]
-        public void J3_CashWithRemarkEndsPaid()
+        public void CashWithRemarkEndsPaid()
         {
             GlobalCacheService.Instance.PrintConfig.PrintName = "PDF";
             GlobalCacheService.Instance.Session = new SessionInfo { LoginName = "cashier01" };
@@ -247,10 +247,10 @@ namespace MelreRo.FenneVex.Tests
 
         #endregion
 
-        #region J5 单品优惠券
+        #region 单品优惠券
 
         [Fact]
-        public void J5_SelectedCouponGoesWithAlipayAndIsRefusedWithWechat()
+        public void SelectedCouponGoesWithAlipayAndIsRefusedWithWechat()
         {
             using (var window = new PayWindow("12.50"))
             {
@@ -273,10 +273,10 @@ namespace MelreRo.FenneVex.Tests
 
         #endregion
 
-        #region J6 付款后指令模拟
+        #region 付款后指令模拟
 
         [Fact]
-        public void J6_SimulateClicksTheControlAtTheConfiguredPoint()
+        public void SimulateClicksTheControlAtTheConfiguredPoint()
         {
             int clicks = 0;
             Button button = null;
